@@ -458,6 +458,14 @@ namespace ProcessPac
           Logger.AddMessage(new LogMessage(Header + " " + Text, UIHelper.TextApplicationName, Severity));
       }//OutputLog()
 
+      /// <summary>
+      /// Adds a new log message with supplied level of severance and text to the Output pane.
+      /// </summary>
+      public static void OutputLog(LogMessageSeverity Severity, string Text)
+      {
+          Logger.AddMessage(new LogMessage(Text, UIHelper.TextApplicationName, Severity));
+      }//OutputLog()
+
 
       public static void CreateSyncToVcLogMessage(String Header, List<ABB.Robotics.RobotStudio.Stations.SyncLogMessage> MessageList, Boolean LogErrorsOnly)
       {

@@ -631,6 +631,92 @@ namespace ProcessPac
 		#region Init of IRWinForms
 
 		/// <summary>
+		/// Adds the ProcessPac ribbon tab with its groups and the command buttons that
+		/// cmd_ExecuteCommand handles.
+		/// </summary>
+		/// <returns>false when the ribbon could not be created</returns>
+		private static bool pvAddProcessPacRibbon()
+		{
+			bool result = true;
+			try
+			{
+				RibbonTab = new RibbonTab(cRibbonTabNameOfPP, Properties.Resources.Ribbon_Tab_ArcWeld);
+				UIEnvironment.RibbonTabs.Add(RibbonTab);
+				RibbonControlLayout[] large = new RibbonControlLayout[] { RibbonControlLayout.Large };
+				RibbonControlLayout[] small = new RibbonControlLayout[] { RibbonControlLayout.Small };
+
+				//Create
+				RibbonGroup groupCreate = new RibbonGroup(cRibbonGroupCreate, Properties.Resources.Ribbon_Group_Create);
+				RibbonTab.Groups.Add(groupCreate);
+				m_createPartBtn = pvNewRibbonButton(cRibbonCreatePartProgram, Properties.Resources.Ribbon_Create_Part, Properties.Resources.Ribbon_Create_Part_Help, Properties.Resources.Rbn_Create_PartProgram_32);
+				m_createProcessPathBtn = pvNewRibbonButton(cRibbonCreateProcessPath, Properties.Resources.Ribbon_Create_ProcessPath, Properties.Resources.Ribbon_Create_ProcessPath_Help, Properties.Resources.Rbn_Create_ProcessPath_32);
+				m_createSetupBtn = pvNewRibbonButton(cRibbonCreateSetUpPath, Properties.Resources.Ribbon_Create_SetupPath, Properties.Resources.Ribbon_Create_SetupPath_Help, Properties.Resources.Rbn_Create_SetupPath_32);
+				m_createServiceBtn = pvNewRibbonButton(cRibbonCreateServicePath, Properties.Resources.Ribbon_Create_ServicePath, Properties.Resources.Ribbon_Create_ServicePath_Help, Properties.Resources.Rbn_Create_ServicePath_32);
+				AddCmdBarBtnIntoGroup(m_createPartBtn, groupCreate, large);
+				AddCmdBarBtnIntoGroup(m_createProcessPathBtn, groupCreate, large);
+				AddCmdBarBtnIntoGroup(m_createSetupBtn, groupCreate, large);
+				AddCmdBarBtnIntoGroup(m_createServiceBtn, groupCreate, large);
+
+				// The commands that open a form first carry "..." after their caption.
+				CommandBarGalleryPopup galleryCreate = new CommandBarGalleryPopup("Ribbon_Create", Properties.Resources.Ribbon_Group_Create);
+				galleryCreate.Image = Properties.Resources.Rbn_Create_32;
+				m_createPartWithSettingsBtn = pvNewRibbonButton("CreatePartWithSettings", Properties.Resources.Ribbon_Create_Part + "...", Properties.Resources.Ribbon_Create_Part_WithSettings_Help, Properties.Resources.Rbn_Create_PartProgram_16);
+				m_createSetupWithSettingsBtn = pvNewRibbonButton("CreateSetupWithSettings", Properties.Resources.Ribbon_Create_SetupPath + "...", Properties.Resources.Ribbon_Create_Setup_WithSettings_Help, Properties.Resources.Rbn_Create_SetupPath_16);
+				m_createServiceWithSettingsBtn = pvNewRibbonButton("CreateServiceWithSettings", Properties.Resources.Ribbon_Create_ServicePath + "...", Properties.Resources.Ribbon_Create_Service_WithSettings_Help, Properties.Resources.Rbn_Create_ServicePath_16);
+				m_createPathFileBtn = pvNewRibbonButton("Create_Path_Section", Properties.Resources.WeldTemp_PathFromEdges + "...", Properties.Resources.RibbonCreatePathSectionHelp, Properties.Resources.Rbn_Create_PathSection_16);
+				AddCmdBarBtnIntoCmdGallery(m_createPartWithSettingsBtn, galleryCreate);
+				AddCmdBarBtnIntoCmdGallery(m_createSetupWithSettingsBtn, galleryCreate);
+				AddCmdBarBtnIntoCmdGallery(m_createServiceWithSettingsBtn, galleryCreate);
+				AddCmdBarBtnIntoCmdGallery(m_createPathFileBtn, galleryCreate);
+				AddCmdBarGalleryPopupIntoGroup(galleryCreate, groupCreate, large);
+
+				//Virtual controller
+				RibbonGroup groupVC = new RibbonGroup(cRibbonGroupVC, Properties.Resources.Ribbon_Group_VC);
+				RibbonTab.Groups.Add(groupVC);
+				AddCmdBarBtnIntoGroup(pvNewRibbonButton(cRibbonVCSaveProgram, Properties.Resources.Ribbon_VC_SaveProgram, Properties.Resources.Ribbon_VC_SaveProgram_Help, Properties.Resources.Rbn_VC_SaveProgram_32), groupVC, large);
+				AddCmdBarBtnIntoGroup(pvNewRibbonButton(cRibbonVCSaveAsProgram, Properties.Resources.Ribbon_VC_SaveProgram + "...", Properties.Resources.Ribbon_VC_SaveAsProgram_Help, Properties.Resources.Rbn_VC_SaveProgram_16), groupVC, small);
+				AddCmdBarBtnIntoGroup(pvNewRibbonButton(cRibbonVCOptions, Properties.Resources.Ribbon_VC_Options, Properties.Resources.Ribbon_VC_Options_Help, Properties.Resources.Rbn_VC_Options_16), groupVC, small);
+
+				//Task
+				RibbonGroupTask = new RibbonGroup(cRibbonGroupTask, Properties.Resources.Ribbon_Group_Task);
+				RibbonTab.Groups.Add(RibbonGroupTask);
+				AddCmdBarBtnIntoGroup(pvNewRibbonButton(cRibbonVCEmptyVC, Properties.Resources.Ribbon_VC_EmptyVC, Properties.Resources.Ribbon_VC_EmptyVC_Help, Properties.Resources.Rbn_VC_EmptyVC_32), RibbonGroupTask, large);
+				AddCmdBarBtnIntoGroup(pvNewRibbonButton(cRibbonTaskDataManager, Properties.Resources.Ribbon_Task_DM, Properties.Resources.Ribbon_Task_DM_Help, Properties.Resources.Rbn_Task_DataManager_32), RibbonGroupTask, large);
+
+				//Synchronize
+				RibbonGroup groupSync = new RibbonGroup("Ribbon_Group_Syncronize", Properties.Resources.Ribbon_Group_Syncronize);
+				RibbonTab.Groups.Add(groupSync);
+				AddCmdBarBtnIntoGroup(pvNewRibbonButton("SychronizeToVC", Properties.Resources.Menu_Synchronize_To_VC, Properties.Resources.Ribbon_Sync_SyncToVC_Help, Properties.Resources.Rbn_Sync_SyncToVC_32), groupSync, large);
+
+				//Help
+				RibbonGroup groupGeneral = new RibbonGroup(cRibbonGroupGeneral, Properties.Resources.Ribbon_Group_Help);
+				RibbonTab.Groups.Add(groupGeneral);
+				CommandBarPopup popupHelp = new CommandBarPopup(cRibbonGeneralHelp, Properties.Resources.Ribbon_General_Help);
+				popupHelp.Image = Properties.Resources.Rbn_General_Help_32;
+				AddCmdBarBtnIntoCmdBarPopup(pvNewRibbonButton(cRibbonGeneralHelpContents, Properties.Resources.Ribbon_General_Help_Contents, Properties.Resources.Ribbon_General_Help_Contents, Properties.Resources.Rbn_General_HelpBook_16), popupHelp);
+				AddCmdBarBtnIntoCmdBarPopup(pvNewRibbonButton(cRibbonGeneralHelpAbout, Properties.Resources.Ribbon_General_Help_About, Properties.Resources.Ribbon_General_Help_About, Properties.Resources.Rbn_General_16), popupHelp);
+				groupGeneral.Controls.Add(popupHelp);
+				groupGeneral.SetControlLayout(popupHelp, large);
+			}//End of Try
+			catch (Exception ex)
+			{
+				Logger.AddMessage(new LogMessage("AWPP StartUp Problem: " + ex.Message,
+												Properties.Resources.TOPMENU_ARCWELD_APPNAME, LogMessageSeverity.Error));
+
+				result = false;
+			}
+			return result;
+		}//End of pvAddProcessPacRibbon
+
+		private static CommandBarButton pvNewRibbonButton(string id, string caption, string helpText, Image image)
+		{
+			CommandBarButton cmdBarBtn = new CommandBarButton(id, caption);
+			cmdBarBtn.HelpText = helpText;
+			cmdBarBtn.Image = image;
+			return cmdBarBtn;
+		}//End of pvNewRibbonButton
+
+		/// <summary>
 		/// Add the ProcessPac tab window(s) to RobotStudio at the prefered default location
 		/// </summary>
 		/// <returns></returns>

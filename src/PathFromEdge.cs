@@ -6,7 +6,6 @@ using System.Resources;
 using System.Drawing;
 
 using ABB.Robotics.RobotStudio;
-using ABB.Robotics.RobotStudio.Controllers;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
@@ -561,7 +560,7 @@ namespace ProcessPac
 							// Reorientation points are added only inside runs of three line
 							// points. Circle points are copied unchanged so that arcs keep their
 							// via and end pairs.
-							if (matrixTypeArray[i-1] == PathGenerator.PointType.LinePoint && matrixTypeArray[i] == PathGenerator.PointType.LinePoint && matrixTypeArray[i+1] == PathGenerator.PointType.LinePoint)
+							if (matrixTypeArray[i-1] == PathGenerator.PointType.Linear && matrixTypeArray[i] == PathGenerator.PointType.Linear && matrixTypeArray[i+1] == PathGenerator.PointType.Linear)
 							{
 								// Both corners of this segment exceed _MaxAngleForReorient, which
 								// is 10 degrees or about 0.1745 rad. One extra point is placed
@@ -606,7 +605,7 @@ namespace ProcessPac
 							}
 							else
 							{
-								if (matrixTypeArray[i - 1] == PathGenerator.PointType.LinePoint && lastAngle > _MaxAngleForReorient * Math.PI / 180 && v1.Length() > _ReorientDist * 2)
+								if (matrixTypeArray[i - 1] == PathGenerator.PointType.Linear && lastAngle > _MaxAngleForReorient * Math.PI / 180 && v1.Length() > _ReorientDist * 2)
 								{
 									Matrix4 tempMatrix = UpdatedMatrix(matrixArray[i], v1, v1);
 									v1.Normalize();
@@ -630,7 +629,7 @@ namespace ProcessPac
 							{
 
 								Matrix4 tempMatrix = UpdatedMatrix(matrixArray[i], v1, v1);
-								if (matrixTypeArray[i - 1] == PathGenerator.PointType.LinePoint && lastAngle > _MaxAngleForReorient * Math.PI / 180 && v1.Length() > _ReorientDist * 2)
+								if (matrixTypeArray[i - 1] == PathGenerator.PointType.Linear && lastAngle > _MaxAngleForReorient * Math.PI / 180 && v1.Length() > _ReorientDist * 2)
 								{
 									Matrix4 tempMatrix2 = tempMatrix;
 									v1.Normalize();
@@ -667,7 +666,7 @@ namespace ProcessPac
 					}
 					var currentMatrix = (Matrix4)adjustedMatrixArray[i];
 					var currentElementType = (PathGenerator.PointType)adjustedMatrixElementType[i];
-					if (currentElementType == PathGenerator.PointType.LinePoint)
+					if (currentElementType == PathGenerator.PointType.Linear)
 					{
 						xmlDescription.XmlRapidDescription.AddLinInstruction(currentTool.Name, currentWobj.Name, currentMatrix, cons);
 					}

@@ -52,7 +52,7 @@ namespace ProcessPac
 
             if (Edge != null)
             {
-                Edge.GetParameterRange(ref _pRange);
+                Edge.GetParameterRange(out _pRange);
                 _start = _pRange.Start;
                 _end = _pRange.End;
             }
@@ -63,7 +63,7 @@ namespace ProcessPac
         {
             _PathGen = pg;
             Edge = edge;
-            Edge.GetParameterRange(ref _pRange);
+            Edge.GetParameterRange(out _pRange);
             _start = _pRange.Start;
             _end = _pRange.End;
             _point = point;
@@ -77,7 +77,7 @@ namespace ProcessPac
             Edge = edge;
             _wire = edge.Parent.Parent as Wire;
             ParameterRange pRange = new ParameterRange();
-            Edge.GetParameterRange(ref pRange);
+            Edge.GetParameterRange(out pRange);
             _start = pRange.Start;
             _end = pRange.End;
         }
@@ -95,7 +95,7 @@ namespace ProcessPac
 
             if (Edge != null)
             {
-                Edge.GetParameterRange(ref _pRange);
+                Edge.GetParameterRange(out _pRange);
                 _start = _pRange.Start;
                 _end = _pRange.End;
             }
@@ -280,7 +280,7 @@ namespace ProcessPac
                         {
                             // _point is only set by the constructor that takes an edge and a
                             // point; with the other constructors it stays a zero vector.
-                            partItem.TryGetNormalToSurface(_point, ref point, ref normal, ref face);
+                            partItem.TryGetNormalToSurface(_point, out point, out normal, out face);
                             // Keeps the part whose nearest surface point is closest to _point;
                             // face carries over between iterations, so it is not reset per part.
                             if (face != null && _point.Distance(point) < dist)
@@ -437,7 +437,7 @@ namespace ProcessPac
                         continue;
                     }
 
-                    if (edge.GetParameterRange(ref pRange))
+                    if (edge.GetParameterRange(out pRange))
                         if (param < pRange.Start || param > pRange.End)
                         {
                             // Only a negative circle parameter is shifted by one turn; other
@@ -497,7 +497,7 @@ namespace ProcessPac
             }
 
             ABB.Robotics.Math.Vector3 pos = new ABB.Robotics.Math.Vector3();
-            if (face.GetNormalToSurface(_point, ref pos, ref _normal))
+            if (face.GetNormalToSurface(_point, out pos, out _normal))
             {
                 // A tangent parallel to the normal gives no usable cross product, so the raw
                 // surface normal is kept then.

@@ -3,8 +3,6 @@ using System.Linq;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.Math;
-using ABB.Robotics.RobotStudio.Controllers;
-using ProcessPac.Controls;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using System.Windows.Forms;
 using ABB.Robotics.RobotStudio.Environment;

@@ -11,7 +11,6 @@ using ProcessPac.PathImportExport;
 using ProcessPac.ppSupport;
 using ProcessPac.ppUserControls;
 using ProcessPac.RobotConfigurationTools;
-using ProcessPac.RobotWareDictionaries;
 using ProcessPac.TreeViewNodeData;
 using ABB.Robotics.Math;
 namespace ProcessPac.CreateForms
@@ -2073,7 +2072,7 @@ namespace ProcessPac.CreateForms
                 Vector3 CenterOfCircle = new Vector3();
                 Vector3 uz = new Vector3();
                 double radius = 0;
-                if (MathFunctions.ThreePointCircle(p1, p2, p3, ref radius, ref CenterOfCircle, ref uz))
+                if (MathFunctions.ThreePointCircle(p1, p2, p3, out radius, out CenterOfCircle, out uz))
                 {
                     Vector3 v1 = p1.Subtract(CenterOfCircle);
                     v1.Normalize();
@@ -2118,7 +2117,7 @@ namespace ProcessPac.CreateForms
                 double radius = 0;
                 // The circle is defined by start, circle point and arc end (picks 0, 1, 3). Pick 4
                 // only gives the final angle.
-                if (MathFunctions.ThreePointCircle(posInputs[0].Position, posInputs[1].Position, posInputs[3].Position, ref radius, ref CenterOfCircle, ref uz))
+                if (MathFunctions.ThreePointCircle(posInputs[0].Position, posInputs[1].Position, posInputs[3].Position, out radius, out CenterOfCircle, out uz))
                 {
                     Vector3 v0c = posInputs[0].Position.Subtract(CenterOfCircle);
                     v0c.Normalize();

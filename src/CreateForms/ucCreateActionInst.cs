@@ -15,6 +15,8 @@ using ProcessPac.Common;
 using ProcessPac.PathViews;
 using ProcessPac.ppUserControls;
 
+using static ProcessPac.TreeViewUserControls.ucProcessProperties;
+
 namespace ProcessPac.CreateForms
 {
     /// <summary>
@@ -1257,9 +1259,9 @@ namespace ProcessPac.CreateForms
                         lgTarget.Target.RobTarget.IsInline = ucEditGenericData.RefGenData.SyncAsInline;
                         lgTarget.SyncToModuleSetting = ucEditGenericData.RefGenData.SyncToModuleSetting;
 
-                        if (lgTarget.SyncToModuleSetting == (int)eSyncToModuleSetting.mod_ProcessData)
+                        if (lgTarget.SyncToModuleSetting == (int)LgGenericDataDeclaration.eSyncToModuleSetting.ProcDataModule)
                             module = lgTask.VcProcDataModuleName;
-                        else if (lgTarget.SyncToModuleSetting == (int)eSyncToModuleSetting.mod_CalibrData)
+                        else if (lgTarget.SyncToModuleSetting == (int)LgGenericDataDeclaration.eSyncToModuleSetting.CalibDataModule)
                             module = lgTask.VcCalibDataModuleName;
 
                         lgTarget.Target.RobTarget.ModuleName = module;
@@ -1322,9 +1324,9 @@ namespace ProcessPac.CreateForms
                         lgPpJointTarget.JointTarget.IsInline = ucEditGenericData.RefGenData.SyncAsInline;
                         lgPpJointTarget.SyncToModuleSetting = ucEditGenericData.RefGenData.SyncToModuleSetting;
 
-                        if (lgPpJointTarget.SyncToModuleSetting == (int)eSyncToModuleSetting.mod_ProcessData)
+                        if (lgPpJointTarget.SyncToModuleSetting == (int)LgGenericDataDeclaration.eSyncToModuleSetting.ProcDataModule)
                             module = lgTask.VcProcDataModuleName;
-                        else if (lgPpJointTarget.SyncToModuleSetting == (int)eSyncToModuleSetting.mod_CalibrData)
+                        else if (lgPpJointTarget.SyncToModuleSetting == (int)LgGenericDataDeclaration.eSyncToModuleSetting.CalibDataModule)
                             module = lgTask.VcCalibDataModuleName;
 
                         lgPpJointTarget.JointTarget.ModuleName = module;

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using NetEnv = ABB.Robotics.RobotStudio.Environment;
 using NetStation = ABB.Robotics.RobotStudio.Stations;
 
+using static ProcessPac.TreeViewUserControls.ucProcessProperties;
+
 namespace ProcessPac.CreateForms
 {
 	/// <summary>

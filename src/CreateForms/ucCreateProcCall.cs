@@ -9,11 +9,8 @@ using ABB.Robotics.RobotStudio.Stations.Forms;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.Controllers;
 using ProcessPac.ObjectLogic;
-using ProcessPac.Programs;
 using ProcessPac.PathViews;
-using ProcessPac.ppSetup;
 using ProcessPac.ppUserControls;
-using ProcessPac.ppRobotics;
 using ProcessPac.ppSupport;
 
 namespace ProcessPac.CreateForms 

@@ -1275,7 +1275,7 @@ namespace ProcessPac.CreateForms
 			{
 				ABB.Robotics.Math.Vector3 hitPoint = new ABB.Robotics.Math.Vector3();
 				ABB.Robotics.Math.Vector3 hitPointNormal = new ABB.Robotics.Math.Vector3(0, 0, 1);
-				if (SelFace.GetNormalToSurface(TestPoint, ref hitPoint, ref hitPointNormal))
+				if (SelFace.GetNormalToSurface(TestPoint, out hitPoint, out hitPointNormal))
 				{
 					ABB.Robotics.Math.Vector3 normalized = hitPointNormal;
 					normalized.Normalize();
@@ -1497,7 +1497,7 @@ namespace ProcessPac.CreateForms
 				double radius = 0;
 				// Collinear or coincident points make ThreePointCircle fail, and the segment then
 				// counts as invalid. Any exception also yields false.
-				if (MathFunctions.ThreePointCircle(p1, p2, p3, ref radius, out center, out normal))
+				if (MathFunctions.ThreePointCircle(p1, p2, p3, out radius, out center, out normal))
 				{
 					ABB.Robotics.Math.Vector3 direction1 = p1.Subtract(center);
 					direction1.Normalize();

@@ -12,7 +12,6 @@ using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
 using ProcessPac.ppSupport;
-using ProcessPac.UserDataLogic;
 
 using ProcessPac.ppUserControls;
 

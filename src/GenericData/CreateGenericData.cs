@@ -38,18 +38,18 @@ namespace ProcessPac.GenericData {
             // process or calibration data module name ends as that sync setting rather than
             // Custom.
             DataChanged = true;
-            mDataTypeDeclaration.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSettingType.Custom;
+            mDataTypeDeclaration.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSetting.DefinedModule;
             mDataTypeDeclaration.GenericDataDeclaration.ModuleName = GenericDataDescription.ModuleName;
           }
           // 2nd priority set the module if it is in the program module or ProcessData Module (our standard)
           if (GenericDataDescription.ModuleName == _LgTask.VcProcDataModuleName) {
             DataChanged = true;
-            mDataTypeDeclaration.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSettingType.SyncToProcDataModule;
+            mDataTypeDeclaration.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSetting.ProcDataModule;
             mDataTypeDeclaration.GenericDataDeclaration.ModuleName = GenericDataDescription.ModuleName;
           }
           if (GenericDataDescription.ModuleName == _LgTask.VcCalibDataModuleName) {
             DataChanged = true;
-            mDataTypeDeclaration.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSettingType.SyncToCalibDataModule;
+            mDataTypeDeclaration.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSetting.CalibDataModule;
             mDataTypeDeclaration.GenericDataDeclaration.ModuleName = GenericDataDescription.ModuleName;
           }
 
@@ -90,11 +90,11 @@ namespace ProcessPac.GenericData {
         if ((GenericDataDescription.DataType.ToLower() != "robtarget") && (GenericDataDescription.DataType.ToLower() != "jointtarget")) {
           // Configure the end of the module setting only if it has not been set acording to global settings
           if (GenericDataDescription.ModuleName == _LgTask.VcProcDataModuleName) {
-            GenericDataDescription.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSettingType.SyncToProcDataModule;
+            GenericDataDescription.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSetting.ProcDataModule;
           } else if (GenericDataDescription.ModuleName == _LgTask.VcCalibDataModuleName) {
-            GenericDataDescription.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSettingType.SyncToCalibDataModule;
+            GenericDataDescription.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSetting.CalibDataModule;
           } else {
-            GenericDataDescription.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSettingType.Custom;
+            GenericDataDescription.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSetting.DefinedModule;
           }
           // The message flag is false, so an invalid name is logged rather than shown to the user.
           return CreateNew(GenericDataDescription, false);
@@ -131,7 +131,7 @@ namespace ProcessPac.GenericData {
     /// </summary>
     public bool CreateNew(PpGenericDataDescription GenericData, bool ShowUserMessage, PpAllRapidNames RapidNames, bool CreateNewProgramData) {
       string NewName;
-      if (CreateNewProgramData && RapidNames != null && GenericData.SyncToModuleSetting == (int)LgGenericDataDeclaration.eSyncToModuleSettingType.SyncToProgramModule) {
+      if (CreateNewProgramData && RapidNames != null && GenericData.SyncToModuleSetting == (int)LgGenericDataDeclaration.eSyncToModuleSetting.ProgramModule) {
         if (RapidNames.NameHasBeenDefined(GenericData.DataName)) {
           // If the name has already been defined then there is nothing to do as the Data already existed and just needs to be moved to the right place
           return true;
@@ -194,13 +194,13 @@ namespace ProcessPac.GenericData {
             LgGenericDataDeclaration mDataTypeDeclaration = new LgGenericDataDeclaration(mRapidData);
             // 1st priority set the module as the default for the robot
             if (GenericData.SyncToProgramModule) {
-              mDataTypeDeclaration.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSettingType.SyncToProgramModule;
+              mDataTypeDeclaration.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSetting.ProgramModule;
             } else if (GenericData.SyncToProcDataModule) {
-              mDataTypeDeclaration.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSettingType.SyncToProcDataModule;
+              mDataTypeDeclaration.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSetting.ProcDataModule;
             } else if (GenericData.SyncToCalibDataModule) {
-              mDataTypeDeclaration.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSettingType.SyncToCalibDataModule;
+              mDataTypeDeclaration.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSetting.CalibDataModule;
             } else {
-              mDataTypeDeclaration.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSettingType.Custom;
+              mDataTypeDeclaration.SyncToModuleSetting = (int)LgGenericDataDeclaration.eSyncToModuleSetting.DefinedModule;
             }
             string ModuleName = mDataTypeDeclaration.GenericDataDeclaration.ModuleName;
             if (mDataTypeDeclaration.SyncToProgramModule) {

@@ -10,12 +10,10 @@ using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 using ProcessPac.Common;
-using ProcessPac.ModalForms;
 using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
 using ProcessPac.TreeViewUserControls;
 using ProcessPac.Properties;
-using ProcessPac.Forms;
 using System.Threading.Tasks;
 
 namespace ProcessPac.GenericData

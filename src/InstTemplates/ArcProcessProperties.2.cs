@@ -30,7 +30,7 @@ namespace ProcessPac.InstTemplates
         public ArcProcessParameters ProcessParameters = new ArcProcessParameters();
         
         public ArcProcessCommonData CommonInstructionData = new ArcProcessCommonData();
-        public PpGenericDataDescriptions GenericDataDescriptions = new PpGenericDataDescriptions();
+        public PpGenericDataDescriptions GenericDataDescriptions = new PpGenericDataDescriptions(new PpGenericDataDescriptionList());
         public PpActionInstructions ActionInstructionsBefore = new PpActionInstructions();
         public PpActionInstructions ActionInstructionsAfter = new PpActionInstructions();
         public ArcVirtualArcCaseFile VirtualArcCaseFile;

@@ -8,7 +8,6 @@ using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
 
 using ABB.Robotics.Math;
-using ABB.Robotics.Controllers.PC;
 
 using ProcessPac.ObjectLogic;
 using ProcessPac.GenericData;

@@ -6,7 +6,7 @@ namespace ProcessPac.ModifyUserControls
         public int SetVector;
         public int RotateAroundVector;
 
-        public ReferenceModifyType(int TargetReferenceType, int SetVector, int RotateAroundVector)
+        public ReferenceModifyType(int TargetReferenceType, int RotateAroundVector, int SetVector)
         {
             this.TargetReferenceType = TargetReferenceType;
             this.SetVector = SetVector;

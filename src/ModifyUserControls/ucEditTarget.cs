@@ -2,8 +2,6 @@ using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
 using ProcessPac.ppUserControls;
 using ProcessPac.ppSupport;
-using ProcessPac.ComponentHandler;
-using ProcessPac.GeometryHandling;
 using ProcessPac.Properties;
 using ProcessPac.Slider;
 
@@ -1528,6 +1526,7 @@ namespace ProcessPac.ModifyUserControls
         }
     }
 
+#if false // ReferenceModifyType is built from ReferenceModifyType.cs
     /// <summary>
     /// One entry of the modify-type list. RotateAroundVector is -1 for entries that set an axis
     /// from a vector. SetVector is -1 for entries that rotate about an axis. Code that reads an
@@ -1599,4 +1598,5 @@ namespace ProcessPac.ModifyUserControls
         }
         
     }
+#endif
 }

@@ -5,11 +5,10 @@ using ABB.Robotics.RobotStudio.Stations.Forms;
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using ProcessPac.ProcessCode;
 using ProcessPac.PathViews;
 using ProcessPac.ObjectLogic;
 using ProcessPac.ppUserControls;
-using ProcessPac.ppSupport.AppSettings;
+using static ProcessPac.ppSupport.AppSettings;
 
 namespace ProcessPac.ModifyUserControls
 {

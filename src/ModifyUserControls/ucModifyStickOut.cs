@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using ProcessPac.ppUserControls;
 using ABB.Robotics.RobotStudio.Stations.Forms;
-using ABB.Robotics.RobotStudio.Quantity;
+using static ABB.Robotics.RobotStudio.Quantity;
 using ABB.Robotics.RobotStudio;
 using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;

@@ -428,7 +428,7 @@ namespace ProcessPac.Operations
                             SelectConfiguration selConfig = new SelectConfiguration(Item);
                             // With no stored solution but a configuration setting, reach is
                             // checked first. The jump is made only if some solution exists.
-                            await selConfig.DoCheckReach(Item, firsttime: true, changeconfig: true);
+                            await selConfig.DoCheckReach(Item, searchSolutions: true, updateItem: true);
                             if (selConfig.HasSolutions)
                             {
                                 JumpToResult = await Item.LgTarget.Target.JumpToAsync(Item.Tool, updateController);
@@ -476,7 +476,7 @@ namespace ProcessPac.Operations
                             if (Item.LgTarget.HasConfigSetting)
                             {
                                 var selConfig = new SelectConfiguration(Item);
-                                await selConfig.DoCheckReach(Item, firsttime: true, changeconfig: true);
+                                await selConfig.DoCheckReach(Item, searchSolutions: true, updateItem: true);
                                 if (selConfig.HasSolutions)
                                 {
                                     // This cast assumes the instruction at InstructionIndex is a

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Collections;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
-using ABB.Robotics.RobotStudio.Stations.Graphics;
 using ABB.Robotics.Math;
 using QualeLia.AdditionalTools;
 using ProcessPac.ObjectLogic;

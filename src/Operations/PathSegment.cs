@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
-using ABB.Robotics.RobotStudio.Stations.Graphics;
 using Microsoft.Win32;
 
 

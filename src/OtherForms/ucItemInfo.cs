@@ -53,7 +53,7 @@ namespace ProcessPac.OtherForms
 
       // Reads the active view and item from UIManager on every call, so the panel always reflects
       // the current selection; end points and invalid items leave the previous values on screen.
-      PathView lvActiveView = UIManager.PathView.ActiveView;
+      ItemListView lvActiveView = UIManager.PathView.ActiveView;
       PathItem lcActivePathItem = UIManager.PathView.ActivePathItem;      
       if (lcActivePathItem != null && lcActivePathItem.IsValid && lcActivePathItem.ItemType != ItemType.EndPoint)
       {

@@ -14,7 +14,6 @@ using System.Windows.Forms;
 
 using ProcessPac;
 using ProcessPac.ObjectLogic;
-using ProcessPac.DefaultForms;
 using ProcessPac.Common;
 using ProcessPac.ppSupport;
 using ProcessPac.TreeViewForms;
@@ -24,6 +23,7 @@ using ProcessPac.CreateUserControls;
 using ProcessPac.InstTemplates;
 using ProcessPac.Properties;
 using ProcessPac.GenericData;
+using Process = ProcessPac.InstTemplates.Process;
 //********************************************************************************
 
 

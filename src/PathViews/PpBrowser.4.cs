@@ -4,13 +4,9 @@ using System.Windows.Forms;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
 
-using PpMainPackage;
-using ProcessPac.Dialogs;
-using ProcessPac.Commands;
 using ProcessPac.TreeViewNodeData;
 using ProcessPac.ObjectLogic;
 using ProcessPac.Common;
-using ProcessPac.Edit;
 using ProcessPac.Properties;
 
 namespace ProcessPac.PathViews

@@ -1,14 +1,12 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using Microsoft.WindowsAPICodePack.Shell;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 
 using ABB.Robotics.Controllers.Discovery;
-using ABB.Robotics.RobotStudio.Controllers;
 
 using ProcessPac.ObjectLogic;
 using ProcessPac.TreeViewNodeData;

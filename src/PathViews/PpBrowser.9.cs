@@ -40,7 +40,7 @@ namespace ProcessPac.PathViews
 
         private void m_PathView_UserModify(object r, PathViewEventData e)
         {
-		   if (e.Action == PathViewEventData.eActionMode.BeginUndoStep) 	{
+		   if (e.Action == (int)PathViewEventData.eAction.Start) 	{
 				this.UndoStepStart(e.UndoStepName, e.AppendIfPossible);
 			} else {
 				this.UndoStepEnd(e.UndoStepName, false, e.ForceEndUndoStep);

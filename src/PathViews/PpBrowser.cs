@@ -21,7 +21,6 @@ namespace ProcessPac.PathViews
     using ProcessPac.ObjectLogic;
     using ProcessPac.ppSupport;
     using ProcessPac.ppUserControls;
-    using ProcessPac.Ps;
     using ProcessPac.Properties;
     using ProcessPac.TreeViewNodeData;
     using ProcessPac.TreeViewUserControls;

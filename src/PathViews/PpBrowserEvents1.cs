@@ -1,3 +1,4 @@
+using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
@@ -6,9 +7,6 @@ using ProcessPac.Common;
 using ProcessPac.GenericData;
 using ProcessPac.ObjectLogic;
 using ProcessPac.OtherForms;
-using ProcessPac.PathCollisionCheck;
-using ProcessPac.PathCollisionDetection;
-using ProcessPac.PathConsistencyCheck;
 using ProcessPac.PathImportExport;
 using ProcessPac.PathViews;
 using ProcessPac.Properties;
@@ -135,7 +133,7 @@ public partial class PpBrowser : UserControl
 				CreateGenericData createGenericData = new CreateGenericData(lgTask.Task);
 				if (includeControl.IncludePartData && xmlRapidDescription.PartDescription.AdvPartDataDescription != null)
 				{
-					createGenericData.CreateNew(xmlRapidDescription.PartDescription.AdvPartDataDescription, bCreateIfExist: false, ppPathFile.RapidNames, false);
+					createGenericData.CreateNew(xmlRapidDescription.PartDescription.AdvPartDataDescription, ShowUserMessage: false, ppPathFile.RapidNames, false);
 				}
 				for (int j = 0; j < xmlRapidDescription.GenericDataDescriptions.List.Count; j++)
 				{
@@ -150,7 +148,7 @@ public partial class PpBrowser : UserControl
 					{
 						flag = false;
 					}
-					createGenericData.CreateNew(xmlRapidDescription.GenericDataDescriptions.List[j], bCreateIfExist: false, ppPathFile.RapidNames, flag);
+					createGenericData.CreateNew(xmlRapidDescription.GenericDataDescriptions.List[j], ShowUserMessage: false, ppPathFile.RapidNames, flag);
 				}
 			}
 			// Called procedures are created before the part itself, so the part's paths can call
@@ -422,7 +420,7 @@ public partial class PpBrowser : UserControl
 					{
 						flag3 = false;
 					}
-					createGenericData.CreateNew(xmlRapidDescription.GenericDataDescriptions.List[j], bCreateIfExist: false, ppPathFile.RapidNames, flag3);
+					createGenericData.CreateNew(xmlRapidDescription.GenericDataDescriptions.List[j], ShowUserMessage: false, ppPathFile.RapidNames, flag3);
 				}
 			}
 			if (xmlRapidDescription.CalledProcedureDescriptionsB != null && xmlRapidDescription.CalledProcedureDescriptionsB.Count > 0)
@@ -497,7 +495,7 @@ public partial class PpBrowser : UserControl
 					Resources.MSG_Invalid_PathName_III,
 					Resources.MSG_Invalid_PathName_IV
 				};
-				_ = new UserMessage(lgTask.Task.Name + " " + Resources.ResourceManager.GetString(ucImportPath.PathName), userStrings3, bHalt: true);
+				_ = new UserMessage(lgTask.Task.Name + " " + Resources.ResourceManager.GetString(ucImportPath.PathName), userStrings3, isWarning: false);
 				pathName = lgTask.GetValidPathName();
 			}
 			if (eNodeType == eNodeType.ProcessPath)
@@ -585,7 +583,7 @@ public partial class PpBrowser : UserControl
 					}
 				}
 			}
-			RsPathProcedure rsPathProcedure2 = lgTask.FindPartProcedure(treeNode.Text, showMessage: false);
+			RsPathProcedure rsPathProcedure2 = lgTask.FindPartProcedure(treeNode.Text, AutoCreate: false);
 			if (rsPathProcedure2 != null)
 			{
 				LgPartProcedure lgPartProcedure = new LgPartProcedure(rsPathProcedure2);

@@ -5,7 +5,6 @@ using System.ComponentModel;
 
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ABB.Robotics.RobotStudio.Stations;
-using ProcessPac.Utility;
 using ProcessPac.ppUserControls;
 
 namespace ProcessPac.PathViews

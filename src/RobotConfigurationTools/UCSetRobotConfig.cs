@@ -199,7 +199,7 @@ namespace ProcessPac.RobotConfigurationTools
             if (!lgTarget.HasConfigSetting)
             {
               // Changes below move the robot and rewrite the target, so they are wrapped in an
-              // undo step. It is opened here and closed with Record after the work.
+              // undo step. It is opened here and closed with End after the work.
               UndoEventData = new PathViewEventData(0, _TaskName + " JumpTo: " + _ActivePathItem.ItemNameWithID);
               SendUndoHandler();
 
@@ -229,7 +229,7 @@ namespace ProcessPac.RobotConfigurationTools
                 Setting = lgTarget.ConfigSetting;
               }
 
-              UndoEventData.Action = PathViewEventData.eAction.Record;
+              UndoEventData.Action = (int)PathViewEventData.eAction.End;
               SendUndoHandler();
             }
 
@@ -332,7 +332,7 @@ namespace ProcessPac.RobotConfigurationTools
 
             // The undo step is recorded whether or not the jump succeeded, so each opened step is
             // always closed.
-            UndoEventData.Action = PathViewEventData.eAction.Record;
+            UndoEventData.Action = (int)PathViewEventData.eAction.End;
             SendUndoHandler();
           }
           else if (_ActivePathItem.HasJointTarget)
@@ -365,7 +365,7 @@ namespace ProcessPac.RobotConfigurationTools
             // the jump result.
             m_Solutions.BackColor = Color.White;
 
-            UndoEventData.Action = PathViewEventData.eAction.Record;
+            UndoEventData.Action = (int)PathViewEventData.eAction.End;
             SendUndoHandler();
           }
           else
@@ -1049,7 +1049,7 @@ namespace ProcessPac.RobotConfigurationTools
         m_ChangeFromPrevious.Text = string.Empty;
       }
 
-      UndoEventData.Action = PathViewEventData.eAction.Record;
+      UndoEventData.Action = (int)PathViewEventData.eAction.End;
       SendUndoHandler();
     }
 
@@ -1089,7 +1089,7 @@ namespace ProcessPac.RobotConfigurationTools
         success = false;
       }
 
-      UndoEventData.Action = PathViewEventData.eAction.Record;
+      UndoEventData.Action = (int)PathViewEventData.eAction.End;
       SendUndoHandler();
       return success;
     }
@@ -1268,7 +1268,7 @@ namespace ProcessPac.RobotConfigurationTools
 
       m_ChangeFromPrevious.Text = CalcChangeFromPrevious(_SelectConfig.ConfigData.GetJointValues());
 
-      UndoEventData.Action = PathViewEventData.eAction.Record;
+      UndoEventData.Action = (int)PathViewEventData.eAction.End;
       SendUndoHandler();
     }
 

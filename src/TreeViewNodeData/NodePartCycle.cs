@@ -1,6 +1,5 @@
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
-using ABB.Robotics.RobotStudio.Stations.Graphics;
 using PpObjectLogic = ProcessPac.ObjectLogic;
 
 namespace ProcessPac.TreeViewNodeData

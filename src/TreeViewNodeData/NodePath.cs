@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
-using ABB.Robotics.RobotStudio.Stations.Graphics;
 using ppSupport = ProcessPac.ppSupport;
 using PpObjectLogic = ProcessPac.ObjectLogic;
 

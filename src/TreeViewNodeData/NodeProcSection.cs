@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using ABB.Robotics.RobotStudio.Stations;
-using ppVisualization = ProcessPac.ppVisualization;
 
 namespace ProcessPac.TreeViewNodeData
 {

@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
-using ABB.Robotics.RobotStudio.Stations.Graphics;
-using PpVisualization = ProcessPac.ppVisualization;
 using PpObjectLogic = ProcessPac.ObjectLogic;
 using PpSupport = ProcessPac.ppSupport;
 using ProcessPac.ObjectLogic;

@@ -480,13 +480,13 @@ namespace ProcessPac.TreeViewUserControls
 
     private void UndoStepStart(string name)
     {
-      EditGenDataEventData = new PathViewEventData(PathViewEventData.eEventType.UndoStepStartEvent, name);
+      EditGenDataEventData = new PathViewEventData((int)PathViewEventData.eAction.Start, name);
       SendEditGenDataEvent();
     }
 
     private void UndoStepEnd(string Name)
     {
-      EditGenDataEventData = new PathViewEventData(PathViewEventData.eEventType.UndoStepEndEvent, Name);
+      EditGenDataEventData = new PathViewEventData((int)PathViewEventData.eAction.End, Name);
       SendEditGenDataEvent();
     }
 

@@ -235,7 +235,7 @@ namespace ProcessPac.TreeViewUserControls
 			if (!_ApplyEnabled)
 			{
 				_ApplyEnabled = true;
-				SendApplyEnabled(value: true);
+				SendApplyEnabled(enable: true);
 			}
 		}
 
@@ -524,7 +524,7 @@ namespace ProcessPac.TreeViewUserControls
 		/// </summary>
 		private void pvUpdateCategoryList(string PresentCategory, string PresentDataMenuDataName)
 		{
-			ArrayList dataNamesByTypeAsSortedList = _lgTask.GetDataNamesByTypeAsSortedList("menudata", DuplicateExpressionOnly: false, IncludeBlankDataname: true, PresentDataMenuDataName);
+			ArrayList dataNamesByTypeAsSortedList = _lgTask.GetDataNamesByTypeAsSortedList("menudata", SearchController: false, SearchStation: true, PresentDataMenuDataName);
 			m_Category.Items.Clear();
 			if (PresentCategory == string.Empty)
 			{

@@ -8,11 +8,7 @@ using System.Windows.Forms;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ABB.Robotics.RobotStudio.Environment;
-using ABB.Robotics.Controllers.ConfigurationDomain;
-using ABB.Robotics.Controllers.ProcessDomain;
 using ABB.Robotics.Controllers;
-using Microsoft.WindowsAPICodePack.Dialogs.Controls;
-using RobotStudio.Services.Kinematics;
 using ABB.Robotics.RobotStudio;
 
 

@@ -29,6 +29,9 @@ namespace ProcessPac.TreeViewUserControls
                 this.InstructionType = InstructionType;
 
             }
+            public ComboBoxTagInfo(int Index, int LastSelectedIndex) : this(Index, LastSelectedIndex, 0)
+            {
+            }
             public int Index;
             public int LastSelectedIndex;
             public bool ListFilled;

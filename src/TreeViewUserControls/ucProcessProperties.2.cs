@@ -8,16 +8,12 @@ using ABB.Robotics.RobotStudio.Stations.Forms;
 using ABB.Robotics.RobotStudio;
 using ProcessPac.Common;
 using ProcessPac.InstTemplates;
-using ProcessPac.ppTemplates;
 using ProcessPac.Properties;
 using System.Xml.Serialization;
 using System.IO;
 using System.Linq;
 using ProcessPac.PathViews;
-using ProcessPac.ppDataModels;
-using ProcessPac.Paths;
 using ProcessPac.ppSupport;
-using RWS;
 
 namespace ProcessPac.TreeViewUserControls
 {

@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using ABB.Robotics.RobotStudio;
-using ABB.Robotics.RobotStudio.Quantity;
+using static ABB.Robotics.RobotStudio.Quantity;
 using ABB.Robotics.RobotStudio.Stations;
 using ProcessPac.GenericData;
 using ProcessPac.InstTemplates;
@@ -12,7 +12,6 @@ using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
 using ProcessPac.ppSupport;
 using ProcessPac.Properties;
-using RobotStudio.Services.RobApi.RapidData;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 
 namespace ProcessPac.TreeViewUserControls

@@ -1,11 +1,7 @@
-using Microsoft.WindowsAPICodePack.Dialogs;
-using Microsoft.WindowsAPICodePack.Shell;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using ProcessPac.InstTemplates;
 using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
 using ProcessPac.ppSupport;
-using ProcessPac.Tools;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,7 +16,6 @@ using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
-using IPathObjectUpdate = ProcessPac.IPathObjectUpdate;
 
 namespace ProcessPac.TreeViewUserControls
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
-using ProcessPac.Addin;
 using ProcessPac.GenericData;
 using ProcessPac.InstTemplates;
 using ProcessPac.ObjectLogic;

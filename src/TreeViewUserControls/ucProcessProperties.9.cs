@@ -2,16 +2,9 @@ using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
-using Microsoft.WindowsAPICodePack.Dialogs;
-using ProcessPac.Authorization;
-using ProcessPac.LicenseManagement;
 using ProcessPac.PathViews;
 using ProcessPac.ppSupport;
 using ProcessPac.Properties;
-using ProcessPac.Script_Generator;
-using ProcessPac.Teach_Instructions;
-using ProcessPac.ViewModels;
-using RsHelpClass.CustomSaveDialog;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -23,9 +16,6 @@ using ComboBox = System.Windows.Forms.ComboBox;
 using MessageBox = System.Windows.Forms.MessageBox;
 using Rectangle = System.Drawing.Rectangle;
 using Color = System.Drawing.Color;
-using static ProcessPac.Helpers.ItemHelpers;
-using static ProcessPac.ProcessAppAddin;
-using ProcessPac.Engineering_Config;
 using System.Runtime.CompilerServices;
 
 namespace ProcessPac.TreeViewUserControls

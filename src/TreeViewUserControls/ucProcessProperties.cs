@@ -1,6 +1,5 @@
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
-using ABB.Robotics.RobotStudio.ProjectObjects;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac.GenericData;
@@ -9,8 +8,6 @@ using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
 using ProcessPac.ppSupport;
 using ProcessPac.Properties;
-using ProcessPac.RibbonCommands;
-using RobApi;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -18,6 +15,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using View = ABB.Robotics.RobotStudio.Environment.View;
+using Process = ProcessPac.InstTemplates.Process;
 
 namespace ProcessPac.TreeViewUserControls
 {
@@ -60,7 +58,6 @@ namespace ProcessPac.TreeViewUserControls
         private KeyValuePair<string, string> _changedProcessDataValue;
         private bool _isApproachData;
         private bool _isDepartData;
-        public static ucProcessProperties Instance;
 
         private IContainer components;
         private TableLayoutPanel tableLayoutPanel_ProcessDefenition;

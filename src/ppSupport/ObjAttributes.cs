@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
 
 namespace ProcessPac.ppSupport
@@ -150,6 +151,42 @@ namespace ProcessPac.ppSupport
             }
 
             return Object.Attributes.ReadString(Key);
+        }
+
+        // Read: ReadInt, ReadString and ReadBool with the value to give when the key is missing
+        public static int ReadInt(ProjectObject Object, string Key, int DefaultValue)
+        {
+            if (Object == null || Object.Attributes.ContainsAttribute(Key) == false)
+            {
+                return DefaultValue;
+            }
+
+            return Object.Attributes.ReadInt(Key);
+        }
+
+        public static string ReadString(ProjectObject Object, string Key, string DefaultValue)
+        {
+            if (Object == null || Object.Attributes.ContainsAttribute(Key) == false)
+            {
+                return DefaultValue;
+            }
+
+            return Object.Attributes.ReadString(Key);
+        }
+
+        public static bool ReadBool(ProjectObject Object, string Key)
+        {
+            return ReadBool(Object, Key, false);
+        }
+
+        public static bool ReadBool(ProjectObject Object, string Key, bool DefaultValue)
+        {
+            if (Object == null || Object.Attributes.ContainsAttribute(Key) == false)
+            {
+                return DefaultValue;
+            }
+
+            return Object.Attributes.ReadBool(Key);
         }
 
         // read: ReadOfDataTypeAsString   

@@ -15,7 +15,6 @@ using ProcessPac.PathLists;
 using ProcessPac.PathViews;
 using ProcessPac.ppSupport;
 using ProcessPac.RobotConfigurationTools;
-using ProcessPac.TreeViewHelpers;
 using ProcessPac.TreeViewNodeData;
 
 namespace ProcessPac.ppUserControls
