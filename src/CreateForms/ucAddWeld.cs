@@ -13,6 +13,7 @@ using ProcessPac.ppUserControls;
 using ProcessPac.RobotConfigurationTools;
 using ProcessPac.TreeViewNodeData;
 using ABB.Robotics.Math;
+using PathGeneration;
 namespace ProcessPac.CreateForms
 {
     /// <summary>

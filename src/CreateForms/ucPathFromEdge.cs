@@ -14,6 +14,7 @@ using ProcessPac.PathViews;
 using ProcessPac.ppSupport;
 
 using ProcessPac.ppUserControls;
+using PathGeneration;
 
 namespace ProcessPac.CreateForms
 {

@@ -628,7 +628,7 @@ namespace ProcessPac.PathViews
                             // Redraw and pause so the jumped-to pose is visible before the search
                             // continues.
                             System.Threading.Thread.Sleep(500);
-                            int configSetting = item.LgTarget.ConfigSetting;
+                            var configSetting = item.LgTarget.ConfigSetting;
                             if (isDebugging == true)
                             {
                                 string str = "Debugging...InitAngles: (";
@@ -959,7 +959,7 @@ namespace ProcessPac.PathViews
                                     item.ShowProgPointer = true;
 
                                     int item_Index = item.Index;
-                                    int configSetting = item.LgTarget.ConfigSetting;
+                                    var configSetting = item.LgTarget.ConfigSetting;
                                     GraphicControl.UpdateAll();
                                     System.Windows.Forms.Application.DoEvents();
                                     System.Threading.Thread.Sleep(10);
