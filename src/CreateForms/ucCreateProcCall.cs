@@ -326,7 +326,7 @@ namespace ProcessPac.CreateForms
       station.ActiveTask.ActivePathProcedure = activePathItem.PathProcedure;
 
       RsInstruction insertBefore = null;
-      if( activePathItem.ItemType == (int)ItemListView.e_PathItem.Position )
+      if( activePathItem.ItemType == PathItem.PathItemType.ItemTypePathDevider )
       {
         if( station.ActiveTask.ActivePathProcedure.Instructions.Count > 0 )
         {

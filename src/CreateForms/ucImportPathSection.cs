@@ -1794,7 +1794,7 @@ namespace ProcessPac.CreateForms
       //From ProcessSection
       String LApplicationTemplate = null;
       String LActiveProcessName = _PathFile.XmlRapidDescription.ProcessSectionDescription.PpProcessName;
-      String[] LNameArray = LgTask.GetNamesForAllPpApplicationTemplates();
+      String[] LNameArray = (String[])LgTask.GetNamesForAllPpApplicationTemplates().ToArray(typeof(String));
       for (int I = 0; I < LNameArray.Length; I++)
       {
         if (LNameArray[I] == LActiveProcessName)

@@ -138,7 +138,7 @@ namespace ProcessPac.ObjectLogic
             {
                 try
                 {
-                    RsProcessTemplate rsProcessTemplate = MoveInstruction.GetProcessTemplate().GetTemplate(MotionType.Joint);
+                    RsInstructionTemplate rsProcessTemplate = MoveInstruction.GetProcessTemplate().GetTemplate(MotionType.Joint);
                     if (rsProcessTemplate != null)
                         return true;
                     else
@@ -157,7 +157,7 @@ namespace ProcessPac.ObjectLogic
             {
                 try
                 {
-                    RsProcessTemplate rsProcessTemplate = MoveInstruction.GetProcessTemplate().GetTemplate(MotionType.Linear);
+                    RsInstructionTemplate rsProcessTemplate = MoveInstruction.GetProcessTemplate().GetTemplate(MotionType.Linear);
                     if (rsProcessTemplate != null)
                         return true;
                     else
@@ -176,7 +176,7 @@ namespace ProcessPac.ObjectLogic
             {
                 try
                 {
-                    RsProcessTemplate rsProcessTemplate = MoveInstruction.GetProcessTemplate().GetTemplate(MotionType.Circular);
+                    RsInstructionTemplate rsProcessTemplate = MoveInstruction.GetProcessTemplate().GetTemplate(MotionType.Circular);
                     if (rsProcessTemplate != null)
                         return true;
                     else

@@ -32,6 +32,11 @@ namespace ProcessPac.TreeViewUserControls
             public ComboBoxTagInfo(int Index, int LastSelectedIndex) : this(Index, LastSelectedIndex, 0)
             {
             }
+            public ComboBoxTagInfo(string Name, int Index, int LastSelectedIndex) : this(Index, LastSelectedIndex, 0)
+            {
+                this.Name = Name;
+            }
+            public string Name;
             public int Index;
             public int LastSelectedIndex;
             public bool ListFilled;
