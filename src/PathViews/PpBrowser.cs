@@ -379,11 +379,11 @@ namespace ProcessPac.PathViews
                 lgTask.ImportAllProcessPacProcessFromDir(System.IO.Path.Combine(lgController.GetBaseDirectory(), "INTERNAL\\RS\\ProcessTemplates"));
 
                 tv.ImageList = ilNodes;
-                if (RsTaskInfo.MechanismType == MechanismType.Robot)
+                if (RsTaskInfo.MechanismType == MechanismType.SerialKinematic)
                 {
                     pvAddRobotNode(tv, RsControllerInfo.ControllerIndex, RsTaskInfo.TaskIndex, RsTaskInfo.PathViewIndex);
                 }
-                else if (RsTaskInfo.MechanismType == MechanismType.ExternalAxes)
+                else if (RsTaskInfo.MechanismType == MechanismType.Mechanical)
                 {
                     pvAddExAxesNode(tv, RsControllerInfo.ControllerIndex, RsTaskInfo.TaskIndex, RsTaskInfo.PathViewIndex);
                 }

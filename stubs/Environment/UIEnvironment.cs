@@ -37,7 +37,13 @@ namespace ABB.Robotics.RobotStudio.Environment
             RibbonTabs.Add(new RibbonTab("Modify", "Modify"));
             s_activeTab = RibbonTabs[0];
             Windows.AddDocked(new ToolWindow("ObjectBrowser", new TreeView(), "Layout"), DockStyle.Left);
-            Windows.AddDocked(new ToolWindow("Output", new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both }, "Output"), DockStyle.Bottom);
+            TextBox output = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both };
+            Windows.AddDocked(new ToolWindow("Output", output, "Output"), DockStyle.Bottom);
+            Logger.Output = line =>
+            {
+                if (output.IsHandleCreated && output.InvokeRequired) output.BeginInvoke((Action)(() => output.AppendText(line + "\r\n")));
+                else if (!output.InvokeRequired) output.AppendText(line + "\r\n");
+            };
             Windows.Add(new DocumentWindow("GraphicView", new GraphicControl(), "View1"));
         }
 

@@ -47,7 +47,11 @@ namespace ABB.Robotics.RobotStudio
                 Console.Out.WriteLine("[{0}] {1}: {2}", message.Severity, caption, message.Text);
                 Console.Out.Flush();
             }
+            Output?.Invoke("[" + message.Severity + "] " + caption + ": " + message.Text);
         }
+
+        /// <summary>Where the host's window shows the messages (set once its Output window exists).</summary>
+        internal static Action<string> Output;
     }
 
     /// <summary>The host's options, by group and key. Unknown keys read as null.</summary>

@@ -1,0 +1,109 @@
+// The one helper that begins behind the licence check: it builds a small station and does what
+// MainClass.OnActivate does once pvLicenseValid has passed, through the add-in's own classes and in
+// the same order. OnActivate itself is never passed: the licence stand-in refuses it.
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ABB.Robotics.Math;
+using ABB.Robotics.RobotStudio;
+using ABB.Robotics.RobotStudio.Environment;
+using ABB.Robotics.RobotStudio.Stations;
+using ProcessPac;
+using ProcessPac.CAPI;
+using ProcessPac.PathViews;
+using ProcessPac.ppSupport;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ProcessPac.Tests
+{
+    internal sealed class AddInSession : IDisposable
+    {
+        public readonly Station Station;
+        public readonly RsIrc5Controller Controller;
+        public readonly RsTask Task;
+        public readonly RsToolData Tool;
+        public readonly RsWorkObject WorkObject;
+        public readonly Part Plate;
+        public readonly MainClass AddIn;
+        public readonly PpBrowser Browser;
+
+        public AddInSession()
+        {
+            Station = new Station { Name = "Cell" };
+            Controller = new RsIrc5Controller("IRC5_" + Guid.NewGuid().ToString("N").Substring(0, 6)) { SystemState = SystemState.Started };
+            Station.Irc5Controllers.Add(Controller);
+            Task = new RsTask("T_ROB1") { Mechanism = new Mechanism("IRB_1", MechanismType.Robot) };
+            Controller.Tasks.Add(Task);
+            Station.GraphicComponents.Add(Task.Mechanism);
+            Tool = new RsToolData { Name = "tWeldGun", ModuleName = "CalibData" };
+            Tool.Frame.Translation = new Vector3(0, 0, 0.4);
+            Task.DataDeclarations.Add(Tool);
+            Task.ActiveTool = Tool;
+            WorkObject = new RsWorkObject { Name = "wobjPlate", ModuleName = "CalibData" };
+            WorkObject.UserFrame.Translation = new Vector3(0.6, 0, 0.2);
+            Task.DataDeclarations.Add(WorkObject);
+            Task.ActiveWorkObject = WorkObject;
+            Plate = new Part { Name = "Plate" };
+            Plate.Bodies.Add(Body.CreateBox(new Vector3(0.6, -0.2, 0.2), new Vector3(0.4, 0.4, 0.01)));
+            Station.GraphicComponents.Add(Plate);
+            Project.ActiveProject = Station;
+
+            AddIn = new MainClass();
+            AddIn.OnLoad();
+            string reason;
+            Assert.True(AddIn.CanActivate(out reason), reason);
+
+            // OnActivate after the licence check.
+            Assert.True(Call<bool>("pvAddProcessPacRibbon") && Call<bool>("pvAddProcessPacTabWindows"));
+            MainClass.AppSettings = new AppSettings();
+            Call<object>("AddUIEnvironmentUpdateEvent");
+            MainClass.AppSettings.LoadAppSettings();
+            MainClass.myVc = new VC();
+            if (MainClass.myVc.RsVirtControllers.List.Count == 0)
+            {
+                MainClass.myVc.InitScanner();
+            }
+            Assert.True(MainClass.myVc.UpdateControllerInfo());
+            MainClass.myVc.LoadDefaultModulesInVc();
+            Browser = new PpBrowser();
+            UIManager.Browser = Browser;
+            Browser.Name = MainClass.cTopMenuArcWeldAppName;
+            MainClass.m_BrowserToolWindow.Control = Browser;
+            MainClass.m_BrowserToolWindow.VisibleLocked = false;
+            MainClass.m_BrowserToolWindow.Visible = true;
+            Browser.FormIsActive = true;
+            UIEnvironment.ActiveRibbonTab = MainClass.RibbonTab;
+        }
+
+        /// <summary>The browser tree of the first controller's tab.</summary>
+        public TreeView Tree
+        {
+            get { return Browser.m_ActiveProcTree; }
+        }
+
+        /// <summary>Clicks a ribbon button as the user does in the host's window.</summary>
+        public bool Click(string id)
+        {
+            CommandBarButton button = MainClass.RibbonTab.Groups.Cast<RibbonGroup>()
+                .SelectMany(g => g.Controls.Cast<CommandBarControl>())
+                .SelectMany(c => c is CommandBarGalleryPopup gp ? gp.GalleryControls.Cast<CommandBarControl>() : c is CommandBarPopup p ? p.Controls.Cast<CommandBarControl>() : new[] { c })
+                .OfType<CommandBarButton>().First(b => b.Id == id);
+            return button.PerformClick();
+        }
+
+        private static T Call<T>(string name)
+        {
+            MethodInfo m = typeof(MainClass).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static);
+            return (T)m.Invoke(null, null);
+        }
+
+        public void Dispose()
+        {
+            AddIn.OnDeactivate();
+            Project.ActiveProject = null;
+        }
+    }
+}
