@@ -94,6 +94,33 @@ namespace ProcessPac.Tests
             return button.PerformClick();
         }
 
+        /// <summary>
+        /// Answers the next modal window that opens (a FrmBase page, a message box, a file dialog)
+        /// as a user does: <paramref name="answer"/> gets the window and may fill it in and close it;
+        /// when it leaves the window open, the window is closed with <paramref name="result"/>.
+        /// </summary>
+        public static void WhenDialogOpens(Action<Form> answer, DialogResult result = DialogResult.OK)
+        {
+            Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !before.Contains(f));
+                if (dialog == null)
+                {
+                    return;
+                }
+                timer.Stop();
+                timer.Dispose();
+                answer?.Invoke(dialog);
+                if (!dialog.IsDisposed && dialog.Visible)
+                {
+                    dialog.DialogResult = result;
+                }
+            };
+            timer.Start();
+        }
+
         private static T Call<T>(string name)
         {
             MethodInfo m = typeof(MainClass).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static);
