@@ -301,6 +301,10 @@ namespace ProcessPac.ObjectLogic
 
         public void SelectPath(bool Select)
         {
+            if (Select)
+                Selection.SelectedObjects.Add(Path);
+            else
+                Selection.SelectedObjects.Remove(Path);
         }
         #endregion
 

@@ -300,6 +300,11 @@ namespace ABB.Robotics.RobotStudio
             _items.Clear();
         }
 
+        public void Remove(ProjectObject item)
+        {
+            _items.Remove(item);
+        }
+
         public IEnumerator<ProjectObject> GetEnumerator()
         {
             return _items.GetEnumerator();
