@@ -117,11 +117,12 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
-        public void DroppingAPathOnTheServiceGroupMakesItAServicePath()
+        public void DroppingAPathOnTheServiceGroupMakesItAServicePathAndOnAPartAPathOfThatPart()
         {
             using (AddInSession s = new AddInSession())
             {
                 CreatePartWithTwoPaths(s);
+                string partModule = Proc(s, "Part_1_Pth_1").ModuleName;
 
                 Assert.Equal(DragDropEffects.Move, Drag(s, Node(s, "Part_1_Pth_1"), Group(s, eNodeType.ServiceCycles)));
 
@@ -130,6 +131,16 @@ namespace ProcessPac.Tests
                 Assert.Equal(eNodeType.ServiceCycle, moved.NodeType);
                 Assert.Equal(eNodeType.ServiceCycle, moved.LgPath.PathType);
                 Assert.Equal(new[] { "Part_1_Pth_1" }, Children(Group(s, eNodeType.ServiceCycles)));
+                Assert.NotEqual(partModule, Proc(s, "Part_1_Pth_1").ModuleName);
+                new LgTask(s.Task).GoHomePathName = "Part_1_Pth_1";   // only a service path can take the robot home
+
+                Assert.Equal(DragDropEffects.Move, Drag(s, Node(s, "Part_1_Pth_1"), Node(s, "Part_1")));
+
+                Assert.Equal(new[] { "Part_1_Pth_1", "Part_1_Pth_2" }, SavedPaths(s));
+                Assert.Equal(eNodeType.ProcessPath, ((NodePath)Node(s, "Part_1_Pth_1").Tag).LgPath.PathType);
+                Assert.Equal(partModule, Proc(s, "Part_1_Pth_1").ModuleName);
+                Assert.Empty(Children(Group(s, eNodeType.ServiceCycles)));
+                Assert.Empty(new LgTask(s.Task).GoHomePathName);
             }
         }
 
