@@ -51,6 +51,8 @@ namespace ProcessPac.Tests
             Station.GraphicComponents.Add(Plate);
             Project.ActiveProject = Station;
 
+            // A new host process: the add-in's controller list is made by CanActivate.
+            MainClass.myVc = null;
             AddIn = new MainClass();
             AddIn.OnLoad();
             string reason;
@@ -61,7 +63,6 @@ namespace ProcessPac.Tests
             MainClass.AppSettings = new AppSettings();
             Call<object>("AddUIEnvironmentUpdateEvent");
             MainClass.AppSettings.LoadAppSettings();
-            MainClass.myVc = new VC();
             if (MainClass.myVc.RsVirtControllers.List.Count == 0)
             {
                 MainClass.myVc.InitScanner();
