@@ -1,0 +1,245 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using ABB.Robotics.Math;
+using ABB.Robotics.RobotStudio.Environment;
+using ABB.Robotics.RobotStudio.Stations;
+using ProcessPac.InstTemplates;
+using ProcessPac.ObjectLogic;
+using ProcessPac.PathLists;
+using ProcessPac.PathViews;
+using ProcessPac.ppUserControls;
+using ProcessPac.RobotConfigurationTools;
+using Xunit;
+
+namespace ProcessPac.Tests
+{
+    /// <summary>
+    /// Group L: jobs 48-59, the path view's modify commands on an open path. Each test builds a part
+    /// with the ribbon, fills its path with the add-in's own creation code, opens it from the
+    /// browser, selects items and picks commands as the user does, and checks the station.
+    /// </summary>
+    public class PathViewModifyTests
+    {
+        [Fact]
+        public void EditInstructionWritesTheChangedArgument()
+        {
+            using (OpenPath p = new OpenPath(3))
+            {
+                p.Click(2);
+                p.Toolbar("PathView_Edit", "PathView_Edit_Instruction");
+                ProcessPac.EditForms.ucEditInst page = p.Page<ProcessPac.EditForms.ucEditInst>();
+                int zone = Array.FindIndex(page.InstructionArgumentDatas, a => a.ParameterName == "Zone");
+                ComboBox box = page.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<ComboBox>()).Single(c => (int)c.Tag == zone);
+                box.Text = "fine";
+                page.m_Apply_Click(null, EventArgs.Empty);
+
+                Assert.Equal("fine", p.Path.Instructions[1].InstructionArguments["Zone"].Value);
+                Assert.Equal("z10", p.Path.Instructions[0].InstructionArguments["Zone"].Value);
+            }
+        }
+
+        #region Open path
+        /// <summary>
+        /// A session with a weld process in its task, a part made with the ribbon whose first path
+        /// holds <c>airMoves</c> air moves (0.1 m apart along the work object's x, 50 mm above it,
+        /// tool pointing down), opened in the path view from the browser.
+        /// </summary>
+        private sealed class OpenPath : IDisposable
+        {
+            public readonly AddInSession S;
+            public readonly RsPathProcedure Path;
+            public readonly Process Weld;
+
+            public OpenPath(int airMoves)
+            {
+                S = new AddInSession();
+                ImportWeldProcess(S.Task);
+                Weld = new Process(S.Task, "Weld");
+                Assert.True(S.Click("Ribbon_Create_Part"));
+                TreeNode pathNode = S.Tree.SelectedNode.Nodes[0];
+                Path = S.Task.PathProcedures[pathNode.Text];
+                S.Station.ActiveTask.ActivePathProcedure = Path;
+                RsInstruction last = null;
+                int n = 0;
+                for (int i = 0; i < airMoves; i++)
+                    last = LgPathHelper.CreateWeldInstruction(1, Weld, last, S.WorkObject.UserFrame.GlobalMatrix, new Vector3(0.1 * i, 0, 0.05),
+                        new Vector3(Math.PI, 0, 0), (int)MotionType.Linear, false, false, ref n, "", new Vector3(0, 0, 0), new RobotConfiguration());
+                MenuItem open = FromMenu(S.Browser, () => RightClick(S.Tree, pathNode), m => m.Text == Text("BROWSER_POPUPMENU_OPEN_PATH"));
+                open.PerformClick();
+                Assert.Equal(airMoves + 1, List.pnItemList.Controls.Count);
+            }
+
+            public ucPathView View
+            {
+                get { return UIManager.PathView; }
+            }
+
+            public ItemListView List
+            {
+                get { return View.ActiveView; }
+            }
+
+            public PathItem Item(int index)
+            {
+                return (PathItem)List.pnItemList.Controls[index];
+            }
+
+            public RsTarget Target(int index)
+            {
+                return Item(index).LgTarget.Target;
+            }
+
+            /// <summary>A left click on the item.</summary>
+            public void Click(int index)
+            {
+                if (!Item(index).IsActive)
+                    Raise(index, ItemListView.e_ItemClickAction.ActivateItemList);
+                Raise(index, ItemListView.e_ItemClickAction.Click);
+            }
+
+            /// <summary>A shift click: the range from the active item to this one.</summary>
+            public void ShiftClick(int index)
+            {
+                Raise(index, ItemListView.e_ItemClickAction.MarkRange);
+            }
+
+            /// <summary>A right click on the item, then the pick of the menu item with this id.</summary>
+            public void Menu(int index, string id)
+            {
+                MenuItem item = FromMenu(View, () =>
+                {
+                    if (!Item(index).Selected && !Item(index).Marked)
+                        Raise(index, ItemListView.e_ItemClickAction.Click);
+                    Raise(index, ItemListView.e_ItemClickAction.ShowMenu);
+                }, m => m.Name == id || m.Text == id);
+                item.PerformClick();
+            }
+
+            /// <summary>Clicks a button of the path view's tool bar (in a popup when given).</summary>
+            public bool Toolbar(string popup, string id)
+            {
+                ToolBarControl bar = View.Controls.OfType<ToolBarControl>().Single();
+                CommandBarControl c = bar.CommandBar.Controls[popup];
+                if (id != null)
+                    c = ((CommandBarPopup)c).Controls[id];
+                return ((CommandBarButton)c).PerformClick();
+            }
+
+            /// <summary>The page of this type the path view shows in a tool window.</summary>
+            public T Page<T>() where T : UCBase
+            {
+                return UIEnvironment.Windows.OfType<ToolWindow>().Where(w => w.Visible && w.Control != null)
+                    .SelectMany(w => w.Control.Controls.OfType<T>()).Single(uc => uc.UserControlVisibleFlag);
+            }
+
+            /// <summary>
+            /// What a path item reports to its list when the user clicks it (PathItem.OnMouseClick
+            /// reads the real modifier keys, so a test raises the report itself).
+            /// </summary>
+            private void Raise(int index, ItemListView.e_ItemClickAction action)
+            {
+                PathItem item = Item(index);
+                Delegate handler = (Delegate)typeof(PathItem).GetField("ItemClick", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(item);
+                handler.DynamicInvoke(item, new PathItemEventData(index, item.ItemType, (int)action, new System.Drawing.Point(5, 5)));
+            }
+
+            public void Dispose()
+            {
+                S.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Opens a context menu through <paramref name="open"/> (which stays in the menu's loop while
+        /// it is up, as for a user), takes the item the user picks and closes the menu.
+        /// </summary>
+        private static MenuItem FromMenu(Control owner, Action open, Func<MenuItem, bool> pick)
+        {
+            ContextMenu menu = (ContextMenu)owner.GetType().GetField("m_Menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            MenuItem found = null;
+            int tries = 0;
+            Action look = null;
+            look = () =>
+            {
+                found = Flatten(menu.MenuItems).FirstOrDefault(pick);
+                if (found == null && ++tries < 50)
+                    owner.BeginInvoke(look);
+                else
+                    Application.ExitThread();
+            };
+            IntPtr handle = owner.Handle;
+            owner.BeginInvoke(look);
+            open();
+            Application.DoEvents();
+            Assert.NotNull(found);
+            return found;
+        }
+
+        private static IEnumerable<MenuItem> Flatten(Menu.MenuItemCollection items)
+        {
+            foreach (MenuItem m in items)
+            {
+                yield return m;
+                foreach (MenuItem c in Flatten(m.MenuItems))
+                    yield return c;
+            }
+        }
+
+        /// <summary>A right click on a browser node as WinForms delivers it: mouse down, then up.</summary>
+        private static void RightClick(TreeView tree, TreeNode node)
+        {
+            IntPtr handle = tree.Handle;
+            node.EnsureVisible();
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Right, 1, node.Bounds.X + 2, node.Bounds.Y + node.Bounds.Height / 2, 0);
+            foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { e });
+        }
+
+        private static string Text(string id)
+        {
+            return new System.Resources.ResourceManager("ProcessPac.Properties.Resources", typeof(MainClass).Assembly).GetString(id);
+        }
+
+        private const string cParams = "<Group optional='true'><Parameter name='Conc' dataType='switch'/></Group>" +
+            "<Group><Parameter name='ToPoint' dataType='robtarget' pointType='ToPoint'/></Group>" +
+            "<Group><Parameter name='Speed' dataType='speeddata'/></Group>" +
+            "<Group><Parameter name='Zone' dataType='zonedata'/></Group>" +
+            "<Group><Parameter name='Tool' dataType='tooldata' accessMode='Persistent'/></Group>" +
+            "<Group optional='true'><Parameter name='WObj' dataType='wobjdata' accessMode='Persistent'/></Group>";
+        private const string cArgs = "<Argument name='Speed' value='v1000'/><Argument name='Zone' value='z10'/><Argument name='Tool' value='tool0'/>" +
+            "<Argument name='WObj' value='wobj0' enabled='true'/>";
+
+        /// <summary>
+        /// A station with a weld process installed: definitions Weld_0 (air) to Weld_5 (depart), the
+        /// process ones with the instructions ArcL and ArcC.
+        /// </summary>
+        private static void ImportWeldProcess(RsTask task)
+        {
+            string xml = "<ProcessDefinitions>" +
+                "<MoveInstructionDescription name='ArcL' motionType='Linear'><InstructionParameterGroups>" + cParams + "</InstructionParameterGroups></MoveInstructionDescription>" +
+                "<MoveInstructionDescription name='ArcC' motionType='Circular'><InstructionParameterGroups>" +
+                cParams.Replace("<Group><Parameter name='ToPoint'", "<Group><Parameter name='CirPoint' dataType='robtarget' pointType='CirPoint'/></Group><Group><Parameter name='ToPoint'") +
+                "</InstructionParameterGroups></MoveInstructionDescription>";
+            string[] templates = { "_Air", "_Approach", "_ProcStart", "_ProcVia", "_ProcEnd", "_Depart" };
+            for (int i = 0; i < 6; i++)
+            {
+                bool process = i >= 2 && i <= 4;
+                string linear = process ? "ArcL" : "MoveL";
+                xml += "<ProcessDefinition name='Weld_" + i + "' linear='" + linear + "' joint='MoveJ'" + (process ? " circular='ArcC'" : "") + ">" +
+                    "<ProcessTemplate name='" + templates[i] + "' activeMotionType='" + (i == 0 ? "Joint" : "Linear") + "'>" +
+                    "<InstructionTemplate motionType='Linear' name='" + linear + "'>" + cArgs + "</InstructionTemplate>" +
+                    "<InstructionTemplate motionType='Joint' name='MoveJ'>" + cArgs + "</InstructionTemplate>" +
+                    (process ? "<InstructionTemplate motionType='Circular' name='ArcC'>" + cArgs + "</InstructionTemplate>" : "") +
+                    "</ProcessTemplate></ProcessDefinition>";
+            }
+            xml += "</ProcessDefinitions>";
+            using (XmlReader reader = XmlReader.Create(new System.IO.StringReader(xml)))
+                task.ImportProcessDefinitions(reader);
+        }
+        #endregion
+    }
+}
