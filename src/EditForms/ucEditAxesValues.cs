@@ -152,7 +152,7 @@ namespace ProcessPac.EditForms
             {
                 double[] values = _RobotMech.GetJointValues();
                 for (int i = 0; i < cAxesCount && i < values.Length; i++)
-                    m_RobotAxes[i].Value = Quantity.Angle.ActiveMeasuringUnit.ConvertFromSI(values[i]);
+                    m_RobotAxes[i].Value = pvRobotQuantity(i).ActiveMeasuringUnit.ConvertFromSI(values[i]);
             }
             for (int i = 0; i < cAxesCount; i++)
             {
@@ -205,10 +205,11 @@ namespace ProcessPac.EditForms
                     _RobotMech.GetStaticJointLimits(out min, out max);
                     for (int i = 0; i < cAxesCount && i < min.Length; i++)
                     {
-                        m_RobotAxes[i].MinValue = Quantity.Angle.ActiveMeasuringUnit.ConvertFromSI(min[i]);
-                        m_RobotAxes[i].MaxValue = Quantity.Angle.ActiveMeasuringUnit.ConvertFromSI(max[i]);
-                        m_RobotAxes[i].Value = Quantity.Angle.ActiveMeasuringUnit.ConvertFromSI(robotValues[i]);
-                        m_RobotAxes[i].LabelText = (i + 1).ToString() + " (" + Quantity.Angle.ActiveMeasuringUnit.DisplayName + ")";
+                        MeasuringUnit unit = pvRobotQuantity(i).ActiveMeasuringUnit;
+                        m_RobotAxes[i].MinValue = unit.ConvertFromSI(min[i]);
+                        m_RobotAxes[i].MaxValue = unit.ConvertFromSI(max[i]);
+                        m_RobotAxes[i].Value = unit.ConvertFromSI(robotValues[i]);
+                        m_RobotAxes[i].LabelText = (i + 1).ToString() + " (" + unit.DisplayName + ")";
                         m_RobotAxes[i].Visible = true;
                         m_ToolTip.SetToolTip(m_RobotAxes[i], mu.Name + ": " + (i + 1).ToString() + " : " + _RobotMech.Name);
                     }
@@ -255,8 +256,17 @@ namespace ProcessPac.EditForms
         {
             double[] values = new double[cAxesCount];
             for (int i = 0; i < cAxesCount; i++)
-                values[i] = Quantity.Angle.ActiveMeasuringUnit.ConvertToSI(m_RobotAxes[i].Value);
+                values[i] = pvRobotQuantity(i).ActiveMeasuringUnit.ConvertToSI(m_RobotAxes[i].Value);
             return values;
+        }
+
+        /// <summary>
+        /// A prismatic robot joint (e.g. a gantry's) is a length, any other an angle.
+        /// </summary>
+        private Quantity pvRobotQuantity(int Axis)
+        {
+            JointType[] types = _RobotMech.GetJointTypes();
+            return Axis < types.Length && types[Axis] == JointType.Prismatic ? Quantity.Length : Quantity.Angle;
         }
 
         private static Quantity pvQuantity(ExtAxesMapping Map)

@@ -5,8 +5,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using ABB.Robotics.Math;
+using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
+using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac.InstTemplates;
 using ProcessPac.ObjectLogic;
 using ProcessPac.PathLists;
@@ -42,6 +44,88 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void EditTargetMovesTheTargetByTheTypedOffset()
+        {
+            using (OpenPath p = new OpenPath(3))
+            {
+                p.Click(2);
+                Vector3 before = p.Target(2).Transform.GlobalMatrix.Translation;
+                Vector3 other = p.Target(1).Transform.GlobalMatrix.Translation;
+                p.Toolbar("PathView_Edit", "PathView_Edit_Target");
+                ProcessPac.ModifyUserControls.ucEditTarget page = p.Page<ProcessPac.ModifyUserControls.ucEditTarget>();
+                NumericTextBoxArray offset = Find<PosInput>(page, "m_TargetPosition").Controls.OfType<NumericTextBoxArray>().Single();
+                Matrix4 reference = new LgTargetMath(p.Target(2)).RefMatrix;
+                offset[2].Value += 0.02;
+                page.m_Apply_Click(null, EventArgs.Empty);
+
+                Vector3 moved = p.Target(2).Transform.GlobalMatrix.Translation;
+                AssertNear(before.Add(new Vector3(reference.z).Multiply(0.02)), moved);
+                AssertNear(other, p.Target(1).Transform.GlobalMatrix.Translation);
+            }
+        }
+
+        [Fact]
+        public void EditJointTargetWritesTheTypedAxisValues()
+        {
+            using (OpenPath p = new OpenPath(2, AddJointMove))
+            using (new Units("mm", "deg"))
+            {
+                int index = Enumerable.Range(0, p.List.pnItemList.Controls.Count).Single(i => p.Item(i).HasJointTarget);
+                RsJointTarget target = p.Item(index).JointTarget;
+
+                p.Click(index);
+                p.Toolbar("PathView_Edit", "PathView_Edit_JointTarget");
+                ProcessPac.EditForms.ucEditAxesValues page = p.Page<ProcessPac.EditForms.ucEditAxesValues>();
+                // The stand-in robot's joints 1-3 are prismatic (shown in mm), 4-6 rotational (degrees).
+                Find<NumericTextBox>(page, "m_RobotAxes_0").Value = 250;
+                Find<NumericTextBox>(page, "m_RobotAxes_3").Value = 30;
+                page.m_Apply_Click(null, EventArgs.Empty);
+
+                double[] si = target.GetRobotAxes(true).GetAxisValues();
+                Assert.Equal(0.25, si[0], 9);
+                Assert.Equal(Math.PI / 6, si[3], 9);
+                double[] rapid = target.GetRobotAxes(false).GetAxisValues();
+                Assert.Equal(250, rapid[0], 6);
+                Assert.Equal(30, rapid[3], 6);
+            }
+        }
+
+        /// <summary>Shows lengths and angles in these units (as set in the host's options) while it lives.</summary>
+        private sealed class Units : IDisposable
+        {
+            readonly MeasuringUnit _length = Quantity.Length.ActiveMeasuringUnit, _angle = Quantity.Angle.ActiveMeasuringUnit;
+
+            public Units(string length, string angle)
+            {
+                Quantity.Length.ActiveMeasuringUnit = Quantity.Length.MeasuringUnits.Single(u => u.DisplayName == length);
+                Quantity.Angle.ActiveMeasuringUnit = Quantity.Angle.MeasuringUnits.Single(u => u.DisplayName == angle);
+            }
+
+            public void Dispose()
+            {
+                Quantity.Length.ActiveMeasuringUnit = _length;
+                Quantity.Angle.ActiveMeasuringUnit = _angle;
+            }
+        }
+
+        /// <summary>A MoveAbsJ to a joint target made by the task, at the end of the path.</summary>
+        private static void AddJointMove(OpenPath p)
+        {
+            RsJointTarget target = new LgTask(p.S.Task).CreateJointTarget(new ProcessPac.PathImportExport.PpJointTargetDescription(), 1, null, false);
+            p.Path.Instructions.Add(new RsMoveInstruction(p.S.Task, "MoveAbs", "Default", target.Name));
+        }
+
+        private static T Find<T>(Control page, string name) where T : Control
+        {
+            return (T)page.Controls.Find(name, true).Single();
+        }
+
+        private static void AssertNear(Vector3 expected, Vector3 actual)
+        {
+            Assert.True(expected.AlmostEquals(actual), "expected " + expected + ", got " + actual);
+        }
+
         #region Open path
         /// <summary>
         /// A session with a weld process in its task, a part made with the ribbon whose first path
@@ -54,7 +138,7 @@ namespace ProcessPac.Tests
             public readonly RsPathProcedure Path;
             public readonly Process Weld;
 
-            public OpenPath(int airMoves)
+            public OpenPath(int airMoves, Action<OpenPath> build = null)
             {
                 S = new AddInSession();
                 ImportWeldProcess(S.Task);
@@ -68,9 +152,9 @@ namespace ProcessPac.Tests
                 for (int i = 0; i < airMoves; i++)
                     last = LgPathHelper.CreateWeldInstruction(1, Weld, last, S.WorkObject.UserFrame.GlobalMatrix, new Vector3(0.1 * i, 0, 0.05),
                         new Vector3(Math.PI, 0, 0), (int)MotionType.Linear, false, false, ref n, "", new Vector3(0, 0, 0), new RobotConfiguration());
+                build?.Invoke(this);
                 MenuItem open = FromMenu(S.Browser, () => RightClick(S.Tree, pathNode), m => m.Text == Text("BROWSER_POPUPMENU_OPEN_PATH"));
                 open.PerformClick();
-                Assert.Equal(airMoves + 1, List.pnItemList.Controls.Count);
             }
 
             public ucPathView View
