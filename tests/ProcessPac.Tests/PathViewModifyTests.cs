@@ -91,6 +91,85 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void OffsetMovesTheSelectedTargetsInTheirReference()
+        {
+            using (OpenPath p = new OpenPath(4))
+            using (new Units("mm", "deg"))
+            {
+                Vector3[] before = Enumerable.Range(1, 4).Select(i => p.Target(i).Transform.GlobalMatrix.Translation).ToArray();
+                Matrix4[] references = Enumerable.Range(1, 4).Select(i => new LgTargetMath(p.Target(i)).RefMatrix).ToArray();
+                p.Click(1);
+                p.ShiftClick(3);
+                p.Menu(3, "PathView_Edit_Offset");
+                ProcessPac.EditForms.ucModifyOffset page = p.Page<ProcessPac.EditForms.ucModifyOffset>();
+                NumericTextBoxArray offset = page.Controls.OfType<NumericTextBoxArray>().Single();
+                offset[0].Value = 5;
+                offset[2].Value = 10;
+                page.m_OK_Click(null, EventArgs.Empty);
+
+                for (int i = 0; i < 3; i++)
+                    AssertNear(before[i].Add(references[i].MultiplyVector(new Vector3(0.005, 0, 0.01))), p.Target(i + 1).Transform.GlobalMatrix.Translation);
+                AssertNear(before[3], p.Target(4).Transform.GlobalMatrix.Translation);
+            }
+        }
+
+        [Fact]
+        public void RcsPositionSetsTheCheckedCoordinateOfTheSelectedReferenceFrames()
+        {
+            using (OpenPath p = new OpenPath(3))
+            {
+                Matrix4[] refs = Enumerable.Range(1, 3).Select(i => new LgTargetMath(p.Target(i)).RefMatrix).ToArray();
+                Vector3[] targets = Enumerable.Range(1, 3).Select(i => p.Target(i).Transform.GlobalMatrix.Translation).ToArray();
+                p.Click(1);
+                p.ShiftClick(2);
+                p.Menu(2, "PathView_Edit_RCS_Pos");
+                ProcessPac.ModifyUserControls.ucModifyRcsPos page = p.Page<ProcessPac.ModifyUserControls.ucModifyRcsPos>();
+                TreeView mask = page.Controls.Find("m_tvMaskSel", true).OfType<TreeView>().Single();
+                mask.Nodes[1].Checked = false;
+                mask.Nodes[2].Checked = false;
+                NumericTextBoxArray position = page.Controls.Find("m_numRcsPosition", true).OfType<NumericTextBoxArray>().Single();
+                position[0].Value = 0.9;
+                position[2].Value = 0.5;
+                page.m_OK_Click(null, EventArgs.Empty);
+
+                for (int i = 0; i < 2; i++)
+                {
+                    Vector3 shift = new Vector3(0.9 - refs[i].Translation.x, 0, 0);
+                    AssertNear(refs[i].Translation.Add(shift), new LgTargetMath(p.Target(i + 1)).RefMatrix.Translation);
+                    AssertNear(targets[i].Add(shift), p.Target(i + 1).Transform.GlobalMatrix.Translation);
+                }
+                AssertNear(refs[2].Translation, new LgTargetMath(p.Target(3)).RefMatrix.Translation);
+            }
+        }
+
+        [Fact]
+        public void RcsRotationTurnsTheSelectedReferenceFramesWithTheirTargets()
+        {
+            using (OpenPath p = new OpenPath(3))
+            {
+                Matrix4[] refs = Enumerable.Range(1, 3).Select(i => new LgTargetMath(p.Target(i)).RefMatrix).ToArray();
+                Matrix4[] local = Enumerable.Range(1, 3).Select(i => refs[i - 1].Inverse().Multiply(p.Target(i).Transform.GlobalMatrix)).ToArray();
+                p.Click(2);
+                p.ShiftClick(3);
+                p.Menu(3, "PathView_Edit_RCS_Rot");
+                ProcessPac.ModifyUserControls.ucModifyRcsRot page = p.Page<ProcessPac.ModifyUserControls.ucModifyRcsRot>();
+                Find<CheckBox>(page, "m_ckbModRelative").Checked = true;
+                Find<NumericTextBoxArray>(page, "m_numRotation")[2].Value = Math.PI / 2;
+                page.m_OK_Click(null, EventArgs.Empty);
+
+                for (int i = 1; i < 3; i++)
+                {
+                    Matrix4 turned = new LgTargetMath(p.Target(i + 1)).RefMatrix;
+                    AssertNear(new Vector3(refs[i].y), new Vector3(turned.x));
+                    AssertNear(new Vector3(refs[i].z), new Vector3(turned.z));
+                    AssertNear(refs[i].Translation, turned.Translation);
+                    Assert.True(turned.Multiply(local[i]).AlmostEquals(p.Target(i + 1).Transform.GlobalMatrix));
+                }
+                Assert.True(refs[0].AlmostEquals(new LgTargetMath(p.Target(1)).RefMatrix));
+            }
+        }
+
         /// <summary>Shows lengths and angles in these units (as set in the host's options) while it lives.</summary>
         private sealed class Units : IDisposable
         {
