@@ -69,7 +69,8 @@ namespace ProcessPac.ObjectLogic
                 if (!pvIsZero(AppDepOffset))
                 {
                     RsTarget ApproachTarget = lgTask.CreateTarget(RefFrame, Offset + AppDepOffset, AngleXYS, ConfigSetting, 8);
-                    Before = pvInsert(Path, pvCreateMoveInstruction(Task, Process.Approach, Process.Name, WObjName, ApproachTarget.Name, ToolName), Before);
+                    Before = pvInsert(Path, pvCreateMoveInstruction(Task, Process.Approach, WObjName, ApproachTarget.Name, ToolName), Before);
+                    pvSetStoredProcess(Before, Process.Name);
                     LastIndex++;
                 }
             }
@@ -94,7 +95,8 @@ namespace ProcessPac.ObjectLogic
             if ((InstructionType == 128) && !pvIsZero(AppDepOffset))
             {
                 RsTarget DepartTarget = lgTask.CreateTarget(RefFrame, Offset + AppDepOffset, AngleXYS, ConfigSetting, 16);
-                Before = pvInsert(Path, pvCreateMoveInstruction(Task, Process.Depart, Process.Name, WObjName, DepartTarget.Name, ToolName), Before);
+                Before = pvInsert(Path, pvCreateMoveInstruction(Task, Process.Depart, WObjName, DepartTarget.Name, ToolName), Before);
+                pvSetStoredProcess(Before, Process.Name);
                 LastIndex++;
             }
 
@@ -111,6 +113,7 @@ namespace ProcessPac.ObjectLogic
             RsMoveInstruction Approach = pvCreateAppDepInstruction(Path, ProcessInstruction, ApproachDist, 8);
             if (Approach == null)
                 return;
+            string ProcessName = new LgMoveInstruction(ProcessInstruction).PpProcess().Name;
 
             if (InstructionIndex > 0)
             {
@@ -125,6 +128,7 @@ namespace ProcessPac.ObjectLogic
                 Path.Instructions.Add(ProcessCopy, Approach);
                 Path.Instructions.Remove(ProcessInstruction);
             }
+            pvSetStoredProcess(Approach, ProcessName);
         }
 
         /// <summary>
@@ -139,6 +143,7 @@ namespace ProcessPac.ObjectLogic
                 return;
 
             Path.Instructions.Add(Depart, ProcessInstruction);
+            pvSetStoredProcess(Depart, new LgMoveInstruction(ProcessInstruction).PpProcess().Name);
         }
 
         #endregion
@@ -258,15 +263,22 @@ namespace ProcessPac.ObjectLogic
         /// An approach or depart move with the template's motion type; a circular template moves
         /// linearly, as there is one point only.
         /// </summary>
-        private static RsMoveInstruction pvCreateMoveInstruction(RsTask Task, Definition Definition, string ProcessName, string WObjName, string TargetName, string ToolName)
+        private static RsMoveInstruction pvCreateMoveInstruction(RsTask Task, Definition Definition, string WObjName, string TargetName, string ToolName)
         {
             MotionType AppDepMotionType = Definition.MotionType;
             if (AppDepMotionType == MotionType.Circular)
                 AppDepMotionType = MotionType.Linear;
 
-            RsMoveInstruction Instruction = new RsMoveInstruction(Task, Definition.DefinitionName, Definition.TemplateName, AppDepMotionType, WObjName, TargetName, ToolName);
-            new LgMoveInstruction(Instruction).StoredProcessTemplateName = ProcessName;
-            return Instruction;
+            return new RsMoveInstruction(Task, Definition.DefinitionName, Definition.TemplateName, AppDepMotionType, WObjName, TargetName, ToolName);
+        }
+
+        /// <summary>
+        /// The process name is kept on the instruction's targets, which it finds only once it is in
+        /// a path.
+        /// </summary>
+        private static void pvSetStoredProcess(RsInstruction Instruction, string ProcessName)
+        {
+            new LgMoveInstruction((RsMoveInstruction)Instruction).StoredProcessTemplateName = ProcessName;
         }
 
         private static RsMoveInstruction pvCreateAppDepInstruction(RsPathProcedure Path, RsMoveInstruction ProcessInstruction, double Distance, int InstructionType)
@@ -288,7 +300,7 @@ namespace ProcessPac.ObjectLogic
             if ((Target == null) || (AppDepDefinition == null))
                 return null;
 
-            return pvCreateMoveInstruction(Task, AppDepDefinition, Process.Name, lgProcessInstruction.WObjName, Target.Name, lgProcessInstruction.ToolName);
+            return pvCreateMoveInstruction(Task, AppDepDefinition, lgProcessInstruction.WObjName, Target.Name, lgProcessInstruction.ToolName);
         }
 
         private static RsInstruction pvAddActionInstructions(RsTask Task, RsPathProcedure Path, PpActionInstructions ActionInstructions, RsInstruction Before, string SeamName, ref int LastIndex)

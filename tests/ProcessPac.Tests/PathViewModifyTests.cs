@@ -170,6 +170,52 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void StickOutMovesTheProcessTargetsAlongTheTorch()
+        {
+            using (OpenPath p = new OpenPath(2, AddSeam))
+            {
+                // Items: 1-2 air, 3 approach, 4 start, 5 end, 6 depart.
+                Matrix4 start = p.Target(4).Transform.GlobalMatrix, end = p.Target(5).Transform.GlobalMatrix;
+                Vector3 approach = p.Target(3).Transform.GlobalMatrix.Translation;
+                double nominal = new LgPpTool(p.S.Tool).Properties.NominalStickOut;
+                p.Click(4);
+                p.ShiftClick(5);
+                p.Menu(5, "PathView_Edit_StickOut");
+                ProcessPac.ModifyUserControls.ucModifyStickOut page = p.Page<ProcessPac.ModifyUserControls.ucModifyStickOut>();
+                NumericTextBoxArray stickOut = Find<NumericTextBoxArray>(page, "m_OffsetStickOut");
+                Assert.Equal(nominal, stickOut[0].Value, 9);
+                stickOut[0].Value = nominal + 0.005;
+                page.m_OK_Click(null, EventArgs.Empty);
+
+                foreach (var t in new[] { Tuple.Create(start, 4), Tuple.Create(end, 5) })
+                {
+                    Matrix4 moved = p.Target(t.Item2).Transform.GlobalMatrix;
+                    Vector3 shift = moved.Translation.Subtract(t.Item1.Translation);
+                    Assert.Equal(0.005, shift.Length(), 9);
+                    Assert.Equal(0.005, Math.Abs(shift.Dot(new Vector3(t.Item1.z))), 9);
+                    Assert.Equal(nominal + 0.005, new LgTargetMath(p.Target(t.Item2)).GetStickOut(nominal).z, 9);
+                }
+                AssertNear(approach, p.Target(3).Transform.GlobalMatrix.Translation);
+            }
+        }
+
+        /// <summary>
+        /// A seam of the weld process after the air moves: approach, start at (0.1, 0.15) and end
+        /// at (0.3, 0.15) on the work object, depart; each process target on its own reference.
+        /// </summary>
+        private static void AddSeam(OpenPath p)
+        {
+            RsInstruction last = p.Path.Instructions.Count > 0 ? p.Path.Instructions[p.Path.Instructions.Count - 1] : null;
+            int n = 0;
+            foreach (var point in new[] { Tuple.Create(32, 0.1), Tuple.Create(128, 0.3) })
+            {
+                Matrix4 reference = p.S.WorkObject.UserFrame.GlobalMatrix.Multiply(new Matrix4(new Vector3(point.Item2, 0.15, 0)));
+                last = LgPathHelper.CreateWeldInstruction(point.Item1, p.Weld, last, reference, new Vector3(0, 0, 0), new Vector3(0, 0, 0),
+                    (int)MotionType.Linear, false, false, ref n, "Seam1", new Vector3(0, 0, 0.05), new RobotConfiguration());
+            }
+        }
+
         /// <summary>Shows lengths and angles in these units (as set in the host's options) while it lives.</summary>
         private sealed class Units : IDisposable
         {
