@@ -200,6 +200,50 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void ExternalAxesSetsTheTrackValueOfTheSelectedTargets()
+        {
+            using (OpenPath p = new OpenPath(3, null, true))
+            using (new Units("mm", "deg"))
+            {
+                // Items: 1 ActUnit, 2-4 air moves.
+                p.Click(2);
+                p.ShiftClick(3);
+                p.Menu(3, "PathView_Edit_ExternalAxes");
+                ProcessPac.ModifyUserControls.ucModifyExtAxes page = p.Page<ProcessPac.ModifyUserControls.ucModifyExtAxes>();
+                Find<NumericTextBox>(page, "m_ExtAxesValues_0").Value = 400;
+                page.m_OK_Click(null, EventArgs.Empty);
+
+                Assert.Equal(0.4, p.Target(2).RobTarget.GetExternalAxes(true).Eax_a, 9);
+                Assert.Equal(0.4, p.Target(3).RobTarget.GetExternalAxes(true).Eax_a, 9);
+                Assert.Equal(0, p.Target(4).RobTarget.GetExternalAxes(true).Eax_a, 9);
+                Assert.Equal(400, p.Target(3).RobTarget.GetExternalAxes(false).Eax_a, 6);
+            }
+        }
+
+        [Fact]
+        public void InterpolateExternalAxesSpreadsTheTrackByPathLength()
+        {
+            using (OpenPath p = new OpenPath(4, null, true))
+            {
+                // Items: 1 ActUnit, 2-5 air moves 0.1 m apart; the last two get the track at 0.3.
+                p.Click(4);
+                p.ShiftClick(5);
+                p.Menu(5, "PathView_Edit_ExternalAxes");
+                ProcessPac.ModifyUserControls.ucModifyExtAxes page = p.Page<ProcessPac.ModifyUserControls.ucModifyExtAxes>();
+                Find<NumericTextBox>(page, "m_ExtAxesValues_0").Value = 0.3;
+                page.m_OK_Click(null, EventArgs.Empty);
+                p.Click(2);
+                p.ShiftClick(5);
+
+                // No menu offers this command (PathView_Interpolate_ExternalAxes): its list method is the entry.
+                Assert.True(p.View.ItemLists.InterpolateExternalAxes(p.View.ItemLists.IndexActiveView, 2, 5).Result);
+
+                double[] track = Enumerable.Range(2, 4).Select(i => p.Target(i).RobTarget.GetExternalAxes(true).Eax_a).ToArray();
+                Assert.Equal(new[] { 0, 0.1, 0.2, 0.3 }, track.Select(v => Math.Round(v, 9)));
+            }
+        }
+
         /// <summary>
         /// A seam of the weld process after the air moves: approach, start at (0.1, 0.15) and end
         /// at (0.3, 0.15) on the work object, depart; each process target on its own reference.
@@ -263,9 +307,16 @@ namespace ProcessPac.Tests
             public readonly RsPathProcedure Path;
             public readonly Process Weld;
 
-            public OpenPath(int airMoves, Action<OpenPath> build = null)
+            public OpenPath(int airMoves, Action<OpenPath> build = null, bool track = false)
             {
                 S = new AddInSession();
+                if (track)
+                {
+                    // A track (one prismatic joint) the task moves as its external axis 7 (eax_a).
+                    Mechanism rail = new Mechanism("Track", MechanismType.ExternalAxis);
+                    S.Station.GraphicComponents.Add(rail);
+                    S.Task.MechanicalUnits.Add(new RsMechanicalUnit("M7DM1", rail, MechanicalUnitType.Manipulator, new[] { 0 }, new[] { 7 }));
+                }
                 ImportWeldProcess(S.Task);
                 Weld = new Process(S.Task, "Weld");
                 Assert.True(S.Click("Ribbon_Create_Part"));
@@ -273,6 +324,13 @@ namespace ProcessPac.Tests
                 Path = S.Task.PathProcedures[pathNode.Text];
                 S.Station.ActiveTask.ActivePathProcedure = Path;
                 RsInstruction last = null;
+                if (track)
+                {
+                    // The path activates the track first (item 1).
+                    LgActionInstruction actUnit = new LgActionInstruction(new LgTask(S.Task).CreateActionInstruction("ActUnit", "Default"));
+                    actUnit.SetArgumentValueByArgName("MechUnit", "M7DM1");
+                    Path.Instructions.Add(last = actUnit.ActionInstruction);
+                }
                 int n = 0;
                 for (int i = 0; i < airMoves; i++)
                     last = LgPathHelper.CreateWeldInstruction(1, Weld, last, S.WorkObject.UserFrame.GlobalMatrix, new Vector3(0.1 * i, 0, 0.05),

@@ -68,8 +68,8 @@ namespace ABB.Robotics.RobotStudio.Stations
                 "<Group optional='true'><Parameter name='WObj' dataType='wobjdata' accessMode='Persistent'/></Group>" +
                 "</InstructionParameterGroups></MoveInstructionDescription>" +
             "<MoveInstructionDescription name='MoveExtJ' motionType='Joint'><InstructionParameterGroups>" + JointParams + "</InstructionParameterGroups></MoveInstructionDescription>" +
-            Action("ActUnit", "<Group><Parameter name='MecUnit' dataType='mecunit' syncReferencedData='false'/></Group>", "") +
-            Action("DeactUnit", "<Group><Parameter name='MecUnit' dataType='mecunit' syncReferencedData='false'/></Group>", "") +
+            Action("ActUnit", "<Group><Parameter name='MechUnit' dataType='mecunit' syncReferencedData='false'/></Group>", "") +
+            Action("DeactUnit", "<Group><Parameter name='MechUnit' dataType='mecunit' syncReferencedData='false'/></Group>", "") +
             Action("SyncMoveOn", "<Group><Parameter name='SyncID' dataType='syncident' syncReferencedData='true'/></Group><Group><Parameter name='TaskList' dataType='tasks' syncReferencedData='true'/></Group>", "") +
             Action("SyncMoveOff", "<Group><Parameter name='SyncID' dataType='syncident' syncReferencedData='true'/></Group>", "") +
             Action("WaitSyncTask", "<Group><Parameter name='SyncID' dataType='syncident' syncReferencedData='true'/></Group><Group><Parameter name='TaskList' dataType='tasks' syncReferencedData='true'/></Group>", "") +
