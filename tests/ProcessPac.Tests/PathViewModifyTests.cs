@@ -244,6 +244,34 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void AirToWeldMakesTheSelectedMovesASeamWithApproachAndDepart()
+        {
+            using (OpenPath p = new OpenPath(4))
+            {
+                p.Click(2);
+                p.ShiftClick(3);
+                p.Menu(3, "PathView_Convert_Air_To_Weld");
+                ProcessPac.ModifyUserControls.ucConvertToProcess page = p.Page<ProcessPac.ModifyUserControls.ucConvertToProcess>();
+                Assert.Equal(cProcess, page.PpProcessTemplateName);
+                Find<CheckBox>(page, "m_ckbAddApproach").Checked = true;
+                Find<NumericTextBox>(page, "m_ApproachDist").Value = 0.05;
+                Find<CheckBox>(page, "m_ckbAddDepart").Checked = true;
+                Find<NumericTextBox>(page, "m_DepartDist").Value = 0.04;
+                page.m_OK_Click(null, EventArgs.Empty);
+
+                string[] kinds = p.Path.Instructions.Cast<RsMoveInstruction>().Select(m => m.Name + ":" + m.ProcessDefinitionName.Replace(cProcess + "_", "")).ToArray();
+                Assert.Equal(new[] { "MoveL:0", "MoveL:1", "ArcL:2", "ArcL:4", "MoveL:5", "MoveL:0" }, kinds);
+                LgMoveInstruction start = new LgMoveInstruction((RsMoveInstruction)p.Path.Instructions[2]);
+                LgMoveInstruction approach = new LgMoveInstruction((RsMoveInstruction)p.Path.Instructions[1]);
+                LgMoveInstruction depart = new LgMoveInstruction((RsMoveInstruction)p.Path.Instructions[4]);
+                LgMoveInstruction end = new LgMoveInstruction((RsMoveInstruction)p.Path.Instructions[3]);
+                Assert.Equal(0.05, approach.ToPoint.Transform.GlobalMatrix.Translation.Subtract(start.ToPoint.Transform.GlobalMatrix.Translation).Length(), 9);
+                Assert.Equal(0.04, depart.ToPoint.Transform.GlobalMatrix.Translation.Subtract(end.ToPoint.Transform.GlobalMatrix.Translation).Length(), 9);
+                Assert.Equal(7, p.List.pnItemList.Controls.Count);
+            }
+        }
+
         /// <summary>
         /// A seam of the weld process after the air moves: approach, start at (0.1, 0.15) and end
         /// at (0.3, 0.15) on the work object, depart; each process target on its own reference.
@@ -318,7 +346,9 @@ namespace ProcessPac.Tests
                     S.Task.MechanicalUnits.Add(new RsMechanicalUnit("M7DM1", rail, MechanicalUnitType.Manipulator, new[] { 0 }, new[] { 7 }));
                 }
                 ImportWeldProcess(S.Task);
-                Weld = new Process(S.Task, "Weld");
+                Weld = new Process(S.Task, cProcess);
+                // The browser shows the new template after a refresh of the robot node.
+                FromMenu(S.Browser, () => RightClick(S.Tree, S.Tree.Nodes[0]), m => m.Text == Text("BROWSER_POPUPMENU_REFRESH")).PerformClick();
                 Assert.True(S.Click("Ribbon_Create_Part"));
                 TreeNode pathNode = S.Tree.SelectedNode.Nodes[0];
                 Path = S.Task.PathProcedures[pathNode.Text];
@@ -480,9 +510,12 @@ namespace ProcessPac.Tests
         private const string cArgs = "<Argument name='Speed' value='v1000'/><Argument name='Zone' value='z10'/><Argument name='Tool' value='tool0'/>" +
             "<Argument name='WObj' value='wobj0' enabled='true'/>";
 
+        /// <summary>The add-in's default process template (AppSettings.Global.DefaultProcessTemplate), which its install provides.</summary>
+        private const string cProcess = "DefaultProcess";
+
         /// <summary>
-        /// A station with a weld process installed: definitions Weld_0 (air) to Weld_5 (depart), the
-        /// process ones with the instructions ArcL and ArcC.
+        /// A station with the default weld process installed: definitions _0 (air) to _5 (depart),
+        /// the process ones with the instructions ArcL and ArcC.
         /// </summary>
         private static void ImportWeldProcess(RsTask task)
         {
@@ -496,7 +529,7 @@ namespace ProcessPac.Tests
             {
                 bool process = i >= 2 && i <= 4;
                 string linear = process ? "ArcL" : "MoveL";
-                xml += "<ProcessDefinition name='Weld_" + i + "' linear='" + linear + "' joint='MoveJ'" + (process ? " circular='ArcC'" : "") + ">" +
+                xml += "<ProcessDefinition name='" + cProcess + "_" + i + "' linear='" + linear + "' joint='MoveJ'" + (process ? " circular='ArcC'" : "") + ">" +
                     "<ProcessTemplate name='" + templates[i] + "' activeMotionType='" + (i == 0 ? "Joint" : "Linear") + "'>" +
                     "<InstructionTemplate motionType='Linear' name='" + linear + "'>" + cArgs + "</InstructionTemplate>" +
                     "<InstructionTemplate motionType='Joint' name='MoveJ'>" + cArgs + "</InstructionTemplate>" +
