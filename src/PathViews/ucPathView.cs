@@ -259,12 +259,12 @@ namespace ProcessPac.PathViews
             {
                 if (pi.IsApproachOrDepart)
                 {
-                    if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint && pi.HasJointProcTemplate)
+                    if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Linear && pi.HasJointProcTemplate)
                     {
                         ModifyConvertToJointMove();
                         UpdateCommandBarButton("PathView_Convert_To_MoveL_MoveJ", "MoveJ->MoveL");
                     }
-                    else if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Linear && pi.HasLinearProcTemplate)
+                    else if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint && pi.HasLinearProcTemplate)
                     {
                         ModifyConvertToLinearMove();
                         UpdateCommandBarButton("PathView_Convert_To_MoveL_MoveJ", "MoveL->MoveJ");
@@ -274,12 +274,12 @@ namespace ProcessPac.PathViews
                 {
                     // Outside approach or depart, only items not linked to another item
                     // (RelatedIndex == -1) may be converted.
-                    if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint && pi.HasJointProcTemplate && pi.RelatedIndex == -1)
+                    if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Linear && pi.HasJointProcTemplate && pi.RelatedIndex == -1)
                     {
                         ModifyConvertToJointMove();
                         UpdateCommandBarButton("PathView_Convert_To_MoveL_MoveJ", "MoveJ->MoveL");
                     }
-                    else if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Linear && pi.HasLinearProcTemplate && pi.RelatedIndex == -1)
+                    else if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint && pi.HasLinearProcTemplate && pi.RelatedIndex == -1)
                     {
                         ModifyConvertToLinearMove();
                         UpdateCommandBarButton("PathView_Convert_To_MoveL_MoveJ", "MoveL->MoveJ");
@@ -292,9 +292,9 @@ namespace ProcessPac.PathViews
         {
             PathItem pi = ItemLists.ActiveView.ActivePathItem;
               
-            if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint && pi.HasJointProcTemplate)
+            if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Linear && pi.HasJointProcTemplate)
                 UpdateCommandBarButton("PathView_Convert_To_MoveL_MoveJ", "MoveL->MoveJ");
-            else if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Linear && pi.HasLinearProcTemplate)
+            else if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint && pi.HasLinearProcTemplate)
                 UpdateCommandBarButton("PathView_Convert_To_MoveL_MoveJ", "MoveJ->MoveL");
 
         }
@@ -2232,17 +2232,17 @@ namespace ProcessPac.PathViews
                     }
                     if (pi.IsApproachOrDepart)
                     {
-                        if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint && pi.HasJointProcTemplate)
+                        if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Linear && pi.HasJointProcTemplate)
                             AddToModifyMenu(mnu, "PathView_Convert_Linear_To_Joint", false);
-                        else if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Linear && pi.HasLinearProcTemplate)
+                        else if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint && pi.HasLinearProcTemplate)
                             AddToModifyMenu(mnu, "PathView_Convert_Joint_To_Linear", false);
                         AddToModifyMenu(mnu, "PathView_Convert_AppDep_To_Air", false);
                     }
                     else
                     {
-                        if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint && pi.HasJointProcTemplate && pi.RelatedIndex == -1)
+                        if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Linear && pi.HasJointProcTemplate && pi.RelatedIndex == -1)
                             AddToModifyMenu(mnu, "PathView_Convert_Linear_To_Joint", false);
-                        else if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Linear && pi.HasLinearProcTemplate && pi.RelatedIndex == -1)
+                        else if (pi.MotionType == (int)ABB.Robotics.RobotStudio.Stations.MotionType.Joint && pi.HasLinearProcTemplate && pi.RelatedIndex == -1)
                             AddToModifyMenu(mnu, "PathView_Convert_Joint_To_Linear", false);
                     }
                     if (ItemLists.ActiveView.SelectionCanBeConvertedToApproach)

@@ -272,6 +272,25 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void MoveLMoveJButtonConvertsTheSelectedMoveBothWays()
+        {
+            using (OpenPath p = new OpenPath(3))
+            {
+                string target = p.Target(2).Name;
+                p.Click(2);
+                Assert.True(p.Toolbar("PathView_Convert_To_MoveL_MoveJ", null));
+                RsMoveInstruction converted = (RsMoveInstruction)p.Path.Instructions[1];
+                Assert.Equal("MoveJ", converted.Name);
+                Assert.Equal(target, converted.GetToPointArgument().Value);
+                Assert.Equal("z10", converted.InstructionArguments["Zone"].Value);
+                Assert.Equal(new[] { "MoveL", "MoveJ", "MoveL" }, p.Path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
+
+                Assert.True(p.Toolbar("PathView_Convert_To_MoveL_MoveJ", null));
+                Assert.Equal(new[] { "MoveL", "MoveL", "MoveL" }, p.Path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
+            }
+        }
+
         /// <summary>
         /// A seam of the weld process after the air moves: approach, start at (0.1, 0.15) and end
         /// at (0.3, 0.15) on the work object, depart; each process target on its own reference.
