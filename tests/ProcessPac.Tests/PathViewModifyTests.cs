@@ -260,8 +260,7 @@ namespace ProcessPac.Tests
                 Find<NumericTextBox>(page, "m_DepartDist").Value = 0.04;
                 page.m_OK_Click(null, EventArgs.Empty);
 
-                string[] kinds = p.Path.Instructions.Cast<RsMoveInstruction>().Select(m => m.Name + ":" + m.ProcessDefinitionName.Replace(cProcess + "_", "")).ToArray();
-                Assert.Equal(new[] { "MoveL:0", "MoveL:1", "ArcL:2", "ArcL:4", "MoveL:5", "MoveL:0" }, kinds);
+                Assert.Equal(new[] { "MoveL:0", "MoveL:1", "ArcL:2", "ArcL:4", "MoveL:5", "MoveL:0" }, Kinds(p.Path));
                 LgMoveInstruction start = new LgMoveInstruction((RsMoveInstruction)p.Path.Instructions[2]);
                 LgMoveInstruction approach = new LgMoveInstruction((RsMoveInstruction)p.Path.Instructions[1]);
                 LgMoveInstruction depart = new LgMoveInstruction((RsMoveInstruction)p.Path.Instructions[4]);
@@ -291,20 +290,85 @@ namespace ProcessPac.Tests
             }
         }
 
-        /// <summary>
-        /// A seam of the weld process after the air moves: approach, start at (0.1, 0.15) and end
-        /// at (0.3, 0.15) on the work object, depart; each process target on its own reference.
-        /// </summary>
+        [Fact]
+        public void LinearAndCircularConvertThroughTheModifyMenu()
+        {
+            using (OpenPath p = new OpenPath(4))
+            {
+                string[] targets = Enumerable.Range(1, 4).Select(i => p.Target(i).Name).ToArray();
+                p.Click(2);
+                p.ShiftClick(3);
+                p.Menu(3, "PathView_Convert_Linear_To_Circular");
+                Assert.Equal(new[] { "MoveL", "MoveC", "MoveL" }, p.Path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
+                RsMoveInstruction circle = (RsMoveInstruction)p.Path.Instructions[1];
+                Assert.Equal(targets[1], circle.GetCirPointArgument().Value);
+                Assert.Equal(targets[2], circle.GetToPointArgument().Value);
+                Assert.True(p.Item(2).IsCircTarget);
+
+                p.Click(2);
+                p.ShiftClick(3);
+                p.Menu(3, "PathView_Convert_Circular_To_Linear");
+                Assert.Equal(new[] { "MoveL", "MoveL", "MoveL", "MoveL" }, p.Path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
+                Assert.Equal(targets, p.Path.Instructions.Cast<RsMoveInstruction>().Select(m => m.GetToPointArgument().Value));
+            }
+        }
+
+        [Fact]
+        public void AirApproachDepartAndWeldConvertThroughTheModifyMenu()
+        {
+            using (OpenPath p = new OpenPath(2, Seam(0, true)))
+            {
+                // Items: 1-2 air, 3 start, 4 end, 5 air.
+                p.Click(2);
+                p.Menu(2, "PathView_Convert_Air_To_Approach");
+                p.Click(5);
+                p.Menu(5, "PathView_Convert_Air_To_Depart");
+                Assert.Equal(new[] { "MoveL:0", "MoveL:1", "ArcL:2", "ArcL:4", "MoveL:5" }, Kinds(p.Path));
+                Assert.Equal(p.Target(3).Name, p.Item(2).LgTarget.ReferenceTarget.Name);
+                Assert.Equal(p.Target(4).Name, p.Item(5).LgTarget.ReferenceTarget.Name);
+
+                p.Click(2);
+                p.Menu(2, "PathView_Convert_AppDep_To_Air");
+                Assert.Equal(new[] { "MoveL:0", "MoveL:0", "ArcL:2", "ArcL:4", "MoveL:5" }, Kinds(p.Path));
+
+                p.Click(3);
+                p.Menu(3, "PathView_Convert_Weld_To_Air");
+                Assert.Equal(new[] { "MoveL:0", "MoveL:0", "MoveL:0", "MoveL:0", "MoveL:0" }, Kinds(p.Path));
+            }
+        }
+
+        /// <summary>Each move as instruction:number of its process definition (0 air ... 5 depart).</summary>
+        private static string[] Kinds(RsPathProcedure path)
+        {
+            return path.Instructions.Cast<RsMoveInstruction>().Select(m => m.Name + ":" + m.ProcessDefinitionName.Replace(cProcess + "_", "")).ToArray();
+        }
+
         private static void AddSeam(OpenPath p)
         {
-            RsInstruction last = p.Path.Instructions.Count > 0 ? p.Path.Instructions[p.Path.Instructions.Count - 1] : null;
-            int n = 0;
-            foreach (var point in new[] { Tuple.Create(32, 0.1), Tuple.Create(128, 0.3) })
+            Seam(0.05, false)(p);
+        }
+
+        /// <summary>
+        /// A seam of the weld process after the air moves: start at (0.1, 0.15) and end at (0.3,
+        /// 0.15) on the work object, each process target on its own reference; with approach and
+        /// depart this far above, and an air move 0.1 m above the end after it when asked.
+        /// </summary>
+        private static Action<OpenPath> Seam(double appDep, bool airAfter)
+        {
+            return p =>
             {
-                Matrix4 reference = p.S.WorkObject.UserFrame.GlobalMatrix.Multiply(new Matrix4(new Vector3(point.Item2, 0.15, 0)));
-                last = LgPathHelper.CreateWeldInstruction(point.Item1, p.Weld, last, reference, new Vector3(0, 0, 0), new Vector3(0, 0, 0),
-                    (int)MotionType.Linear, false, false, ref n, "Seam1", new Vector3(0, 0, 0.05), new RobotConfiguration());
-            }
+                RsInstruction last = p.Path.Instructions.Count > 0 ? p.Path.Instructions[p.Path.Instructions.Count - 1] : null;
+                int n = 0;
+                foreach (var point in new[] { Tuple.Create(32, 0.1), Tuple.Create(128, 0.3) })
+                {
+                    Matrix4 reference = p.S.WorkObject.UserFrame.GlobalMatrix.Multiply(new Matrix4(new Vector3(point.Item2, 0.15, 0)));
+                    last = LgPathHelper.CreateWeldInstruction(point.Item1, p.Weld, last, reference, new Vector3(0, 0, 0), new Vector3(0, 0, 0),
+                        (int)MotionType.Linear, false, false, ref n, "Seam1", new Vector3(0, 0, appDep), new RobotConfiguration());
+                }
+                if (airAfter)
+                    LgPathHelper.CreateWeldInstruction(1, p.Weld, last, p.S.WorkObject.UserFrame.GlobalMatrix, new Vector3(0.3, 0.15, 0.1), new Vector3(Math.PI, 0, 0),
+                        (int)MotionType.Linear, false, false, ref n, "", new Vector3(0, 0, 0), new RobotConfiguration());
+            };
         }
 
         /// <summary>Shows lengths and angles in these units (as set in the host's options) while it lives.</summary>
@@ -547,12 +611,12 @@ namespace ProcessPac.Tests
             for (int i = 0; i < 6; i++)
             {
                 bool process = i >= 2 && i <= 4;
-                string linear = process ? "ArcL" : "MoveL";
-                xml += "<ProcessDefinition name='" + cProcess + "_" + i + "' linear='" + linear + "' joint='MoveJ'" + (process ? " circular='ArcC'" : "") + ">" +
+                string linear = process ? "ArcL" : "MoveL", circular = process ? "ArcC" : "MoveC";
+                xml += "<ProcessDefinition name='" + cProcess + "_" + i + "' linear='" + linear + "' joint='MoveJ' circular='" + circular + "'>" +
                     "<ProcessTemplate name='" + templates[i] + "' activeMotionType='" + (i == 0 ? "Joint" : "Linear") + "'>" +
                     "<InstructionTemplate motionType='Linear' name='" + linear + "'>" + cArgs + "</InstructionTemplate>" +
                     "<InstructionTemplate motionType='Joint' name='MoveJ'>" + cArgs + "</InstructionTemplate>" +
-                    (process ? "<InstructionTemplate motionType='Circular' name='ArcC'>" + cArgs + "</InstructionTemplate>" : "") +
+                    "<InstructionTemplate motionType='Circular' name='" + circular + "'>" + cArgs + "</InstructionTemplate>" +
                     "</ProcessTemplate></ProcessDefinition>";
             }
             xml += "</ProcessDefinitions>";
