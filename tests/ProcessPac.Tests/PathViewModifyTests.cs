@@ -337,6 +337,149 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void OptimizeInterpolatesTheSpinOfTheTargetsBetweenTheEnds()
+        {
+            foreach (int mode in new[] { 0, 2 })
+            {
+                using (OpenPath p = new OpenPath(4, null, false, new[] { 0, 0.3, -0.2, Math.PI / 2 }))
+                {
+                    Matrix4 start = p.Target(1).Transform.GlobalMatrix;
+                    double turn = start.Inverse().Multiply(p.Target(4).Transform.GlobalMatrix).EulerXYZ.z;
+                    Assert.Equal(Math.PI / 2, Math.Abs(turn), 9);
+                    Optimize(p, 1, 4, "OptimizeTargets_Interpolate_Targets", page => page.Controls.Cast<Control>()
+                        .SelectMany(c => c.Controls.OfType<ComboBox>()).Single().SelectedIndex = mode);
+
+                    for (int i = 2; i <= 3; i++)
+                    {
+                        Matrix4 target = p.Target(i).Transform.GlobalMatrix;
+                        Assert.Equal((i - 1) * turn / 3, start.Inverse().Multiply(target).EulerXYZ.z, 6);
+                        AssertNear(new Vector3(start.z), new Vector3(target.z));
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void OptimizeInterpolatesTheRobotWristBetweenTheEnds()
+        {
+            using (OpenPath p = new OpenPath(4, null, false, new[] { 0, 0.3, -0.2, -Math.PI / 2 }))
+            {
+                // The ends differ by a turn about the world Z, which is the wrist's axis 4 on the stand-in robot.
+                Matrix4 start = p.Target(1).Transform.GlobalMatrix;
+                double turn = p.Target(4).Transform.GlobalMatrix.Multiply(start.Inverse()).EulerZYX.z;
+                Assert.Equal(Math.PI / 2, Math.Abs(turn), 9);
+                Vector3[] positions = Enumerable.Range(1, 4).Select(i => p.Target(i).Transform.GlobalMatrix.Translation).ToArray();
+                Optimize(p, 1, 4, "OptimizeTargets_Interpolate_RobotWrist");
+
+                for (int i = 2; i <= 3; i++)
+                {
+                    Matrix4 target = p.Target(i).Transform.GlobalMatrix;
+                    Matrix4 expected = new Matrix4(new Vector3(0, 0, 0), new Vector3(0, 0, (i - 1) * turn / 3)).Multiply(start);
+                    expected.Translation = positions[i - 1];
+                    Assert.True(expected.AlmostEquals(target), "target " + i + ": " + target.EulerZYX + " " + expected.EulerZYX);
+                }
+            }
+        }
+
+        [Fact]
+        public void OptimizeSpinsTheTargetsToTheLeastAxesMove()
+        {
+            using (OpenPath p = new OpenPath(3, null, false, new[] { 0, Math.PI / 3, -Math.PI / 6 }))
+            {
+                Matrix4 first = p.Target(1).Transform.GlobalMatrix;
+                Optimize(p, 1, 3, "OptimizeTargets_Minimize_Axes_Move");
+
+                for (int i = 2; i <= 3; i++)
+                {
+                    Matrix4 target = p.Target(i).Transform.GlobalMatrix;
+                    AssertNear(new Vector3(first.x), new Vector3(target.x));
+                    AssertNear(new Vector3(first.z), new Vector3(target.z));
+                }
+            }
+        }
+
+        [Fact]
+        public void OptimizePivotsTheToolTowardsTheRobot()
+        {
+            using (OpenPath p = new OpenPath(3))
+            {
+                Vector3[] positions = Enumerable.Range(1, 3).Select(i => p.Target(i).Transform.GlobalMatrix.Translation).ToArray();
+                Optimize(p, 1, 3, "OptimizeTargets_Pivot_ToolX");
+
+                for (int i = 1; i <= 3; i++)
+                {
+                    Matrix4 target = p.Target(i).Transform.GlobalMatrix;
+                    Vector3 torch = new Vector3(target.z).Multiply(-1);
+                    Vector3 up = new Vector3(new LgTargetMath(p.Target(i)).RefMatrix.z);
+                    Assert.Equal(10 * Math.PI / 180, Math.Acos(torch.Dot(up)), 6);
+                    Assert.True(torch.x < 0, "leans towards the robot at the world origin");
+                    AssertNear(positions[i - 1], target.Translation);
+                }
+            }
+        }
+
+        [Fact]
+        public void OptimizeSpinsXToTheRobotBase()
+        {
+            using (OpenPath p = new OpenPath(3))
+            {
+                Vector3 z = new Vector3(p.Target(2).Transform.GlobalMatrix.z);
+                Optimize(p, 1, 3, "OptimizeTargets_Spin_X_To_RobotBase");
+
+                for (int i = 1; i <= 3; i++)
+                {
+                    Matrix4 target = p.Target(i).Transform.GlobalMatrix;
+                    Vector3 toBase = new Vector3(0, 0, 0).Subtract(target.Translation);
+                    Vector3 across = toBase.Subtract(z.Multiply(toBase.Dot(z)));
+                    across.Normalize();
+                    AssertNear(across, new Vector3(target.x));
+                    AssertNear(z, new Vector3(target.z));
+                }
+            }
+        }
+
+        [Fact]
+        public void OptimizeCopiesXOrTheOrientationOfTheActiveTarget()
+        {
+            foreach (string option in new[] { "OptimizeTargets_Copy_X_From_Selected", "OptimizeTargets_Copy_Ori_From_Selected" })
+            {
+                using (OpenPath p = new OpenPath(3, null, false, new[] { 0.4, -0.3, 0.9 }))
+                {
+                    Matrix4 active = p.Target(1).Transform.GlobalMatrix;
+                    Vector3[] positions = Enumerable.Range(1, 3).Select(i => p.Target(i).Transform.GlobalMatrix.Translation).ToArray();
+                    Optimize(p, 1, 3, option);
+
+                    for (int i = 2; i <= 3; i++)
+                    {
+                        Matrix4 target = p.Target(i).Transform.GlobalMatrix;
+                        AssertNear(new Vector3(active.x), new Vector3(target.x));
+                        AssertNear(new Vector3(active.z), new Vector3(target.z));
+                        AssertNear(positions[i - 1], target.Translation);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Selects the items from..to, opens Optimize targets from the Modify menu, picks the
+        /// option (by its text), sets what else is given, presses OK and waits for it to finish.
+        /// </summary>
+        private static void Optimize(OpenPath p, int from, int to, string option, Action<UCBase> settings = null)
+        {
+            p.Click(from);
+            p.ShiftClick(to);
+            p.Menu(to, "PathView_Optimize_SelectedTargets");
+            ProcessPac.PathViews.UserControls.Edit.ucOptimizeTargets page = p.Page<ProcessPac.PathViews.UserControls.Edit.ucOptimizeTargets>();
+            page.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<RadioButton>()).Single(r => r.Text == Text(option)).Checked = true;
+            settings?.Invoke(page);
+            page.m_OK_Click(null, EventArgs.Empty);
+            DateTime end = DateTime.Now.AddSeconds(60);
+            while (page.UserControlVisibleFlag && DateTime.Now < end)
+                Application.DoEvents();
+            Assert.False(page.UserControlVisibleFlag, "the optimisation did not finish");
+        }
+
         /// <summary>Each move as instruction:number of its process definition (0 air ... 5 depart).</summary>
         private static string[] Kinds(RsPathProcedure path)
         {
@@ -418,7 +561,7 @@ namespace ProcessPac.Tests
             public readonly RsPathProcedure Path;
             public readonly Process Weld;
 
-            public OpenPath(int airMoves, Action<OpenPath> build = null, bool track = false)
+            public OpenPath(int airMoves, Action<OpenPath> build = null, bool track = false, double[] spins = null)
             {
                 S = new AddInSession();
                 if (track)
@@ -447,7 +590,7 @@ namespace ProcessPac.Tests
                 int n = 0;
                 for (int i = 0; i < airMoves; i++)
                     last = LgPathHelper.CreateWeldInstruction(1, Weld, last, S.WorkObject.UserFrame.GlobalMatrix, new Vector3(0.1 * i, 0, 0.05),
-                        new Vector3(Math.PI, 0, 0), (int)MotionType.Linear, false, false, ref n, "", new Vector3(0, 0, 0), new RobotConfiguration());
+                        new Vector3(Math.PI, 0, spins == null ? 0 : spins[i]), (int)MotionType.Linear, false, false, ref n, "", new Vector3(0, 0, 0), new RobotConfiguration());
                 build?.Invoke(this);
                 MenuItem open = FromMenu(S.Browser, () => RightClick(S.Tree, pathNode), m => m.Text == Text("BROWSER_POPUPMENU_OPEN_PATH"));
                 open.PerformClick();

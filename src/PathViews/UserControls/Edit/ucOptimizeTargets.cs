@@ -185,6 +185,8 @@ namespace ProcessPac.PathViews.UserControls.Edit
 
         private void pvBuildControls()
         {
+            // The options raise their events while the page is still being built.
+            _blockEventFlag = true;
             SuspendLayout();
             m_ToolTip = new ToolTip();
             AnchorStyles topWide = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
@@ -254,6 +256,7 @@ namespace ProcessPac.PathViews.UserControls.Edit
             AutoScroll = true;
             AutoScrollMinSize = Size;
             ResumeLayout(false);
+            _blockEventFlag = false;
             pvUpdateEnabled();
         }
 
