@@ -461,6 +461,75 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void DeleteRemovesTheSelectedMovesAndTheirTargets()
+        {
+            using (OpenPath p = new OpenPath(4))
+            {
+                string[] names = Enumerable.Range(1, 4).Select(i => p.Target(i).Name).ToArray();
+                p.Click(2);
+                p.ShiftClick(3);
+                AddInSession.WhenDialogOpens(null, DialogResult.Yes);
+                p.Menu(3, Text("PathView_Delete_Item"));
+
+                Assert.Equal(new[] { names[0], names[3] }, p.Path.Instructions.Cast<RsMoveInstruction>().Select(m => m.GetToPointArgument().Value));
+                string[] targets = p.S.Task.Targets.Cast<RsTarget>().Select(t => t.Name).ToArray();
+                Assert.Contains(names[0], targets);
+                Assert.DoesNotContain(names[1], targets);
+                Assert.DoesNotContain(names[2], targets);
+                Assert.Null(p.S.Task.DataDeclarations.Cast<RsDataDeclaration>().FirstOrDefault(d => d.Name == names[1]));
+                Assert.Equal(3, p.List.pnItemList.Controls.Count);
+            }
+        }
+
+        [Fact]
+        public void DeleteAnsweredNoKeepsThePath()
+        {
+            using (OpenPath p = new OpenPath(2))
+            {
+                p.Click(2);
+                AddInSession.WhenDialogOpens(null, DialogResult.No);
+                p.Menu(2, Text("PathView_Delete_Item"));
+
+                Assert.Equal(2, p.Path.Instructions.Count);
+                Assert.Equal(2, p.S.Task.Targets.Count);
+            }
+        }
+
+        [Fact]
+        public void ItemInfoShowsTheStickOutOfAProcessTarget()
+        {
+            using (OpenPath p = new OpenPath(1, AddSeam))
+            using (new Units("mm", "deg"))
+            {
+                // Items: 1 air, 2 approach, 3 start, 4 end, 5 depart.
+                double nominal = new LgPpTool(p.S.Tool).Properties.NominalStickOut;
+                p.Click(3);
+                p.Menu(3, Text("PathView_Show_ItemInfo"));
+                ProcessPac.OtherForms.ucItemInfo page = p.Page<ProcessPac.OtherForms.ucItemInfo>();
+
+                Assert.Equal((nominal * 1000).ToString("0.00"), Find<Label>(page, "m_StickOut").Text);
+                Assert.Equal(0.0.ToString("0.00"), Find<Label>(page, "m_Offset").Text);
+                Assert.Equal(p.Item(3).ToolTipText, Find<Label>(page, "m_ItemToolTipText").Text);
+            }
+        }
+
+        [Fact]
+        public void LocateSetsTheUcsAndSelectsTheInstructions()
+        {
+            using (OpenPath p = new OpenPath(3))
+            {
+                p.Click(2);
+                p.Menu(2, Text("PathView_Set_RCS_As_UCS"));
+                Assert.Same(p.Target(2).ReferenceFrame, p.S.Station.UCS);
+
+                p.Click(1);
+                p.ShiftClick(3);
+                p.Menu(3, Text("PathView_Select_Instructions"));
+                Assert.Equal(p.Path.Instructions.Cast<RsInstruction>(), Selection.SelectedObjects.Cast<RsInstruction>());
+            }
+        }
+
         /// <summary>
         /// Selects the items from..to, opens Optimize targets from the Modify menu, picks the
         /// option (by its text), sets what else is given, presses OK and waits for it to finish.
