@@ -45,6 +45,46 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
+        public void EditInstructionSwitchesOptionalArgumentsOnAndOff()
+        {
+            using (OpenPath p = new OpenPath(2))
+            {
+                p.Click(1);
+                p.Toolbar("PathView_Edit", "PathView_Edit_Instruction");
+                ProcessPac.EditForms.ucEditInst page = p.Page<ProcessPac.EditForms.ucEditInst>();
+                SetArgument(page, "V", true, "250");
+                SetArgument(page, "Conc", true, null);
+                page.m_Apply_Click(null, EventArgs.Empty);
+
+                RsInstructionArgumentCollection args = p.Path.Instructions[0].InstructionArguments;
+                Assert.True(args["V"].Enabled);
+                Assert.Equal(250, double.Parse(args["V"].Value, System.Globalization.CultureInfo.InvariantCulture));
+                Assert.True(args["Conc"].Enabled);
+
+                // An optional argument left empty is switched off.
+                page = p.Page<ProcessPac.EditForms.ucEditInst>();
+                SetArgument(page, "V", true, "");
+                SetArgument(page, "Conc", false, null);
+                page.m_Apply_Click(null, EventArgs.Empty);
+                Assert.False(args["V"].Enabled);
+                Assert.False(args["Conc"].Enabled);
+                Assert.False(p.Path.Instructions[1].InstructionArguments["V"].Enabled);
+            }
+        }
+
+        /// <summary>Ticks (or clears) an argument's box, as far as the page lets the user, and types its value.</summary>
+        private static void SetArgument(ProcessPac.EditForms.ucEditInst page, string name, bool on, string value)
+        {
+            int index = Array.FindIndex(page.InstructionArgumentDatas, a => a.ParameterName == name);
+            Control[] rows = page.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).ToArray();
+            CheckBox box = rows.OfType<CheckBox>().Single(c => (int)c.Tag == index);
+            Assert.True(box.AutoCheck, name + " can be switched");
+            box.Checked = on;
+            if (value != null)
+                rows.OfType<ComboBox>().Single(c => (int)c.Tag == index).Text = value;
+        }
+
+        [Fact]
         public void EditTargetMovesTheTargetByTheTypedOffset()
         {
             using (OpenPath p = new OpenPath(3))
@@ -286,6 +326,13 @@ namespace ProcessPac.Tests
                 Assert.Equal(new[] { "MoveL", "MoveJ", "MoveL" }, p.Path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
 
                 Assert.True(p.Toolbar("PathView_Convert_To_MoveL_MoveJ", null));
+                Assert.Equal(new[] { "MoveL", "MoveL", "MoveL" }, p.Path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
+
+                // The Modify menu offers the conversion away from the move's present type.
+                p.Click(3);
+                p.Menu(3, "PathView_Convert_Linear_To_Joint");
+                Assert.Equal(new[] { "MoveL", "MoveL", "MoveJ" }, p.Path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
+                p.Menu(3, "PathView_Convert_Joint_To_Linear");
                 Assert.Equal(new[] { "MoveL", "MoveL", "MoveL" }, p.Path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
             }
         }
@@ -581,6 +628,72 @@ namespace ProcessPac.Tests
                     LgPathHelper.CreateWeldInstruction(1, p.Weld, last, p.S.WorkObject.UserFrame.GlobalMatrix, new Vector3(0.3, 0.15, 0.1), new Vector3(Math.PI, 0, 0),
                         (int)MotionType.Linear, false, false, ref n, "", new Vector3(0, 0, 0), new RobotConfiguration());
             };
+        }
+
+        [Fact]
+        public void OffsetAsStickOutMovesTheProcessTargetsAcrossTheTorch()
+        {
+            using (OpenPath p = new OpenPath(1, AddSeam))
+            using (new Units("mm", "deg"))
+            {
+                // Items: 1 air, 2 approach, 3 start, 4 end, 5 depart; the approach and depart follow their targets.
+                double nominal = new LgPpTool(p.S.Tool).Properties.NominalStickOut;
+                Vector3 air = p.Target(1).Transform.GlobalMatrix.Translation;
+                double approachDistance = p.Target(2).Transform.GlobalMatrix.Translation.Subtract(p.Target(3).Transform.GlobalMatrix.Translation).Length();
+                p.Click(1);
+                p.ShiftClick(5);
+                p.Menu(5, "PathView_Edit_Offset");
+                ProcessPac.EditForms.ucModifyOffset page = p.Page<ProcessPac.EditForms.ucModifyOffset>();
+                page.Controls.OfType<ComboBox>().Single().SelectedIndex = 1;
+                page.Controls.OfType<NumericTextBoxArray>().Single()[1].Value = 2;
+                page.m_OK_Click(null, EventArgs.Empty);
+
+                foreach (int i in new[] { 3, 4 })
+                {
+                    Vector3 stickOut = new LgTargetMath(p.Target(i)).GetStickOut(nominal);
+                    Assert.Equal(0.002, stickOut.y, 9);
+                    Assert.Equal(nominal, stickOut.z, 9);
+                }
+                AssertNear(air, p.Target(1).Transform.GlobalMatrix.Translation);
+                Assert.Equal(approachDistance, p.Target(2).Transform.GlobalMatrix.Translation.Subtract(p.Target(3).Transform.GlobalMatrix.Translation).Length(), 9);
+            }
+        }
+
+        [Fact]
+        public void EditJointTargetTakesThePresentRobotPose()
+        {
+            using (OpenPath p = new OpenPath(1, AddJointMove))
+            using (new Units("mm", "deg"))
+            {
+                RsJointTarget target = p.Item(2).JointTarget;
+                double[] pose = { 0.3, -0.1, 0.5, 0.2, -0.4, 1.1 };
+                Assert.True(p.S.Task.Mechanism.SetJointValues(pose, false));
+                p.Click(2);
+                p.Toolbar("PathView_Edit", "PathView_Edit_JointTarget");
+                ProcessPac.EditForms.ucEditAxesValues page = p.Page<ProcessPac.EditForms.ucEditAxesValues>();
+                page.m_Present_Click(null, EventArgs.Empty);
+                Assert.Equal(300, Find<NumericTextBox>(page, "m_RobotAxes_0").Value, 6);
+                page.m_Apply_Click(null, EventArgs.Empty);
+
+                double[] si = target.GetRobotAxes(true).GetAxisValues();
+                for (int i = 0; i < 6; i++)
+                    Assert.Equal(pose[i], si[i], 9);
+            }
+        }
+
+        [Fact]
+        public void InterpolateExternalAxesNeedsThreePoints()
+        {
+            using (OpenPath p = new OpenPath(2, null, true))
+            {
+                p.Click(2);
+                p.ShiftClick(3);
+                bool told = false;
+                AddInSession.WhenDialogOpens(f => told = true);
+                Assert.False(p.View.ItemLists.InterpolateExternalAxes(p.View.ItemLists.IndexActiveView, 2, 3).Result);
+                Assert.True(told, "the user is told why");
+                Assert.Equal(0, p.Target(2).RobTarget.GetExternalAxes(true).Eax_a);
+            }
         }
 
         /// <summary>Shows lengths and angles in these units (as set in the host's options) while it lives.</summary>
