@@ -596,6 +596,39 @@ namespace ProcessPac.Tests
             Assert.False(page.UserControlVisibleFlag, "the optimisation did not finish");
         }
 
+        [Fact]
+        public void AdjustCirclePointMovesItToTheMiddleOfTheArc()
+        {
+            using (OpenPath p = new OpenPath(1, CircularSeam))
+            {
+                // Items: 1 air, 2 start, 3 circle point, 4 end of the circular process move.
+                Assert.True(p.Item(3).IsCircTarget);
+                p.Click(3);
+                p.Menu(3, "PathView_Adjust_CircPoint");
+
+                Vector3 middle = p.S.WorkObject.UserFrame.GlobalMatrix.MultiplyPoint(new Vector3(0.2, 0.25, 0));
+                AssertNear(middle, new LgTargetMath(p.Target(3)).RefMatrix.Translation);
+                AssertNear(middle, p.Target(3).Transform.GlobalMatrix.Translation);
+            }
+        }
+
+        /// <summary>
+        /// A circular seam on the work object: start (0.1, 0.15), a circle point off the middle of
+        /// the half circle about (0.2, 0.15), end (0.3, 0.15).
+        /// </summary>
+        private static void CircularSeam(OpenPath p)
+        {
+            RsInstruction last = p.Path.Instructions[p.Path.Instructions.Count - 1];
+            int n = 0;
+            double a = Math.PI / 3;
+            foreach (var point in new[] { Tuple.Create(32, 0.1, 0.15, false), Tuple.Create(64, 0.2 - 0.1 * Math.Cos(a), 0.15 + 0.1 * Math.Sin(a), true), Tuple.Create(128, 0.3, 0.15, false) })
+            {
+                Matrix4 reference = p.S.WorkObject.UserFrame.GlobalMatrix.Multiply(new Matrix4(new Vector3(point.Item2, point.Item3, 0)));
+                last = LgPathHelper.CreateWeldInstruction(point.Item1, p.Weld, last, reference, new Vector3(0, 0, 0), new Vector3(0, 0, 0),
+                    (int)(point.Item1 == 128 ? MotionType.Circular : MotionType.Linear), point.Item4, false, ref n, "Seam1", new Vector3(0, 0, 0), new RobotConfiguration());
+            }
+        }
+
         /// <summary>Each move as instruction:number of its process definition (0 air ... 5 depart).</summary>
         private static string[] Kinds(RsPathProcedure path)
         {
