@@ -597,6 +597,19 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
+        public void ToViaTurnsTheStartOfTheNextSeamIntoAVia()
+        {
+            using (OpenPath p = new OpenPath(1, q => { Seam(0, false)(q); Seam(0, false)(q); }))
+            {
+                // Items: 1 air, 2 start, 3 end, 4 start, 5 end.
+                p.Click(4);
+                p.Menu(4, "PathView_Convert_To_Via");
+                Assert.Equal(new[] { "MoveL:0", "ArcL:2", "ArcL:4", "ArcL:3", "ArcL:4" }, Kinds(p.Path));
+                Assert.Equal(64, p.Item(4).LgTarget.InstructionType);
+            }
+        }
+
+        [Fact]
         public void AdjustCirclePointMovesItToTheMiddleOfTheArc()
         {
             using (OpenPath p = new OpenPath(1, CircularSeam))
