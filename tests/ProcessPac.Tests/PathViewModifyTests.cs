@@ -72,18 +72,6 @@ namespace ProcessPac.Tests
             }
         }
 
-        /// <summary>Ticks (or clears) an argument's box, as far as the page lets the user, and types its value.</summary>
-        private static void SetArgument(ProcessPac.EditForms.ucEditInst page, string name, bool on, string value)
-        {
-            int index = Array.FindIndex(page.InstructionArgumentDatas, a => a.ParameterName == name);
-            Control[] rows = page.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).ToArray();
-            CheckBox box = rows.OfType<CheckBox>().Single(c => (int)c.Tag == index);
-            Assert.True(box.AutoCheck, name + " can be switched");
-            box.Checked = on;
-            if (value != null)
-                rows.OfType<ComboBox>().Single(c => (int)c.Tag == index).Text = value;
-        }
-
         [Fact]
         public void EditTargetMovesTheTargetByTheTypedOffset()
         {
@@ -132,25 +120,24 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
-        public void OffsetMovesTheSelectedTargetsInTheirReference()
+        public void EditJointTargetTakesThePresentRobotPose()
         {
-            using (OpenPath p = new OpenPath(4))
+            using (OpenPath p = new OpenPath(1, AddJointMove))
             using (new Units("mm", "deg"))
             {
-                Vector3[] before = Enumerable.Range(1, 4).Select(i => p.Target(i).Transform.GlobalMatrix.Translation).ToArray();
-                Matrix4[] references = Enumerable.Range(1, 4).Select(i => new LgTargetMath(p.Target(i)).RefMatrix).ToArray();
-                p.Click(1);
-                p.ShiftClick(3);
-                p.Menu(3, "PathView_Edit_Offset");
-                ProcessPac.EditForms.ucModifyOffset page = p.Page<ProcessPac.EditForms.ucModifyOffset>();
-                NumericTextBoxArray offset = page.Controls.OfType<NumericTextBoxArray>().Single();
-                offset[0].Value = 5;
-                offset[2].Value = 10;
-                page.m_OK_Click(null, EventArgs.Empty);
+                RsJointTarget target = p.Item(2).JointTarget;
+                double[] pose = { 0.3, -0.1, 0.5, 0.2, -0.4, 1.1 };
+                Assert.True(p.S.Task.Mechanism.SetJointValues(pose, false));
+                p.Click(2);
+                p.Toolbar("PathView_Edit", "PathView_Edit_JointTarget");
+                ProcessPac.EditForms.ucEditAxesValues page = p.Page<ProcessPac.EditForms.ucEditAxesValues>();
+                page.m_Present_Click(null, EventArgs.Empty);
+                Assert.Equal(300, Find<NumericTextBox>(page, "m_RobotAxes_0").Value, 6);
+                page.m_Apply_Click(null, EventArgs.Empty);
 
-                for (int i = 0; i < 3; i++)
-                    AssertNear(before[i].Add(references[i].MultiplyVector(new Vector3(0.005, 0, 0.01))), p.Target(i + 1).Transform.GlobalMatrix.Translation);
-                AssertNear(before[3], p.Target(4).Transform.GlobalMatrix.Translation);
+                double[] si = target.GetRobotAxes(true).GetAxisValues();
+                for (int i = 0; i < 6; i++)
+                    Assert.Equal(pose[i], si[i], 9);
             }
         }
 
@@ -207,6 +194,58 @@ namespace ProcessPac.Tests
                     Assert.True(turned.Multiply(local[i]).AlmostEquals(p.Target(i + 1).Transform.GlobalMatrix));
                 }
                 Assert.True(refs[0].AlmostEquals(new LgTargetMath(p.Target(1)).RefMatrix));
+            }
+        }
+
+        [Fact]
+        public void OffsetMovesTheSelectedTargetsInTheirReference()
+        {
+            using (OpenPath p = new OpenPath(4))
+            using (new Units("mm", "deg"))
+            {
+                Vector3[] before = Enumerable.Range(1, 4).Select(i => p.Target(i).Transform.GlobalMatrix.Translation).ToArray();
+                Matrix4[] references = Enumerable.Range(1, 4).Select(i => new LgTargetMath(p.Target(i)).RefMatrix).ToArray();
+                p.Click(1);
+                p.ShiftClick(3);
+                p.Menu(3, "PathView_Edit_Offset");
+                ProcessPac.EditForms.ucModifyOffset page = p.Page<ProcessPac.EditForms.ucModifyOffset>();
+                NumericTextBoxArray offset = page.Controls.OfType<NumericTextBoxArray>().Single();
+                offset[0].Value = 5;
+                offset[2].Value = 10;
+                page.m_OK_Click(null, EventArgs.Empty);
+
+                for (int i = 0; i < 3; i++)
+                    AssertNear(before[i].Add(references[i].MultiplyVector(new Vector3(0.005, 0, 0.01))), p.Target(i + 1).Transform.GlobalMatrix.Translation);
+                AssertNear(before[3], p.Target(4).Transform.GlobalMatrix.Translation);
+            }
+        }
+
+        [Fact]
+        public void OffsetAsStickOutMovesTheProcessTargetsAcrossTheTorch()
+        {
+            using (OpenPath p = new OpenPath(1, AddSeam))
+            using (new Units("mm", "deg"))
+            {
+                // Items: 1 air, 2 approach, 3 start, 4 end, 5 depart; the approach and depart follow their targets.
+                double nominal = new LgPpTool(p.S.Tool).Properties.NominalStickOut;
+                Vector3 air = p.Target(1).Transform.GlobalMatrix.Translation;
+                double approachDistance = p.Target(2).Transform.GlobalMatrix.Translation.Subtract(p.Target(3).Transform.GlobalMatrix.Translation).Length();
+                p.Click(1);
+                p.ShiftClick(5);
+                p.Menu(5, "PathView_Edit_Offset");
+                ProcessPac.EditForms.ucModifyOffset page = p.Page<ProcessPac.EditForms.ucModifyOffset>();
+                page.Controls.OfType<ComboBox>().Single().SelectedIndex = 1;
+                page.Controls.OfType<NumericTextBoxArray>().Single()[1].Value = 2;
+                page.m_OK_Click(null, EventArgs.Empty);
+
+                foreach (int i in new[] { 3, 4 })
+                {
+                    Vector3 stickOut = new LgTargetMath(p.Target(i)).GetStickOut(nominal);
+                    Assert.Equal(0.002, stickOut.y, 9);
+                    Assert.Equal(nominal, stickOut.z, 9);
+                }
+                AssertNear(air, p.Target(1).Transform.GlobalMatrix.Translation);
+                Assert.Equal(approachDistance, p.Target(2).Transform.GlobalMatrix.Translation.Subtract(p.Target(3).Transform.GlobalMatrix.Translation).Length(), 9);
             }
         }
 
@@ -281,6 +320,21 @@ namespace ProcessPac.Tests
 
                 double[] track = Enumerable.Range(2, 4).Select(i => p.Target(i).RobTarget.GetExternalAxes(true).Eax_a).ToArray();
                 Assert.Equal(new[] { 0, 0.1, 0.2, 0.3 }, track.Select(v => Math.Round(v, 9)));
+            }
+        }
+
+        [Fact]
+        public void InterpolateExternalAxesNeedsThreePoints()
+        {
+            using (OpenPath p = new OpenPath(2, null, true))
+            {
+                p.Click(2);
+                p.ShiftClick(3);
+                bool told = false;
+                AddInSession.WhenDialogOpens(f => told = true);
+                Assert.False(p.View.ItemLists.InterpolateExternalAxes(p.View.ItemLists.IndexActiveView, 2, 3).Result);
+                Assert.True(told, "the user is told why");
+                Assert.Equal(0, p.Target(2).RobTarget.GetExternalAxes(true).Eax_a);
             }
         }
 
@@ -381,6 +435,35 @@ namespace ProcessPac.Tests
                 p.Click(3);
                 p.Menu(3, "PathView_Convert_Weld_To_Air");
                 Assert.Equal(new[] { "MoveL:0", "MoveL:0", "MoveL:0", "MoveL:0", "MoveL:0" }, Kinds(p.Path));
+            }
+        }
+
+        [Fact]
+        public void ToViaTurnsTheStartOfTheNextSeamIntoAVia()
+        {
+            using (OpenPath p = new OpenPath(1, q => { Seam(0, false)(q); Seam(0, false)(q); }))
+            {
+                // Items: 1 air, 2 start, 3 end, 4 start, 5 end.
+                p.Click(4);
+                p.Menu(4, "PathView_Convert_To_Via");
+                Assert.Equal(new[] { "MoveL:0", "ArcL:2", "ArcL:4", "ArcL:3", "ArcL:4" }, Kinds(p.Path));
+                Assert.Equal(64, p.Item(4).LgTarget.InstructionType);
+            }
+        }
+
+        [Fact]
+        public void AdjustCirclePointMovesItToTheMiddleOfTheArc()
+        {
+            using (OpenPath p = new OpenPath(1, CircularSeam))
+            {
+                // Items: 1 air, 2 start, 3 circle point, 4 end of the circular process move.
+                Assert.True(p.Item(3).IsCircTarget);
+                p.Click(3);
+                p.Menu(3, "PathView_Adjust_CircPoint");
+
+                Vector3 middle = p.S.WorkObject.UserFrame.GlobalMatrix.MultiplyPoint(new Vector3(0.2, 0.25, 0));
+                AssertNear(middle, new LgTargetMath(p.Target(3)).RefMatrix.Translation);
+                AssertNear(middle, p.Target(3).Transform.GlobalMatrix.Translation);
             }
         }
 
@@ -577,6 +660,19 @@ namespace ProcessPac.Tests
             }
         }
 
+        #region Building and driving
+        /// <summary>Ticks (or clears) an argument's box, as far as the page lets the user, and types its value.</summary>
+        private static void SetArgument(ProcessPac.EditForms.ucEditInst page, string name, bool on, string value)
+        {
+            int index = Array.FindIndex(page.InstructionArgumentDatas, a => a.ParameterName == name);
+            Control[] rows = page.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).ToArray();
+            CheckBox box = rows.OfType<CheckBox>().Single(c => (int)c.Tag == index);
+            Assert.True(box.AutoCheck, name + " can be switched");
+            box.Checked = on;
+            if (value != null)
+                rows.OfType<ComboBox>().Single(c => (int)c.Tag == index).Text = value;
+        }
+
         /// <summary>
         /// Selects the items from..to, opens Optimize targets from the Modify menu, picks the
         /// option (by its text), sets what else is given, presses OK and waits for it to finish.
@@ -594,35 +690,6 @@ namespace ProcessPac.Tests
             while (page.UserControlVisibleFlag && DateTime.Now < end)
                 Application.DoEvents();
             Assert.False(page.UserControlVisibleFlag, "the optimisation did not finish");
-        }
-
-        [Fact]
-        public void ToViaTurnsTheStartOfTheNextSeamIntoAVia()
-        {
-            using (OpenPath p = new OpenPath(1, q => { Seam(0, false)(q); Seam(0, false)(q); }))
-            {
-                // Items: 1 air, 2 start, 3 end, 4 start, 5 end.
-                p.Click(4);
-                p.Menu(4, "PathView_Convert_To_Via");
-                Assert.Equal(new[] { "MoveL:0", "ArcL:2", "ArcL:4", "ArcL:3", "ArcL:4" }, Kinds(p.Path));
-                Assert.Equal(64, p.Item(4).LgTarget.InstructionType);
-            }
-        }
-
-        [Fact]
-        public void AdjustCirclePointMovesItToTheMiddleOfTheArc()
-        {
-            using (OpenPath p = new OpenPath(1, CircularSeam))
-            {
-                // Items: 1 air, 2 start, 3 circle point, 4 end of the circular process move.
-                Assert.True(p.Item(3).IsCircTarget);
-                p.Click(3);
-                p.Menu(3, "PathView_Adjust_CircPoint");
-
-                Vector3 middle = p.S.WorkObject.UserFrame.GlobalMatrix.MultiplyPoint(new Vector3(0.2, 0.25, 0));
-                AssertNear(middle, new LgTargetMath(p.Target(3)).RefMatrix.Translation);
-                AssertNear(middle, p.Target(3).Transform.GlobalMatrix.Translation);
-            }
         }
 
         /// <summary>
@@ -676,72 +743,6 @@ namespace ProcessPac.Tests
             };
         }
 
-        [Fact]
-        public void OffsetAsStickOutMovesTheProcessTargetsAcrossTheTorch()
-        {
-            using (OpenPath p = new OpenPath(1, AddSeam))
-            using (new Units("mm", "deg"))
-            {
-                // Items: 1 air, 2 approach, 3 start, 4 end, 5 depart; the approach and depart follow their targets.
-                double nominal = new LgPpTool(p.S.Tool).Properties.NominalStickOut;
-                Vector3 air = p.Target(1).Transform.GlobalMatrix.Translation;
-                double approachDistance = p.Target(2).Transform.GlobalMatrix.Translation.Subtract(p.Target(3).Transform.GlobalMatrix.Translation).Length();
-                p.Click(1);
-                p.ShiftClick(5);
-                p.Menu(5, "PathView_Edit_Offset");
-                ProcessPac.EditForms.ucModifyOffset page = p.Page<ProcessPac.EditForms.ucModifyOffset>();
-                page.Controls.OfType<ComboBox>().Single().SelectedIndex = 1;
-                page.Controls.OfType<NumericTextBoxArray>().Single()[1].Value = 2;
-                page.m_OK_Click(null, EventArgs.Empty);
-
-                foreach (int i in new[] { 3, 4 })
-                {
-                    Vector3 stickOut = new LgTargetMath(p.Target(i)).GetStickOut(nominal);
-                    Assert.Equal(0.002, stickOut.y, 9);
-                    Assert.Equal(nominal, stickOut.z, 9);
-                }
-                AssertNear(air, p.Target(1).Transform.GlobalMatrix.Translation);
-                Assert.Equal(approachDistance, p.Target(2).Transform.GlobalMatrix.Translation.Subtract(p.Target(3).Transform.GlobalMatrix.Translation).Length(), 9);
-            }
-        }
-
-        [Fact]
-        public void EditJointTargetTakesThePresentRobotPose()
-        {
-            using (OpenPath p = new OpenPath(1, AddJointMove))
-            using (new Units("mm", "deg"))
-            {
-                RsJointTarget target = p.Item(2).JointTarget;
-                double[] pose = { 0.3, -0.1, 0.5, 0.2, -0.4, 1.1 };
-                Assert.True(p.S.Task.Mechanism.SetJointValues(pose, false));
-                p.Click(2);
-                p.Toolbar("PathView_Edit", "PathView_Edit_JointTarget");
-                ProcessPac.EditForms.ucEditAxesValues page = p.Page<ProcessPac.EditForms.ucEditAxesValues>();
-                page.m_Present_Click(null, EventArgs.Empty);
-                Assert.Equal(300, Find<NumericTextBox>(page, "m_RobotAxes_0").Value, 6);
-                page.m_Apply_Click(null, EventArgs.Empty);
-
-                double[] si = target.GetRobotAxes(true).GetAxisValues();
-                for (int i = 0; i < 6; i++)
-                    Assert.Equal(pose[i], si[i], 9);
-            }
-        }
-
-        [Fact]
-        public void InterpolateExternalAxesNeedsThreePoints()
-        {
-            using (OpenPath p = new OpenPath(2, null, true))
-            {
-                p.Click(2);
-                p.ShiftClick(3);
-                bool told = false;
-                AddInSession.WhenDialogOpens(f => told = true);
-                Assert.False(p.View.ItemLists.InterpolateExternalAxes(p.View.ItemLists.IndexActiveView, 2, 3).Result);
-                Assert.True(told, "the user is told why");
-                Assert.Equal(0, p.Target(2).RobTarget.GetExternalAxes(true).Eax_a);
-            }
-        }
-
         /// <summary>Shows lengths and angles in these units (as set in the host's options) while it lives.</summary>
         private sealed class Units : IDisposable
         {
@@ -776,12 +777,15 @@ namespace ProcessPac.Tests
         {
             Assert.True(expected.AlmostEquals(actual), "expected " + expected + ", got " + actual);
         }
+        #endregion
 
         #region Open path
         /// <summary>
-        /// A session with a weld process in its task, a part made with the ribbon whose first path
-        /// holds <c>airMoves</c> air moves (0.1 m apart along the work object's x, 50 mm above it,
-        /// tool pointing down), opened in the path view from the browser.
+        /// A session with the default weld process in its task, a part made with the ribbon whose
+        /// first path holds <c>airMoves</c> air moves (0.1 m apart along the work object's x, 50 mm
+        /// above it, on the work object's frame with angles 180°, 0, spin), then what
+        /// <c>build</c> adds, opened in the path view from the browser. With <c>track</c> the task
+        /// also moves a track, which the path activates first.
         /// </summary>
         private sealed class OpenPath : IDisposable
         {
