@@ -341,20 +341,23 @@ namespace ABB.Robotics.RobotStudio.Stations
         /// <param name="inSIUnits">false: the values are in RAPID units (mm for a prismatic joint of the task's robot, else degrees).</param>
         public void SetRobotAxes(RobotAxisValues values, bool inSIUnits)
         {
-            _robotAxes = RobotAxisValues.From(values.GetAxisValues().Select((v, i) => inSIUnits ? v : v / pvRapidFactor(i)).ToArray());
+            _robotAxes = RobotAxisValues.From(values.GetAxisValues().Select((v, i) => inSIUnits ? v : v / pvRapidFactor(i, v)).ToArray());
             RaiseChanged(ProjectObjectChangeType.ModifiedNative);
         }
 
         public RobotAxisValues GetRobotAxes(bool inSIUnits)
         {
-            return RobotAxisValues.From(_robotAxes.GetAxisValues().Select((v, i) => inSIUnits ? v : v * pvRapidFactor(i)).ToArray());
+            return RobotAxisValues.From(_robotAxes.GetAxisValues().Select((v, i) => inSIUnits ? v : v * pvRapidFactor(i, v)).ToArray());
         }
 
-        /// <summary>RAPID units per SI unit of robot axis i.</summary>
-        private double pvRapidFactor(int i)
+        /// <summary>RAPID units per SI unit of robot axis i; an unused axis (9E9) keeps its value.</summary>
+        private double pvRapidFactor(int i, double value)
         {
-            JointType[] types = Task?.Mechanism?.GetJointTypes();
-            return types != null && i < types.Length && types[i] == JointType.Prismatic ? 1000.0 : 180.0 / System.Math.PI;
+            if (System.Math.Abs(value) >= RsRapid.NoAxisLimit)
+                return 1.0;
+            Mechanism robot = Task?.Mechanism;
+            bool prismatic = robot != null && robot.MechanismType == MechanismType.Robot && robot.GetJointTypes()[i] == JointType.Prismatic;
+            return prismatic ? 1000.0 : 180.0 / System.Math.PI;
         }
 
         public void SetExternalAxes(ExternalAxisValues values, bool inSIUnits)
