@@ -338,18 +338,26 @@ namespace ABB.Robotics.RobotStudio.Stations
 
         public bool Visible { get; set; } = true;
 
-        /// <param name="inSIUnits">false: the values are in degrees.</param>
+        /// <param name="inSIUnits">false: the values are in RAPID units (mm for a prismatic joint of the task's robot, else degrees).</param>
         public void SetRobotAxes(RobotAxisValues values, bool inSIUnits)
         {
-            double f = inSIUnits ? 1.0 : System.Math.PI / 180.0;
-            _robotAxes = RobotAxisValues.From(values.GetAxisValues().Select(v => v * f).ToArray());
+            _robotAxes = RobotAxisValues.From(values.GetAxisValues().Select((v, i) => inSIUnits ? v : v / pvRapidFactor(i, v)).ToArray());
             RaiseChanged(ProjectObjectChangeType.ModifiedNative);
         }
 
         public RobotAxisValues GetRobotAxes(bool inSIUnits)
         {
-            double f = inSIUnits ? 1.0 : 180.0 / System.Math.PI;
-            return RobotAxisValues.From(_robotAxes.GetAxisValues().Select(v => v * f).ToArray());
+            return RobotAxisValues.From(_robotAxes.GetAxisValues().Select((v, i) => inSIUnits ? v : v * pvRapidFactor(i, v)).ToArray());
+        }
+
+        /// <summary>RAPID units per SI unit of robot axis i; an unused axis (9E9) keeps its value.</summary>
+        private double pvRapidFactor(int i, double value)
+        {
+            if (System.Math.Abs(value) >= RsRapid.NoAxisLimit)
+                return 1.0;
+            Mechanism robot = Task?.Mechanism;
+            bool prismatic = robot != null && robot.MechanismType == MechanismType.Robot && robot.GetJointTypes()[i] == JointType.Prismatic;
+            return prismatic ? 1000.0 : 180.0 / System.Math.PI;
         }
 
         public void SetExternalAxes(ExternalAxisValues values, bool inSIUnits)
