@@ -577,14 +577,14 @@ namespace ProcessPac
 		#region Update CmdUI
 
 		/// <summary>
-		/// Create Process Path is enabled only when a process path or setup cycle node is selected.
+		/// Create Process Path is enabled only when a part or process path node is selected.
 		/// </summary>
 		public static void UpdateRibbonCmdByBrowser(eNodeType nodeType)
 		{
 			switch (nodeType)
 			{
 				case eNodeType.ProcessPath:
-				case eNodeType.SetupCycle:
+				case eNodeType.PartCycle:
 					m_createProcessPathBtn.DefaultEnabled = true;
 					break;
 
@@ -1167,7 +1167,7 @@ namespace ProcessPac
 					switch (nodeType)
 					{
 						case eNodeType.ProcessPath:
-						case eNodeType.SetupCycle:
+						case eNodeType.PartCycle:
 							m_createProcessPathBtn.DefaultEnabled = true;
 							break;
 

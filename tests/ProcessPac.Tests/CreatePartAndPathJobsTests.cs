@@ -71,6 +71,25 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
+        public void CreateProcessPathIsOfferedOnAPartButNotOnASetupPath()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Click("Ribbon_Create_Part");
+                s.Click("Ribbon_Create_SetupPath");
+                int procedures = s.Task.PathProcedures.Count;
+                s.Tree.SelectedNode = Node(s, eNodeType.SetupCycles).Nodes[0];
+                Assert.False(s.Click("Ribbon_Create_ProcessPath"));
+                Assert.Equal(procedures, s.Task.PathProcedures.Count);
+
+                TreeNode part = Node(s, eNodeType.PartCycles).Nodes[0];
+                s.Tree.SelectedNode = part;
+                Assert.True(s.Click("Ribbon_Create_ProcessPath"));
+                Assert.Equal(new[] { "Part_1_Pth_2", "Part_1_Pth_1" }, part.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            }
+        }
+
+        [Fact]
         public void CreateSetupAndServicePathsFromTheRibbonAddsAPathUnderEachList()
         {
             using (AddInSession s = new AddInSession())
