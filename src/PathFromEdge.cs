@@ -72,8 +72,39 @@ namespace ProcessPac
 		}
 		#region "Utilities"
 
+		/// <summary>
+		/// Create: a new path in the active task with a target in the active work object for each
+		/// generated frame, read as GenerateDataFile reads them: a MoveL to a line point and a MoveC
+		/// through a circle's via point to its end point.
+		/// </summary>
 		private void PathFromEdge_Apply(object sender, EventArgs e)
 		{
+			RsTask task = ((Station)ABB.Robotics.RobotStudio.Project.ActiveProject).ActiveTask;
+			ProcessPac.ObjectLogic.LgTask lgTask = new ProcessPac.ObjectLogic.LgTask(task);
+			_segments.GenerateMatrices();
+			List<Matrix4> matrices = _segments.GetMatrices();
+			List<PathGenerator.PointType> types = _segments.GetMatrixTypeInPath();
+			RsPathProcedure path = new RsPathProcedure(lgTask.GetValidPathName());
+			task.PathProcedures.Add(path);
+			string wobj = task.ActiveWorkObject.Name, tool = task.ActiveTool.Name;
+			for (int i = 0; i < matrices.Count; i++)
+			{
+				if (types[i] == PathGenerator.PointType.Linear)
+					path.Instructions.Add(new RsMoveInstruction(task, "Move", "Default", MotionType.Linear, wobj, pvCreateTarget(lgTask, matrices[i]), tool));
+				else if (types[i] == PathGenerator.PointType.CirclePoint && i > 0 && types[i - 1] == PathGenerator.PointType.CircleViaPoint)
+					path.Instructions.Add(new RsMoveInstruction(task, "Move", "Default", wobj, pvCreateTarget(lgTask, matrices[i - 1]), pvCreateTarget(lgTask, matrices[i]), tool));
+			}
+		}
+
+		private static string pvCreateTarget(ProcessPac.ObjectLogic.LgTask lgTask, Matrix4 frame)
+		{
+			RsRobTarget robTarget = new RsRobTarget();
+			robTarget.Name = lgTask.GetTargetName();
+			lgTask.Task.DataDeclarations.Add(robTarget);
+			RsTarget target = new RsTarget(lgTask.Task.ActiveWorkObject, robTarget);
+			lgTask.Task.Targets.Add(target);
+			target.Transform.GlobalMatrix = frame;
+			return target.Name;
 		}
 
 		private void PathFromEdge_Clear(object sender, EventArgs e)

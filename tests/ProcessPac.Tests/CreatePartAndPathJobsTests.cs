@@ -2,7 +2,11 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
+using ABB.Robotics.Math;
+using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
+using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
 using ProcessPac.ppSupport;
@@ -11,7 +15,7 @@ using Xunit;
 
 namespace ProcessPac.Tests
 {
-    /// <summary>Jobs 11-13: create a part program, a process path and setup/service paths.</summary>
+    /// <summary>Jobs 11-14: create a part program, a process path, setup/service paths and a path from picked edges.</summary>
     public class CreatePartAndPathJobsTests
     {
         [Fact]
@@ -139,6 +143,85 @@ namespace ProcessPac.Tests
                 RsGenericDataDeclaration data = s.Task.DataDeclarations.OfType<RsGenericDataDeclaration>().Single(d => d.Name == partData);
                 Assert.Equal("partdata", data.DataType);
                 Assert.Contains("Part_1", data.InitialExpression);
+            }
+        }
+
+        [Fact]
+        public void PathFromPickedEdgesCreatesAPathOfLinearMovesAlongThem()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                WithTwoEdgesOfThePlatePicked(s, tool => Descendants(tool).OfType<Button>().Single(b => b.Text == "Create").PerformClick());
+
+                RsPathProcedure path = s.Task.PathProcedures.Cast<RsPathProcedure>().Single();
+                RsMoveInstruction[] moves = path.Instructions.Cast<RsMoveInstruction>().ToArray();
+                Assert.Equal(9, moves.Length);
+                Assert.All(moves, m => Assert.Equal("MoveL", m.Name));
+                Assert.All(moves, m => Assert.Equal("wobjPlate", m.GetWObjArgument().Value));
+                Vector3[] points = moves.Select(m => s.Task.Targets.Cast<RsTarget>().Single(t => t.Name == m.GetToPointArgument().Value).Transform.GlobalMatrix.Translation).ToArray();
+                Assert.True(points[0].AlmostEquals(new Vector3(0.6, -0.2, 0.21)));
+                Assert.True(points[4].AlmostEquals(new Vector3(1.0, -0.2, 0.21)));
+                Assert.True(points[8].AlmostEquals(new Vector3(1.0, 0.2, 0.21)));
+            }
+        }
+
+        [Fact]
+        public void PathFromEdgesGenerateWritesASectionFileWithReorientationPointsAroundTheCorner()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Section_" + Guid.NewGuid().ToString("N") + ".xml");
+                AddInSession.WhenDialogOpens(form =>
+                {
+                    Label label = Descendants(form).OfType<Label>().Single(l => l.Text == "File name:");
+                    Descendants(form).OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = file;
+                    Descendants(form).OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+                });
+                WithTwoEdgesOfThePlatePicked(s, tool => Find<Button>(tool, "button2").PerformClick());
+
+                XElement[] instructions = XDocument.Load(file).Descendants("PpInstructionDescription").ToArray();
+                int[] types = instructions.Select(i => (int)i.Element("InstructionType")).ToArray();
+                Assert.Equal(new[] { 32, 64, 64, 64, 64, 64, 64, 64, 64, 64, 128 }, types);
+                string[] xy = instructions.Select(i => i.Descendants("Translation").Single())
+                    .Select(t => Math.Round((double)t.Element("x"), 3) + ";" + Math.Round((double)t.Element("y"), 3)).ToArray();
+                Assert.Equal(new[] { "0.6;-0.2", "0.7;-0.2", "0.8;-0.2", "0.9;-0.2", "0.99;-0.2", "1;-0.2", "1;-0.19", "1;-0.1", "1;0", "1;0.1", "1;0.2" }, xy);
+            }
+        }
+
+        /// <summary>In the shown main window, opens the Path From Edge tool from the ribbon, picks two
+        /// edges of the plate's top face that meet at a corner (the edge at y = -0.2, then the edge at
+        /// x = 1.0), does <paramref name="use"/> and closes the tool.</summary>
+        private static void WithTwoEdgesOfThePlatePicked(AddInSession s, Action<PathFromEdge> use)
+        {
+            UIEnvironment.MainWindow.Show();
+            try
+            {
+                Assert.True(s.Click("Create_Path_Section"));
+                PathFromEdge tool = UIEnvironment.Windows.Select(w => w.Control).OfType<PathFromEdge>().Single();
+                Face top = s.Plate.Bodies[0].Shells[0].Faces.Single(f =>
+                {
+                    Vector3 point, normal;
+                    return f.GetNormalToSurface(new Vector3(0.8, 0, 1), out point, out normal) && normal.z > 0.9;
+                });
+                GraphicPicker.RaisePick(top, new Vector3(0.8, -0.2, 0.21));
+                GraphicPicker.RaisePick(top, new Vector3(1.0, 0.0, 0.21));
+                Assert.Equal(4, Find<ListBox>(tool, "listBoxEdges").Items.Count);
+                use(tool);
+                Descendants(tool).OfType<Button>().Single(b => b.Text == "Close").PerformClick();
+            }
+            finally
+            {
+                UIEnvironment.MainWindow.Hide();
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in Descendants(c))
+                    yield return d;
             }
         }
 

@@ -36,7 +36,6 @@ namespace ABB.Robotics.RobotStudio.Stations.Forms
         /// <summary>Enables or disables the Create (Apply) button.</summary>
         public void EnableCreateButton(bool enable) => m_apply.Enabled = enable;
 
-        internal void RaiseActivate() => Activate?.Invoke(this, EventArgs.Empty);
         internal void RaiseDeactivate() => Deactivate?.Invoke(this, EventArgs.Empty);
 
         protected override void OnControlAdded(ControlEventArgs e)
@@ -49,14 +48,14 @@ namespace ABB.Robotics.RobotStudio.Stations.Forms
 
     public static class ToolControlServices
     {
-        /// <summary>Shows a tool control in a tool window docked at the right of the main window and activates it.</summary>
+        /// <summary>Shows a tool control in a tool window docked at the right of the main window and makes that
+        /// window the active one. A new control sets itself up, so Activate is not raised for it here.</summary>
         public static void ShowToolControl(ToolControlBase toolControl, object owner, string caption)
         {
             ToolWindow w = new ToolWindow("ToolControl_" + Guid.NewGuid().ToString("N"), toolControl, caption ?? toolControl.Text);
             toolControl.HostWindow = w;
             UIEnvironment.Windows.AddDocked(w, DockStyle.Right);
             Window.ActiveWindow = w;
-            toolControl.RaiseActivate();
         }
 
         internal static void CloseToolControl(ToolControlBase toolControl)
