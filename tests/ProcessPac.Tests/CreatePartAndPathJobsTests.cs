@@ -225,17 +225,25 @@ namespace ProcessPac.Tests
             }
         }
 
-        /// <summary>The controller runs the production manager (its ExecEngine routine is loaded) and
-        /// the add-in reads the controller again, as at activation.</summary>
+        /// <summary>The controller runs the production manager: its ExecEngine routine is loaded.</summary>
         private static void WithProductionManager(AddInSession s)
         {
-            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "PmEngine_" + Guid.NewGuid().ToString("N") + ".mod");
-            System.IO.File.WriteAllText(file, "MODULE PmEngine(SYSMODULE)\n  PROC ExecEngine()\n  ENDPROC\nENDMODULE\n");
+            LoadVcModule(s, "PmEngine", "  PROC ExecEngine()\n  ENDPROC\n");
+        }
+
+        /// <summary>The controller has a system module with the given declarations in the session's
+        /// task (RobotWare options the station's system was made with); the add-in reads the
+        /// controller again, as at activation.</summary>
+        internal static void LoadVcModule(AddInSession s, string name, string declarations)
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), name + "_" + Guid.NewGuid().ToString("N") + ".mod");
+            System.IO.File.WriteAllText(file, "MODULE " + name + "(SYSMODULE)\n" + declarations + "ENDMODULE\n");
             ABB.Robotics.Controllers.Controller vc = MainClass.myVc.RsVirtControllers.List[0].VirtController;
             using (ABB.Robotics.Controllers.Mastership.Request(vc))
             {
                 vc.Rapid.GetTask(s.Task.Name).LoadModuleFromFile(file, ABB.Robotics.Controllers.RapidDomain.RapidLoadMode.Add);
             }
+            System.IO.File.Delete(file);
             Assert.True(MainClass.myVc.UpdateControllerInfo());
         }
 

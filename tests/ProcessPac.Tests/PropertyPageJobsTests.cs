@@ -1,0 +1,189 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ABB.Robotics.Controllers.RapidDomain;
+using ABB.Robotics.Math;
+using ABB.Robotics.RobotStudio.Stations;
+using ABB.Robotics.RobotStudio.Stations.Forms;
+using ProcessPac.ObjectLogic;
+using ProcessPac.PathViews;
+using ProcessPac.ppSupport;
+using ProcessPac.TreeViewNodeData;
+using Xunit;
+
+namespace ProcessPac.Tests
+{
+    /// <summary>Jobs 16-21: the property pages of the browser (task, part, setup/service path, tool,
+    /// process template) and the VC options.</summary>
+    public class PropertyPageJobsTests
+    {
+        [Fact]
+        public void TaskPropertiesSaveTheGoHomePathTheInlineFlagsAndTheArcWeldBlockingInTheVc()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                CreatePartAndPathJobsTests.LoadVcModule(s, "AwBlocking",
+                    "  PERS bool BlockAllInt{4} := [FALSE,FALSE,FALSE,FALSE];\n  PERS bool BlockWeldingInt{4} := [FALSE,FALSE,FALSE,FALSE];\n" +
+                    "  PERS bool BlockWeavingInt{4} := [FALSE,FALSE,FALSE,FALSE];\n  PERS bool BlockTrackingInt{4} := [FALSE,FALSE,FALSE,FALSE];\n");
+                s.Tree.SelectedNode = s.Tree.Nodes[0];
+                s.Click("Ribbon_Create_ServicePath");
+                string homePath = s.Tree.SelectedNode.Text;
+
+                AddInSession.WhenDialogOpens(form =>
+                {
+                    Find<ComboBox>(form, "m_MoveHomeProc").SelectedItem = homePath;
+                    Find<CheckBox>(form, "m_ckbProcessAsInline").Checked = true;
+                    Find<CheckBox>(form, "m_BlockWelding").Checked = true;
+                    Find<Button>(form, "m_OK").PerformClick();
+                });
+                ContextMenuClick(s, s.Tree.Nodes[0], "Properties...");
+
+                Assert.Equal(homePath, ObjAttributes.ReadString(s.Task, "ppKeyGoHomePathName", string.Empty));
+                Assert.True(ObjAttributes.ReadBool(s.Task, "isProcessAsInline"));
+                Assert.False(ObjAttributes.ReadBool(s.Task, "isAirJointAsInline"));
+                Assert.Equal("[TRUE,FALSE,FALSE,FALSE]", Vc().Rapid.GetRapidData("BlockWeldingInt").StringValue.Replace(" ", ""));
+                Assert.Equal("[FALSE,FALSE,FALSE,FALSE]", Vc().Rapid.GetRapidData("BlockAllInt").StringValue.Replace(" ", ""));
+            }
+        }
+
+        [Fact]
+        public void PartPropertiesRenameThePartAndItsPath()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Click("Ribbon_Create_Part");
+                TreeNode part = Node(s, eNodeType.PartCycles).Nodes[0];
+
+                AddInSession.WhenDialogOpens(form =>
+                {
+                    Find<TextBox>(form, "m_tbPartName").Text = "Bracket";
+                    Find<Panel>(form, "m_PathList").Controls[0].Text = "Bracket_Seam";
+                    Find<Button>(form, "m_OK").PerformClick();
+                });
+                ContextMenuClick(s, part, "Properties...");
+
+                Assert.Equal("Bracket", part.Text);
+                Assert.Equal("Bracket_Seam", part.Nodes[0].Text);
+                Assert.Equal(new[] { "Bracket", "Bracket_Seam" }, s.Task.PathProcedures.Cast<RsPathProcedure>().Select(p => p.Name).OrderBy(n => n));
+            }
+        }
+
+        [Fact]
+        public void SetupPathPropertiesRenameThePathAndLinkItToItsMenudata()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                CreatePartAndPathJobsTests.LoadVcModule(s, "PmEngine", "  PROC ExecEngine()\n  ENDPROC\n");
+                s.Tree.SelectedNode = s.Tree.Nodes[0];
+                s.Click("Ribbon_Create_SetupPath");
+                TreeNode setup = s.Tree.SelectedNode;
+
+                AddInSession.WhenDialogOpens(form =>
+                {
+                    Find<TextBox>(form, "m_PathName").Text = "Purge";
+                    Find<CheckBox>(form, "m_IncludeMenuData").Checked = true;
+                    Find<Button>(form, "m_OK").PerformClick();
+                });
+                ContextMenuClick(s, setup, "Properties...");
+
+                Assert.Equal("Purge", setup.Text);
+                RsPathProcedure path = s.Task.PathProcedures.Cast<RsPathProcedure>().Single();
+                Assert.Equal("Purge", path.Name);
+                string menuData = new LgPath(path).SetupDataName;
+                RsGenericDataDeclaration data = s.Task.DataDeclarations.OfType<RsGenericDataDeclaration>().Single(d => d.Name == menuData);
+                Assert.Equal("menudata", data.DataType);
+            }
+        }
+
+        [Fact]
+        public void ToolPropertiesSaveTheWireDiameterAndKeepTheTorchPoints()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                TreeNode tool = Descendants(s.Tree.Nodes).Single(n => ((NodeBase)n.Tag).NodeType == eNodeType.ToolTemplate && n.Text == "tWeldGun");
+                LgPpTool before = new LgPpTool(s.Tool);
+
+                ContextMenuClick(s, tool, "Properties...");
+                FrmBase page = Application.OpenForms.OfType<FrmBase>().Single(f => f.Text == "Tool tWeldGun");
+                Assert.False(page.Modal);
+                Descendants(page).OfType<NumericTextBoxArray>().Single(a => a.LabelText == "Wire diameter")[0].Value = 0.0016;
+                Find<Button>(page, "m_OK").PerformClick();
+
+                Assert.True(page.IsDisposed || !page.Visible);
+                LgPpTool after = new LgPpTool(s.Tool);
+                Assert.Equal(0.0016, after.Properties.WireDiameter, 9);
+                Assert.True(after.Properties.SearchHitPoint.AlmostEquals(before.Properties.SearchHitPoint));
+                Assert.True(after.Properties.BottomOfGasCup.AlmostEquals(before.Properties.BottomOfGasCup));
+                Assert.Equal(before.Properties.NominalStickOut, after.Properties.NominalStickOut, 9);
+            }
+        }
+
+        [Fact]
+        public void VcOptionsSetRealControllerModeAndTheProductionManagerAutoReply()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                CreatePartAndPathJobsTests.LoadVcModule(s, "PmData", "  PERS num nPmVcExecMode := 1;\n  PERS num pmAutoReplyDelay := 10;\n");
+
+                AddInSession.WhenDialogOpens(form =>
+                {
+                    Find<CheckBox>(form, "m_VcInRcMode").Checked = true;
+                    Find<CheckBox>(form, "m_AutoReplyUserMsg").Checked = true;
+                    Find<TextBox>(form, "m_AutoDelayTime").Text = "25";
+                    Find<Button>(form, "m_OK").PerformClick();
+                });
+                Assert.True(s.Click("Ribbon_VC_Options"));
+
+                Assert.True(new LgController(s.Controller).RealControllerMode);
+                Assert.Equal("2", Vc().Rapid.GetRapidData("nPmVcExecMode").StringValue);
+                Assert.Equal("25", Vc().Rapid.GetRapidData("pmAutoReplyDelay").StringValue);
+            }
+        }
+
+        /// <summary>Right-clicks a browser node as the user does (the node is selected, the browser
+        /// builds its menu for it) and clicks the menu item with the given text.</summary>
+        internal static void ContextMenuClick(AddInSession s, TreeNode node, string item)
+        {
+            s.Tree.SelectedNode = node;
+            ContextMenu menu = (ContextMenu)typeof(PpBrowser).GetField("m_Menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s.Browser);
+            typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { EventArgs.Empty });
+            menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == item).PerformClick();
+        }
+
+        private static ABB.Robotics.Controllers.Controller Vc()
+        {
+            return MainClass.myVc.RsVirtControllers.List[0].VirtController;
+        }
+
+        private static TreeNode Node(AddInSession s, eNodeType type)
+        {
+            return s.Tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => ((NodeBase)n.Tag).NodeType == type);
+        }
+
+        private static System.Collections.Generic.IEnumerable<TreeNode> Descendants(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode n in nodes)
+            {
+                yield return n;
+                foreach (TreeNode d in Descendants(n.Nodes))
+                    yield return d;
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in Descendants(c))
+                    yield return d;
+            }
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+    }
+}
