@@ -6,10 +6,13 @@ using ABB.Robotics.Controllers.RapidDomain;
 using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
+using ABB.Robotics.RobotStudio.Environment;
+using ProcessPac.InstTemplates;
 using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
 using ProcessPac.ppSupport;
 using ProcessPac.TreeViewNodeData;
+using ProcessPac.TreeViewUserControls;
 using Xunit;
 
 namespace ProcessPac.Tests
@@ -120,6 +123,37 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
+        public void ProcessTemplateEditorAppliesTheDescriptionToTheTemplateAndItsFile()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                TreeNode template = WithTheDefaultProcessTemplate(s);
+                string folder = System.IO.Path.Combine(s.Controller.SystemPath, "INTERNAL", "RS", "ProcessTemplates");
+                System.IO.Directory.CreateDirectory(folder);
+
+                ContextMenuClick(s, template, "Properties...");
+                ucProcessProperties page = UIEnvironment.Windows.Select(w => w.Control).OfType<ucProcessProperties>().Single();
+                UIEnvironment.MainWindow.Show();
+                try
+                {
+                    Find<TextBox>(page, "txtDescription").Text = "Fillet 5 mm";
+                    Find<Button>(page, "btnUpdate").PerformClick();
+                    Find<Button>(page, "btnCancel").PerformClick();
+                }
+                finally
+                {
+                    UIEnvironment.MainWindow.Hide();
+                }
+
+                Assert.Equal("Fillet 5 mm", new Process(s.Task, "DefaultProcess").ArcProcessProperties.Description);
+                ArcProcessProperties saved = new ArcProcessProperties(System.IO.Path.Combine(folder, "DefaultProcess.xml"));
+                Assert.Equal("DefaultProcess", saved.Name);
+                Assert.Equal("Fillet 5 mm", saved.Description);
+                Assert.DoesNotContain(UIEnvironment.Windows, w => w.Control == page);
+            }
+        }
+
+        [Fact]
         public void VcOptionsSetRealControllerModeAndTheProductionManagerAutoReply()
         {
             using (AddInSession s = new AddInSession())
@@ -149,6 +183,25 @@ namespace ProcessPac.Tests
             ContextMenu menu = (ContextMenu)typeof(PpBrowser).GetField("m_Menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s.Browser);
             typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { EventArgs.Empty });
             menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == item).PerformClick();
+        }
+
+        /// <summary>The task has the add-in's default process template: its six process definitions
+        /// (air, approach, start, via, end, depart), here with plain moves. The browser is refreshed
+        /// from the robot node's context menu and the template's node is returned.</summary>
+        private static TreeNode WithTheDefaultProcessTemplate(AddInSession s)
+        {
+            string[] templates = { "_Air", "_Approach", "_ProcStart", "_ProcVia", "_ProcEnd", "_Depart" };
+            string moves = "<Argument name='Speed' value='v100'/><Argument name='Zone' value='z1'/><Argument name='Tool' value='tWeldGun'/>";
+            string file = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(file, "<ProcessDefinitions>" + string.Concat(templates.Select((t, i) =>
+                "<ProcessDefinition name='DefaultProcess_" + i + "' linear='MoveL' joint='MoveJ' circular='MoveC'>" +
+                "<ProcessTemplate name='" + t + "' activeMotionType='Linear'><InstructionTemplate motionType='Linear' name='MoveL'>" + moves +
+                "</InstructionTemplate><InstructionTemplate motionType='Circular' name='MoveC'>" + moves + "</InstructionTemplate></ProcessTemplate></ProcessDefinition>"))
+                + "</ProcessDefinitions>");
+            s.Task.ImportProcessDefinitions(file);
+            System.IO.File.Delete(file);
+            ContextMenuClick(s, s.Tree.Nodes[0], "Refresh");
+            return Descendants(s.Tree.Nodes).Single(n => ((NodeBase)n.Tag).NodeType == eNodeType.ProcessTemplate);
         }
 
         private static ABB.Robotics.Controllers.Controller Vc()
