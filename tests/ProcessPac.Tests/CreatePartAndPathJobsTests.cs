@@ -7,6 +7,7 @@ using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
+using ProcessPac.GenericData;
 using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
 using ProcessPac.ppSupport;
@@ -142,7 +143,9 @@ namespace ProcessPac.Tests
                 string partData = ObjAttributes.ReadString(Proc(s, "Part_1"), "ppKeyPartDataName", string.Empty);
                 RsGenericDataDeclaration data = s.Task.DataDeclarations.OfType<RsGenericDataDeclaration>().Single(d => d.Name == partData);
                 Assert.Equal("partdata", data.DataType);
-                Assert.Contains("Part_1", data.InitialExpression);
+                PartData part = new PartData(data.InitialExpression);
+                Assert.Equal("Part_1", part.PathProcName);
+                Assert.Equal("T_ROB1", part.TaskList);
             }
         }
 

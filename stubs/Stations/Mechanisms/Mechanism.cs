@@ -12,8 +12,10 @@ namespace ABB.Robotics.RobotStudio.Stations
 {
     public enum MechanismType
     {
-        Undefined, Robot, ExternalAxis, ExternalAxes, Positioner, PositionerMechanism, Mechanical, MechanicalUnitRobot,
-        MechanicalUnitRobotTCP, Arm, RobotArmtoolEquip, SerialDeviceKinematic, SerialKinematic, TaskFrame
+        Undefined, Robot, ExternalAxis, ExternalAxes, Positioner, PositionerMechanism, Mechanical,
+        MechanicalUnitRobotTCP, Arm, RobotArmtoolEquip, SerialDeviceKinematic, SerialKinematic, TaskFrame,
+        /// <summary>A task's robot seen as its mechanical unit: the same value as Robot.</summary>
+        MechanicalUnitRobot = Robot
     }
 
     public enum MechanicalUnitType
