@@ -169,6 +169,64 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
+        public void PathFromEdgesReversedCreatesThePathTheOtherWay()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                WithTwoEdgesOfThePlatePicked(s, tool =>
+                {
+                    Find<CheckBox>(tool, "checkBoxReverse").Checked = true;
+                    Descendants(tool).OfType<Button>().Single(b => b.Text == "Create").PerformClick();
+                });
+
+                Assert.Equal(new[] { "1;0.2", "1;0.1", "1;0", "1;-0.1", "1;-0.2", "0.9;-0.2", "0.8;-0.2", "0.7;-0.2", "0.6;-0.2" }, CreatedPoints(s));
+            }
+        }
+
+        [Fact]
+        public void PathFromEdgesTakesStartAndEndPicksAndRefusesAnEdgeThatDoesNotJoin()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                WithTwoEdgesOfThePlatePicked(s, tool =>
+                {
+                    Face top = TopFace(s);
+                    ListBox edges = Find<ListBox>(tool, "listBoxEdges");
+                    GraphicPicker.RaisePick(top, new Vector3(0.6, 0.0, 0.21));
+                    Assert.Equal(4, edges.Items.Count);
+                    edges.SelectedIndex = 0;
+                    GraphicPicker.RaisePick(top, new Vector3(0.75, -0.2, 0.21));
+                    edges.SelectedIndex = edges.Items.Count - 1;
+                    GraphicPicker.RaisePick(top, new Vector3(1.0, 0.05, 0.21));
+                    Descendants(tool).OfType<Button>().Single(b => b.Text == "Create").PerformClick();
+                });
+
+                string[] points = CreatedPoints(s);
+                Assert.Equal("0.75;-0.2", points.First());
+                Assert.Contains("1;-0.2", points);
+                Assert.Equal("1;0.05", points.Last());
+            }
+        }
+
+        /// <summary>The top face of the plate (z = 0.21).</summary>
+        private static Face TopFace(AddInSession s)
+        {
+            return s.Plate.Bodies[0].Shells[0].Faces.Single(f =>
+            {
+                Vector3 point, normal;
+                return f.GetNormalToSurface(new Vector3(0.8, 0, 1), out point, out normal) && normal.z > 0.9;
+            });
+        }
+
+        /// <summary>The x;y (rounded to mm) of the targets of the one path made, in order.</summary>
+        private static string[] CreatedPoints(AddInSession s)
+        {
+            return s.Task.PathProcedures.Cast<RsPathProcedure>().Single().Instructions.Cast<RsMoveInstruction>()
+                .Select(m => s.Task.Targets.Cast<RsTarget>().Single(t => t.Name == m.GetToPointArgument().Value).Transform.GlobalMatrix.Translation)
+                .Select(p => Math.Round(p.x, 3) + ";" + Math.Round(p.y, 3)).ToArray();
+        }
+
+        [Fact]
         public void PathFromEdgesGenerateWritesASectionFileWithReorientationPointsAroundTheCorner()
         {
             using (AddInSession s = new AddInSession())
@@ -201,11 +259,7 @@ namespace ProcessPac.Tests
             {
                 Assert.True(s.Click("Create_Path_Section"));
                 PathFromEdge tool = UIEnvironment.Windows.Select(w => w.Control).OfType<PathFromEdge>().Single();
-                Face top = s.Plate.Bodies[0].Shells[0].Faces.Single(f =>
-                {
-                    Vector3 point, normal;
-                    return f.GetNormalToSurface(new Vector3(0.8, 0, 1), out point, out normal) && normal.z > 0.9;
-                });
+                Face top = TopFace(s);
                 GraphicPicker.RaisePick(top, new Vector3(0.8, -0.2, 0.21));
                 GraphicPicker.RaisePick(top, new Vector3(1.0, 0.0, 0.21));
                 Assert.Equal(4, Find<ListBox>(tool, "listBoxEdges").Items.Count);

@@ -242,12 +242,14 @@ namespace ABB.Robotics.RobotStudio.Stations
         public Vector3 GetTangent(double parameter) => Direction;
         public Vector3 GetTangent(Vector3 point) => Direction;
 
-        /// <summary>Points from parameter start to end, no farther apart than maxDistance (0: no limit); a straight
-        /// edge needs no extra points for the chord tolerance or angle.</summary>
+        /// <summary>Points between the parameters start and end, in the edge's parameter order whichever bound
+        /// is given first, no farther apart than maxDistance (0: no limit); a straight edge needs no extra points
+        /// for the chord tolerance or angle.</summary>
         public void Facet(double start, double end, double chordTolerance, double maxDistance, double maxAngle, out Vector3[] points, out double[] parameters)
         {
-            int n = maxDistance > 0 ? System.Math.Max(1, (int)System.Math.Ceiling(System.Math.Abs(end - start) / maxDistance - 1e-9)) : 1;
-            parameters = Enumerable.Range(0, n + 1).Select(i => start + (end - start) * i / n).ToArray();
+            double lo = System.Math.Min(start, end), hi = System.Math.Max(start, end);
+            int n = maxDistance > 0 ? System.Math.Max(1, (int)System.Math.Ceiling((hi - lo) / maxDistance - 1e-9)) : 1;
+            parameters = Enumerable.Range(0, n + 1).Select(i => lo + (hi - lo) * i / n).ToArray();
             points = parameters.Select(GetPointAtParameter).ToArray();
         }
     }
