@@ -7,6 +7,7 @@ using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ABB.Robotics.RobotStudio.Environment;
+using ProcessPac.GenericData;
 using ProcessPac.InstTemplates;
 using ProcessPac.ObjectLogic;
 using ProcessPac.PathViews;
@@ -51,10 +52,11 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
-        public void PartPropertiesRenameThePartAndItsPath()
+        public void PartPropertiesRenameThePartItsPathAndItsPartdataAndMoveThemToAnotherModule()
         {
             using (AddInSession s = new AddInSession())
             {
+                CreatePartAndPathJobsTests.LoadVcModule(s, "PmEngine", "  PROC ExecEngine()\n  ENDPROC\n");
                 s.Click("Ribbon_Create_Part");
                 TreeNode part = Node(s, eNodeType.PartCycles).Nodes[0];
 
@@ -62,18 +64,26 @@ namespace ProcessPac.Tests
                 {
                     Find<TextBox>(form, "m_tbPartName").Text = "Bracket";
                     Find<Panel>(form, "m_PathList").Controls[0].Text = "Bracket_Seam";
+                    Find<ComboBox>(form, "m_cmbModuleName").Text = "mBracket";
                     Find<Button>(form, "m_OK").PerformClick();
                 });
                 ContextMenuClick(s, part, "Properties...");
 
                 Assert.Equal("Bracket", part.Text);
                 Assert.Equal("Bracket_Seam", part.Nodes[0].Text);
-                Assert.Equal(new[] { "Bracket", "Bracket_Seam" }, s.Task.PathProcedures.Cast<RsPathProcedure>().Select(p => p.Name).OrderBy(n => n));
+                RsPathProcedure[] procedures = s.Task.PathProcedures.Cast<RsPathProcedure>().OrderBy(p => p.Name).ToArray();
+                Assert.Equal(new[] { "Bracket", "Bracket_Seam" }, procedures.Select(p => p.Name));
+                Assert.All(procedures, p => Assert.Equal("mBracket", p.ModuleName));
+                string partDataName = ObjAttributes.ReadString(procedures[0], "ppKeyPartDataName", string.Empty);
+                RsGenericDataDeclaration partData = s.Task.DataDeclarations.OfType<RsGenericDataDeclaration>().Single(d => d.DataType == "partdata");
+                Assert.Equal(partDataName, partData.Name);
+                Assert.Contains("Bracket", partData.Name);
+                Assert.Equal("Bracket", new PartData(partData.InitialExpression).PathProcName);
             }
         }
 
         [Fact]
-        public void SetupPathPropertiesRenameThePathAndLinkItToItsMenudata()
+        public void SetupPathPropertiesRenameThePathWithItsMenudataAndMoveThemToAnotherModule()
         {
             using (AddInSession s = new AddInSession())
             {
@@ -85,7 +95,7 @@ namespace ProcessPac.Tests
                 AddInSession.WhenDialogOpens(form =>
                 {
                     Find<TextBox>(form, "m_PathName").Text = "Purge";
-                    Find<CheckBox>(form, "m_IncludeMenuData").Checked = true;
+                    Find<ComboBox>(form, "m_ModuleName").Text = "mPurge";
                     Find<Button>(form, "m_OK").PerformClick();
                 });
                 ContextMenuClick(s, setup, "Properties...");
@@ -93,9 +103,11 @@ namespace ProcessPac.Tests
                 Assert.Equal("Purge", setup.Text);
                 RsPathProcedure path = s.Task.PathProcedures.Cast<RsPathProcedure>().Single();
                 Assert.Equal("Purge", path.Name);
-                string menuData = new LgPath(path).SetupDataName;
-                RsGenericDataDeclaration data = s.Task.DataDeclarations.OfType<RsGenericDataDeclaration>().Single(d => d.Name == menuData);
-                Assert.Equal("menudata", data.DataType);
+                Assert.Equal("mPurge", path.ModuleName);
+                RsGenericDataDeclaration data = s.Task.DataDeclarations.OfType<RsGenericDataDeclaration>().Single(d => d.DataType == "menudata");
+                Assert.Equal(new LgPath(path).SetupDataName, data.Name);
+                Assert.Contains("Purge", data.Name);
+                Assert.Equal("Purge", new MenuData(data.InitialExpression).PathProcName);
             }
         }
 
