@@ -166,6 +166,39 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
+        public void ProcessTemplateEditorAsksBeforeClosingWithUnappliedChangesAndThenDropsThem()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                TreeNode template = WithTheDefaultProcessTemplate(s);
+                string before = new Process(s.Task, "DefaultProcess").ArcProcessProperties.Description;
+
+                ContextMenuClick(s, template, "Properties...");
+                ucProcessProperties page = UIEnvironment.Windows.Select(w => w.Control).OfType<ucProcessProperties>().Single();
+                string question = null;
+                UIEnvironment.MainWindow.Show();
+                try
+                {
+                    Find<TextBox>(page, "txtDescription").Text = "Fillet 5 mm";
+                    AddInSession.WhenDialogOpens(box => question = box.Text, DialogResult.No);
+                    Find<Button>(page, "btnCancel").PerformClick();
+                    Assert.NotNull(question);
+                    Assert.Contains(UIEnvironment.Windows, w => w.Control == page);
+
+                    AddInSession.WhenDialogOpens(null, DialogResult.Yes);
+                    Find<Button>(page, "btnCancel").PerformClick();
+                }
+                finally
+                {
+                    UIEnvironment.MainWindow.Hide();
+                }
+
+                Assert.DoesNotContain(UIEnvironment.Windows, w => w.Control == page);
+                Assert.Equal(before, new Process(s.Task, "DefaultProcess").ArcProcessProperties.Description);
+            }
+        }
+
+        [Fact]
         public void VcOptionsSetRealControllerModeAndTheProductionManagerAutoReply()
         {
             using (AddInSession s = new AddInSession())
