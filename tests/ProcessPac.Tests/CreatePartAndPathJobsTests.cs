@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ABB.Robotics.Math;
@@ -9,7 +8,6 @@ using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac.GenericData;
 using ProcessPac.ObjectLogic;
-using ProcessPac.PathViews;
 using ProcessPac.ppSupport;
 using ProcessPac.TreeViewNodeData;
 using Xunit;
@@ -208,24 +206,6 @@ namespace ProcessPac.Tests
             }
         }
 
-        /// <summary>The top face of the plate (z = 0.21).</summary>
-        private static Face TopFace(AddInSession s)
-        {
-            return s.Plate.Bodies[0].Shells[0].Faces.Single(f =>
-            {
-                Vector3 point, normal;
-                return f.GetNormalToSurface(new Vector3(0.8, 0, 1), out point, out normal) && normal.z > 0.9;
-            });
-        }
-
-        /// <summary>The x;y (rounded to mm) of the targets of the one path made, in order.</summary>
-        private static string[] CreatedPoints(AddInSession s)
-        {
-            return s.Task.PathProcedures.Cast<RsPathProcedure>().Single().Instructions.Cast<RsMoveInstruction>()
-                .Select(m => s.Task.Targets.Cast<RsTarget>().Single(t => t.Name == m.GetToPointArgument().Value).Transform.GlobalMatrix.Translation)
-                .Select(p => Math.Round(p.x, 3) + ";" + Math.Round(p.y, 3)).ToArray();
-        }
-
         [Fact]
         public void PathFromEdgesGenerateWritesASectionFileWithReorientationPointsAroundTheCorner()
         {
@@ -246,7 +226,26 @@ namespace ProcessPac.Tests
                 string[] xy = instructions.Select(i => i.Descendants("Translation").Single())
                     .Select(t => Math.Round((double)t.Element("x"), 3) + ";" + Math.Round((double)t.Element("y"), 3)).ToArray();
                 Assert.Equal(new[] { "0.6;-0.2", "0.7;-0.2", "0.8;-0.2", "0.9;-0.2", "0.99;-0.2", "1;-0.2", "1;-0.19", "1;-0.1", "1;0", "1;0.1", "1;0.2" }, xy);
+                System.IO.File.Delete(file);
             }
+        }
+
+        /// <summary>The top face of the plate (z = 0.21).</summary>
+        private static Face TopFace(AddInSession s)
+        {
+            return s.Plate.Bodies[0].Shells[0].Faces.Single(f =>
+            {
+                Vector3 point, normal;
+                return f.GetNormalToSurface(new Vector3(0.8, 0, 1), out point, out normal) && normal.z > 0.9;
+            });
+        }
+
+        /// <summary>The x;y (rounded to mm) of the targets of the one path made, in order.</summary>
+        private static string[] CreatedPoints(AddInSession s)
+        {
+            return s.Task.PathProcedures.Cast<RsPathProcedure>().Single().Instructions.Cast<RsMoveInstruction>()
+                .Select(m => s.Task.Targets.Cast<RsTarget>().Single(t => t.Name == m.GetToPointArgument().Value).Transform.GlobalMatrix.Translation)
+                .Select(p => Math.Round(p.x, 3) + ";" + Math.Round(p.y, 3)).ToArray();
         }
 
         /// <summary>In the shown main window, opens the Path From Edge tool from the ribbon, picks two
