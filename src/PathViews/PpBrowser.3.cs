@@ -211,10 +211,8 @@ namespace ProcessPac.PathViews
 			
 			try
 			{
-				// Continue is shared across all selected files and is never reset between them. A
-				// file with no matching child node only sets it to true when templateNode has at
-				// least one child, so under an empty templateNode the value left by the previous
-				// file is used.
+				// Continue is set again for each selected file: true unless a template of the same
+				// name is found and the user does not choose to replace or rename it.
 				bool Continue = false;
 				NodeBase nodeBase = (NodeBase)templateNode.Tag;
 				// The node Tag must be a NodeBase whose controller and task indexes are valid in
@@ -286,6 +284,7 @@ namespace ProcessPac.PathViews
 								ArcWeld.DirectoryNameRobotStudioProcessDefinition = Path.Combine(Path.GetDirectoryName(filenames[i]), "RSTemplates");					
 
 							TreeNode applicationTempl = null;
+							Continue = true;
 							for ( int index = 0; index < templateNode.Nodes.Count; index ++ )
 							{
 								// Each child is compared by its displayed text. Any non-matching

@@ -25,8 +25,21 @@ namespace ABB.Robotics.Controllers
   ENDPROC
   PROC MoveAbsJ(jointtarget ToJointPos, speeddata Speed, zonedata Zone, PERS tooldata Tool, \PERS wobjdata WObj)
   ENDPROC
-ENDMODULE
 ";
+
+        /// <summary>The controller's predefined speed and zone data, seen from every task like its routines.</summary>
+        static string PredefinedData()
+        {
+            var ci = System.Globalization.CultureInfo.InvariantCulture;
+            var sb = new System.Text.StringBuilder();
+            foreach (int v in new[] { 5, 10, 20, 30, 40, 50, 60, 80, 100, 150, 200, 300, 400, 500, 600, 800, 1000, 1500, 2000, 2500, 3000, 4000, 5000, 6000, 7000 })
+                sb.AppendLine(string.Format(ci, "  CONST speeddata v{0} := [{0},{1},5000,1000];", v, System.Math.Min(v * 5, 500)));
+            sb.AppendLine("  CONST speeddata vmax := [7000,500,5000,1000];");
+            sb.AppendLine("  CONST zonedata fine := [TRUE,0,0,0,0,0,0];");
+            foreach (int z in new[] { 0, 1, 5, 10, 15, 20, 30, 40, 50, 60, 80, 100, 150, 200 })
+                sb.AppendLine(string.Format(ci, "  CONST zonedata z{0} := [FALSE,{0},{1},{1},{2},{1},{2}];", z, z * 1.5, z * 0.15));
+            return sb.AppendLine("ENDMODULE").ToString();
+        }
         /// <summary>The system module every task starts with.</summary>
         internal const string BaseText = @"MODULE BASE (SYSMODULE, NOSTEPIN, VIEWONLY)
   PERS tooldata tool0 := [TRUE,[[0,0,0],[1,0,0,0]],[0.001,[0,0,0.001],[1,0,0,0],0,0,0]];
@@ -46,7 +59,7 @@ ENDMODULE
         public VirtualController(RsIrc5Controller rs)
         {
             Rs = rs;
-            BuiltIn = new Module(null, BuiltInText);
+            BuiltIn = new Module(null, BuiltInText + PredefinedData());
         }
 
         /// <summary>One task for each task of the station's controller, in its order.</summary>

@@ -132,5 +132,58 @@ namespace ProcessPac.Tests
             AddIn.OnDeactivate();
             Project.ActiveProject = null;
         }
+
+        #region G3
+        /// <summary>
+        /// Right-clicks a browser node: selects it and pops up the browser's context menu, which the
+        /// add-in fills for the node's type (m_Menu_Popup). The menu's modal loop can't run in a
+        /// test, so the menu's own Popup is raised in its place. Returns the menu's items.
+        /// </summary>
+        public Menu.MenuItemCollection RightClick(TreeNode node)
+        {
+            Tree.SelectedNode = node;
+            ContextMenu menu = (ContextMenu)typeof(PpBrowser).GetField("m_Menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Browser);
+            typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { EventArgs.Empty });
+            return menu.MenuItems;
+        }
+
+        /// <summary>Right-clicks the node and clicks the context-menu item with this text.</summary>
+        public void ClickMenu(TreeNode node, string text)
+        {
+            MenuItem item = RightClick(node).Cast<MenuItem>().FirstOrDefault(i => i.Text == text);
+            Assert.True(item != null, "No menu item " + text + " on " + node.Text);
+            item.PerformClick();
+        }
+
+        /// <summary>The first node of the browser tree (depth first) with this text.</summary>
+        public TreeNode Node(string text)
+        {
+            return Flatten(Tree.Nodes).FirstOrDefault(n => n.Text == text);
+        }
+
+        private static System.Collections.Generic.IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode n in nodes)
+            {
+                yield return n;
+                foreach (TreeNode c in Flatten(n.Nodes))
+                    yield return c;
+            }
+        }
+
+        /// <summary>
+        /// Answers the next open or save file dialog as a user does: types the file name(s) and
+        /// presses the dialog's Open/Save button.
+        /// </summary>
+        public static void WhenFileDialogOpens(params string[] files)
+        {
+            WhenDialogOpens(form =>
+            {
+                ComboBox name = form.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+                name.Text = files.Length == 1 ? files[0] : string.Join(" ", files.Select(f => "\"" + f + "\""));
+                ((Button)form.AcceptButton).PerformClick();
+            });
+        }
+        #endregion
     }
 }

@@ -1,0 +1,59 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using ProcessPac.InstTemplates;
+using Xunit;
+
+namespace ProcessPac.Tests
+{
+    /// <summary>Jobs 22-25: process and search templates, instruction descriptions and process definitions.</summary>
+    public class TemplateJobsTests
+    {
+        [Fact]
+        public void ImportingAProcessTemplateAddsItsNodeAndItsSixDefinitions()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                string file = WriteProcessTemplate(s, "Weld");
+
+                AddInSession.WhenFileDialogOpens(file);
+                s.ClickMenu(s.Node("Process templates"), "Import Process Template...");
+
+                Assert.Equal(new[] { "Weld" }, s.Node("Process templates").Nodes.Cast<TreeNode>().Select(n => n.Text));
+                for (int i = 0; i < 6; i++)
+                    Assert.True(s.Task.ProcessDefinitions.Contains("Weld_" + i));
+            }
+        }
+
+        /// <summary>
+        /// Writes a process template file into the controller's HOME\RS\ProcessTemplates folder, as
+        /// the add-in's own Save writes it, with the task's process definitions it names in the
+        /// RSTemplates folder beside it.
+        /// </summary>
+        private static string WriteProcessTemplate(AddInSession s, string name)
+        {
+            string dir = Path.Combine(s.Controller.SystemPath, "HOME", "RS", "ProcessTemplates");
+            Directory.CreateDirectory(Path.Combine(dir, "RSTemplates"));
+            string file = Path.Combine(dir, name + ".xml");
+            ArcProcessProperties properties = new ArcProcessProperties { Name = name, Description = name + " seams", ProcessDefinitionDocumentName = name };
+            using (StreamWriter writer = new StreamWriter(file))
+                new XmlSerializer(typeof(ArcProcessProperties)).Serialize(writer, properties);
+
+            string[] templates = { "_Air", "_Approach", "_ProcStart", "_ProcVia", "_ProcEnd", "_Depart" };
+            string args = "<Argument name='Speed' value='v100'/><Argument name='Zone' value='z1'/><Argument name='Tool' value='tWeldGun'/><Argument name='WObj' value='wobjPlate'/>";
+            StringBuilder xml = new StringBuilder("<ProcessDefinitions>");
+            for (int i = 0; i < templates.Length; i++)
+            {
+                xml.Append("<ProcessDefinition name='" + name + "_" + i + "' linear='MoveL' joint='MoveJ' circular='MoveC'>");
+                xml.Append("<ProcessTemplate name='" + templates[i] + "' activeMotionType='Linear'>");
+                foreach (string motion in new[] { "Linear:MoveL", "Joint:MoveJ", "Circular:MoveC" })
+                    xml.Append("<InstructionTemplate motionType='" + motion.Split(':')[0] + "' name='" + motion.Split(':')[1] + "'>" + args + "</InstructionTemplate>");
+                xml.Append("</ProcessTemplate></ProcessDefinition>");
+            }
+            File.WriteAllText(Path.Combine(dir, "RSTemplates", name + ".xml"), xml.Append("</ProcessDefinitions>").ToString());
+            return file;
+        }
+    }
+}
