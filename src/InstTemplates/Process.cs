@@ -493,11 +493,12 @@ namespace ProcessPac.InstTemplates
 
             //make sure that ArcProcesProperties is saved to the station.
             Process ret = new Process(Task, NewName);
-            // Name and Description are changed on this process's own properties object before it
-            // is handed to the copy, so the source also shows the new values.
-            ArcProcessProperties.Name = NewName;
-            ArcProcessProperties.Description = Description;
-            ret.SaveToStationObject(Task, ArcProcessProperties);
+            // The copy gets its own properties object (read back from the source's station
+            // object), so the new Name and Description don't change the source.
+            ArcProcessProperties CopyProperties = new Process(Task, Name).ArcProcessProperties;
+            CopyProperties.Name = NewName;
+            CopyProperties.Description = Description;
+            ret.SaveToStationObject(Task, CopyProperties);
 
             //Check Validity and Load in the new ArcProcessProperties
             ret = new Process(Task, NewName);

@@ -445,6 +445,7 @@ namespace ProcessPac.PathViews {
 
             ShellSaveFileDialog dialog = new ShellSaveFileDialog();
             pvAddDirectoriesForSavedFilePath(dialog, HeaderText, lastUsedDir, UserFolderPlace, Filter);
+            dialog.FileName = InitFileName;
 
             // Repeats until the user cancels, picks a new file, or agrees to replace an existing
             // one. Answering No to the replace question reopens the dialog.

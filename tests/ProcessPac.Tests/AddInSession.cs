@@ -177,9 +177,16 @@ namespace ProcessPac.Tests
         /// </summary>
         public static void WhenFileDialogOpens(params string[] files)
         {
+            WhenFileDialogOpens(null, files);
+        }
+
+        /// <summary>As above; <paramref name="shown"/> first gets the file name the dialog suggests.</summary>
+        public static void WhenFileDialogOpens(Action<string> shown, params string[] files)
+        {
             WhenDialogOpens(form =>
             {
                 ComboBox name = form.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+                shown?.Invoke(name.Text);
                 name.Text = files.Length == 1 ? files[0] : string.Join(" ", files.Select(f => "\"" + f + "\""));
                 ((Button)form.AcceptButton).PerformClick();
             });

@@ -27,6 +27,46 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void ProcessTemplatesAreCopiedSavedToFileAndDeletedButNotTheLast()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                ImportProcessTemplate(s, "Weld");
+                TreeNode templates = s.Node("Process templates");
+
+                AddInSession.WhenDialogOpens(form => form.Controls.Find("m_Description", true)[0].Text = "Copied seams");
+                s.ClickMenu(s.Node("Weld"), "Copy Process Template");
+                Assert.Equal(new[] { "Weld", "Weld_2" }, templates.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.True(s.Task.ProcessDefinitions.Contains("Weld_2_5"));
+
+                string file = Path.Combine(s.Controller.SystemPath, "HOME", "Weld_saved.xml");
+                string suggested = null;
+                AddInSession.WhenFileDialogOpens(name => suggested = name, file);
+                s.ClickMenu(s.Node("Weld"), "Save Process Template...");
+                Assert.Equal("Weld", suggested);
+                ArcProcessProperties saved = new ArcProcessProperties(file);
+                Assert.Equal("Weld_saved", saved.Name);
+                Assert.Equal("Weld seams", saved.Description);
+
+                AddInSession.WhenDialogOpens(null, DialogResult.Yes);
+                s.ClickMenu(s.Node("Weld_2"), "Delete");
+                Assert.Equal(new[] { "Weld" }, templates.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.False(s.Task.ProcessDefinitions.Contains("Weld_2_0"));
+
+                AddInSession.WhenDialogOpens(null, DialogResult.OK);
+                s.ClickMenu(s.Node("Weld"), "Delete");
+                Assert.Equal(new[] { "Weld" }, templates.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.True(s.Task.ProcessDefinitions.Contains("Weld_0"));
+            }
+        }
+
+        private static void ImportProcessTemplate(AddInSession s, string name)
+        {
+            AddInSession.WhenFileDialogOpens(WriteProcessTemplate(s, name));
+            s.ClickMenu(s.Node("Process templates"), "Import Process Template...");
+        }
+
         /// <summary>
         /// Writes a process template file into the controller's HOME\RS\ProcessTemplates folder, as
         /// the add-in's own Save writes it, with the task's process definitions it names in the
