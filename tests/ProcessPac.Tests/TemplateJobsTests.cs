@@ -61,6 +61,32 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void ImportingSearchTemplatesShowsEachSequenceWithItsTemplates()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                string search = "<MoveInstructionDescription name='PpSearchL' motionType='Joint'><InstructionParameterGroups>" +
+                    "<Group><Parameter name='ToPoint' dataType='robtarget' pointType='ToPoint'/></Group><Group><Parameter name='SearchName' dataType='string'/></Group>" +
+                    "<Group optional='true'><Parameter name='Result' dataType='pose'/></Group><Group><Parameter name='Speed' dataType='speeddata'/></Group>" +
+                    "<Group><Parameter name='Tool' dataType='tooldata' accessMode='Persistent'/></Group></InstructionParameterGroups></MoveInstructionDescription>";
+                string file = Path.Combine(s.Controller.SystemPath, "HOME", "EdgeSearch.xml");
+                File.WriteAllText(file, "<ProcessDefinitions>" + search + "<ProcessDefinition name='EdgeSearch' joint='PpSearchL'>" +
+                    "<ProcessTemplate name='Side' activeMotionType='Joint'><InstructionTemplate motionType='Joint' name='PpSearchL'><Argument name='Result' value='peSearchResult'/></InstructionTemplate></ProcessTemplate>" +
+                    "<ProcessTemplate name='Top' activeMotionType='Joint'><InstructionTemplate motionType='Joint' name='PpSearchL'><Argument name='Result' value='peTop'/></InstructionTemplate></ProcessTemplate>" +
+                    "</ProcessDefinition></ProcessDefinitions>");
+
+                AddInSession.WhenFileDialogOpens(file);
+                s.ClickMenu(s.Node("Search templates"), "Import Process Template...");
+
+                TreeNode sequence = s.Node("Search templates").Nodes.Cast<TreeNode>().Single();
+                Assert.Equal("EdgeSearch", sequence.Text);
+                Assert.Equal(new[] { "Side", "Top" }, sequence.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Contains(s.Task.DataDeclarations, d => d.Name == "peDisp" && d.DataType == "pose");
+                Assert.Contains(s.Task.DataDeclarations, d => d.Name == "peTop" && d.DataType == "pose");
+            }
+        }
+
         private static void ImportProcessTemplate(AddInSession s, string name)
         {
             AddInSession.WhenFileDialogOpens(WriteProcessTemplate(s, name));
