@@ -3,6 +3,9 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using ABB.Robotics.Controllers;
+using ABB.Robotics.Controllers.RapidDomain;
+using ABB.Robotics.RobotStudio.Stations;
 using ProcessPac.InstTemplates;
 using Xunit;
 
@@ -85,6 +88,81 @@ namespace ProcessPac.Tests
                 Assert.Contains(s.Task.DataDeclarations, d => d.Name == "peDisp" && d.DataType == "pose");
                 Assert.Contains(s.Task.DataDeclarations, d => d.Name == "peTop" && d.DataType == "pose");
             }
+        }
+
+        [Fact]
+        public void ImportingInstructionDescriptionsAndAProcessDefinitionAddsThemToTheTask()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                LoadVcModule(s, "MODULE mWeldInstr\r\n  PROC SetWeld(num Current)\r\n  ENDPROC\r\n" +
+                    "  PROC ArcL(robtarget ToPoint, speeddata Speed, zonedata Zone, PERS tooldata Tool, \\PERS wobjdata WObj)\r\n  ENDPROC\r\nENDMODULE\r\n");
+                TreeNode robot = s.Tree.Nodes[0];
+                string home = Path.Combine(s.Controller.SystemPath, "HOME");
+
+                string action = Path.Combine(home, "SetWeld.xml");
+                File.WriteAllText(action, "<ProcessDefinitions><ActionInstructionDescription name='SetWeld'><InstructionParameterGroups>" +
+                    "<Group><Parameter name='Current' dataType='num'/></Group></InstructionParameterGroups>" +
+                    "<InstructionTemplate name='Default'><Argument name='Current' value='200'/></InstructionTemplate></ActionInstructionDescription></ProcessDefinitions>");
+                AddInSession.WhenFileDialogOpens(action);
+                s.ClickMenu(robot, "Import action instruction...");
+
+                string move = Path.Combine(home, "ArcL.xml");
+                File.WriteAllText(move, "<ProcessDefinitions><MoveInstructionDescription name='ArcL' motionType='Linear'><InstructionParameterGroups>" +
+                    "<Group><Parameter name='ToPoint' dataType='robtarget' pointType='ToPoint'/></Group><Group><Parameter name='Speed' dataType='speeddata'/></Group>" +
+                    "<Group><Parameter name='Zone' dataType='zonedata'/></Group><Group><Parameter name='Tool' dataType='tooldata' accessMode='Persistent'/></Group>" +
+                    "<Group optional='true'><Parameter name='WObj' dataType='wobjdata' accessMode='Persistent'/></Group></InstructionParameterGroups></MoveInstructionDescription></ProcessDefinitions>");
+                AddInSession.WhenFileDialogOpens(move);
+                s.ClickMenu(robot, "Import move instruction...");
+
+                string definition = Path.Combine(home, "ArcWeld.xml");
+                File.WriteAllText(definition, "<ProcessDefinitions><ProcessDefinition name='ArcWeld' linear='ArcL'><ProcessTemplate name='Default' activeMotionType='Linear'>" +
+                    "<InstructionTemplate motionType='Linear' name='ArcL'><Argument name='Speed' value='v100'/><Argument name='Zone' value='z1'/><Argument name='Tool' value='tWeldGun'/></InstructionTemplate>" +
+                    "</ProcessTemplate></ProcessDefinition></ProcessDefinitions>");
+                AddInSession.WhenFileDialogOpens(definition);
+                s.ClickMenu(robot, "Import process definition...");
+
+                Assert.IsType<RsActionInstructionDescription>(s.Task.InstructionDescriptions["SetWeld"]);
+                Assert.IsType<RsMoveInstructionDescription>(s.Task.InstructionDescriptions["ArcL"]);
+                Assert.Equal("ArcL", s.Task.ProcessDefinitions["ArcWeld"].ProcessTemplates[0].GetTemplate(MotionType.Linear).Name);
+            }
+        }
+
+        [Fact]
+        public void ImportsThatTheControllerCannotServeAreRefusedWithAMessage()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                TreeNode robot = s.Tree.Nodes[0];
+                string home = Path.Combine(s.Controller.SystemPath, "HOME");
+                bool told = false;
+
+                string action = Path.Combine(home, "NoSuchRoutine.xml");
+                File.WriteAllText(action, "<ProcessDefinitions><ActionInstructionDescription name='NoSuchRoutine'><InstructionTemplate name='Default'/></ActionInstructionDescription></ProcessDefinitions>");
+                AddInSession.WhenFileDialogOpens(_ => AddInSession.WhenDialogOpens(box => told = box.Text.Contains("Import action instruction")), action);
+                s.ClickMenu(robot, "Import action instruction...");
+                Assert.True(told);
+                Assert.False(s.Task.InstructionDescriptions.Contains("NoSuchRoutine"));
+
+                told = false;
+                string definition = Path.Combine(home, "SpotWeld.xml");
+                File.WriteAllText(definition, "<ProcessDefinitions><ProcessDefinition name='SpotWeld' linear='SpotL'><ProcessTemplate name='Default' activeMotionType='Linear'>" +
+                    "<InstructionTemplate motionType='Linear' name='SpotL'/></ProcessTemplate></ProcessDefinition></ProcessDefinitions>");
+                AddInSession.WhenFileDialogOpens(_ => AddInSession.WhenDialogOpens(box => told = box.Text.Contains("Import process definition")), definition);
+                s.ClickMenu(robot, "Import process definition...");
+                Assert.True(told);
+                Assert.False(s.Task.ProcessDefinitions.Contains("SpotWeld"));
+            }
+        }
+
+        /// <summary>Loads a module into the task of the virtual controller, as the user does in its RAPID editor.</summary>
+        private static void LoadVcModule(AddInSession s, string text)
+        {
+            string file = Path.Combine(s.Controller.SystemPath, "HOME", "module.mod");
+            File.WriteAllText(file, text);
+            Controller vc = MainClass.myVc.RsVirtControllers.List[0].VirtController;
+            using (Mastership.Request(vc))
+                vc.Rapid.GetTask(s.Task.Name).LoadModuleFromFile(file, RapidLoadMode.Add);
         }
 
         private static void ImportProcessTemplate(AddInSession s, string name)
