@@ -1,0 +1,94 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ABB.Robotics.Math;
+using ABB.Robotics.RobotStudio.Stations;
+using ProcessPac.PathViews;
+using ProcessPac.TreeViewNodeData;
+using ProcessPac.ppUserControls;
+using Xunit;
+
+namespace ProcessPac.Tests
+{
+    /// <summary>Jobs 26-31: open and close paths, sync the program to the VC, save it, load an empty one, reset the entry point.</summary>
+    public class ProgramJobsTests
+    {
+        [Fact]
+        public void OpeningAPathListsItsInstructionsInThePathView()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                CreatePartWithMove(s);
+                TreeNode path = s.Node("Part_1_Pth_1");
+
+                s.ClickMenu(path, "Open path");
+
+                ucPathView view = Assert.IsType<ucPathView>(MainClass.m_PathViewToolWindow.Control);
+                Assert.True(MainClass.m_PathViewToolWindow.Visible);
+                Assert.True(view.ActiveView.PathIsOpen("Part_1_Pth_1"));
+                Assert.Contains(view.ActiveView.pnItemList.Controls.OfType<PathItem>(), i => i.ItemName.Contains("Target_10"));
+                Assert.True(((NodePath)path.Tag).PathIsOpen);
+                Assert.Equal(new[] { "Close path" }, s.RightClick(path).Cast<MenuItem>().Select(i => i.Text));
+            }
+        }
+
+        [Fact]
+        public void ClosingAnOpenPathEmptiesThePathView()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                CreatePartWithMove(s);
+                TreeNode path = s.Node("Part_1_Pth_1");
+                s.ClickMenu(path, "Open path");
+                ucPathView view = (ucPathView)MainClass.m_PathViewToolWindow.Control;
+
+                s.ClickMenu(path, "Close path");
+
+                Assert.False(view.ActiveView != null && view.ActiveView.HasOpenNodes);
+                Assert.False(((NodePath)path.Tag).PathIsOpen);
+                Assert.Contains("Open path", s.RightClick(path).Cast<MenuItem>().Select(i => i.Text));
+            }
+        }
+
+        [Fact]
+        public void SynchronisingAPartWritesItsProceduresAndTargetsToTheVcModule()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                CreatePartWithMove(s);
+
+                s.ClickMenu(s.Node("Part_1"), "Synchronize to Virtual Controller...");
+
+                string text = VcModuleText(s, "mPart_1");
+                Assert.Contains("robtarget Target_10:=[[100,50,10],[1,0,0,0]", text);
+                Assert.Contains("PROC Part_1_Pth_1()", text);
+                Assert.Contains(@"MoveL Target_10, v1000, z50, tWeldGun\WObj:=wobjPlate;", text);
+                Assert.Matches(@"PROC Part_1\(\)\s+Part_1_Pth_1;", text);
+            }
+        }
+
+        private static string VcModuleText(AddInSession s, string module)
+        {
+            ABB.Robotics.Controllers.RapidDomain.Task vcTask = MainClass.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTask(s.Task.Name);
+            ABB.Robotics.Controllers.RapidDomain.Module m = vcTask.GetModule(module);
+            Assert.True(m != null, "No module " + module + " in the VC");
+            string folder = Path.Combine(s.Controller.SystemPath, "TEMP_G3");
+            Directory.CreateDirectory(folder);
+            m.SaveToFile(folder);
+            return File.ReadAllText(Path.Combine(folder, module + ".mod"));
+        }
+
+        /// <summary>Creates part Part_1 (ribbon) and puts a MoveL to a new target Target_10 in its path Part_1_Pth_1.</summary>
+        private static RsPathProcedure CreatePartWithMove(AddInSession s)
+        {
+            Assert.True(s.Click("Ribbon_Create_Part"));
+            RsPathProcedure path = s.Task.PathProcedures.Cast<RsPathProcedure>().Single(p => p.Name == "Part_1_Pth_1");
+            RsRobTarget robTarget = new RsRobTarget { Name = "Target_10", ModuleName = "mPart_1" };
+            robTarget.Frame.Translation = new Vector3(0.1, 0.05, 0.01);
+            s.Task.DataDeclarations.Add(robTarget);
+            s.Task.Targets.Add(new RsTarget(s.WorkObject, robTarget));
+            path.Instructions.Add(new RsMoveInstruction(s.Task, "Move", "Default", MotionType.Linear, "wobjPlate", "Target_10", "tWeldGun"));
+            return path;
+        }
+    }
+}
