@@ -67,6 +67,58 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void SavingTheProgramWritesEachTaskProgramToTheControllerHome()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                CreatePartWithMove(s);
+                s.ClickMenu(s.Node("Part_1"), "Synchronize to Virtual Controller...");
+
+                Assert.True(s.Click("Ribbon_VC_SaveProgram"));
+
+                string folder = Path.Combine(s.Controller.SystemPath, "HOME", "Cell_T_ROB1");
+                Assert.Contains("<Module>mPart_1.mod</Module>", File.ReadAllText(Path.Combine(folder, "Cell_T_ROB1.pgf")));
+                Assert.Contains("PROC main()", File.ReadAllText(Path.Combine(folder, "mMain.mod")));
+                Assert.Contains("PROC Part_1_Pth_1()", File.ReadAllText(Path.Combine(folder, "mPart_1.mod")));
+            }
+        }
+
+        [Fact]
+        public void SavingTheProgramAsWritesItToTheChosenFolder()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                string folder = Path.Combine(s.Controller.SystemPath, "Backup");
+                Directory.CreateDirectory(folder);
+
+                WhenFolderDialogOpens(folder);
+                Assert.True(s.Click("Ribbon_VC_SaveAsProgram"));
+
+                Assert.True(File.Exists(Path.Combine(folder, "Cell_T_ROB1.pgf")));
+                Assert.Contains("PROC main()", File.ReadAllText(Path.Combine(folder, "mMain.mod")));
+            }
+        }
+
+        /// <summary>Answers the next folder dialog as a user does: opens the folders down to this one in its tree and presses OK.</summary>
+        private static void WhenFolderDialogOpens(string folder)
+        {
+            AddInSession.WhenDialogOpens(form =>
+            {
+                TreeView tree = form.Controls.OfType<TreeView>().Single();
+                TreeNode node = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "My Computer");
+                node.Expand();
+                node = node.Nodes.Cast<TreeNode>().First(n => (n.Tag as string) == "/");
+                foreach (string part in folder.Split(new[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries))
+                {
+                    node.Expand();
+                    node = node.Nodes.Cast<TreeNode>().Single(n => n.Text == part);
+                }
+                tree.SelectedNode = node;
+                ((Button)form.AcceptButton).PerformClick();
+            });
+        }
+
         private static string VcModuleText(AddInSession s, string module)
         {
             ABB.Robotics.Controllers.RapidDomain.Task vcTask = MainClass.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTask(s.Task.Name);
