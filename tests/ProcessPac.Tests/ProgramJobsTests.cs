@@ -100,6 +100,47 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void LoadingAnEmptyProgramReplacesTheTaskProgramInTheVc()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                CreatePartWithMove(s);
+                s.ClickMenu(s.Node("Part_1"), "Synchronize to Virtual Controller...");
+                s.Tree.SelectedNode = s.Tree.Nodes[0];
+
+                AddInSession.WhenDialogOpens(null, DialogResult.Yes);
+                Assert.True(s.Click("Ribbon_VC_EmptyVC"));
+
+                ABB.Robotics.Controllers.RapidDomain.Task vcTask = VcTask(s);
+                Assert.Equal(new[] { "BASE", "mMain", "CalibData", "ProcessData" }, vcTask.GetModules().Select(m => m.Name));
+                Assert.Matches(@"PROC main\(\)", VcModuleText(s, "mMain"));
+                Assert.Equal("Cell_T_ROB1", vcTask.ProgramName);
+                Assert.Equal("main", vcTask.EntryPoint);
+            }
+        }
+
+        [Fact]
+        public void SettingTheEntryPointToMainRemovesTheSimulationModule()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                TreeNode robot = s.Tree.Nodes[0];
+                Assert.DoesNotContain("Set entry point to main...", s.RightClick(robot).Cast<MenuItem>().Select(i => i.Text));
+                string file = Path.Combine(s.Controller.SystemPath, "HOME", "mPpTempSim.mod");
+                File.WriteAllText(file, "MODULE mPpTempSim\r\n  PROC PpTempSim()\r\n  ENDPROC\r\nENDMODULE\r\n");
+                ABB.Robotics.Controllers.Controller vc = MainClass.myVc.RsVirtControllers.List[0].VirtController;
+                using (ABB.Robotics.Controllers.Mastership.Request(vc))
+                    VcTask(s).LoadModuleFromFile(file, ABB.Robotics.Controllers.RapidDomain.RapidLoadMode.Add);
+                s.Task.EntryPoint = "PpTempSim";
+
+                s.ClickMenu(robot, "Set entry point to main...");
+
+                Assert.Equal("main", s.Task.EntryPoint);
+                Assert.Null(VcTask(s).GetModule("mPpTempSim"));
+            }
+        }
+
         /// <summary>Answers the next folder dialog as a user does: opens the folders down to this one in its tree and presses OK.</summary>
         private static void WhenFolderDialogOpens(string folder)
         {
@@ -119,10 +160,14 @@ namespace ProcessPac.Tests
             });
         }
 
+        private static ABB.Robotics.Controllers.RapidDomain.Task VcTask(AddInSession s)
+        {
+            return MainClass.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTask(s.Task.Name);
+        }
+
         private static string VcModuleText(AddInSession s, string module)
         {
-            ABB.Robotics.Controllers.RapidDomain.Task vcTask = MainClass.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTask(s.Task.Name);
-            ABB.Robotics.Controllers.RapidDomain.Module m = vcTask.GetModule(module);
+            ABB.Robotics.Controllers.RapidDomain.Module m = VcTask(s).GetModule(module);
             Assert.True(m != null, "No module " + module + " in the VC");
             string folder = Path.Combine(s.Controller.SystemPath, "TEMP_G3");
             Directory.CreateDirectory(folder);
