@@ -278,11 +278,12 @@ namespace ProcessPac.GenericData
 				PpRapidDataComponent dataComponent = m_stationDataExpressionEditor.GetDataComponent( dataRow );
 				if( dataComponent != null ) {
 					// For types other than robtarget and jointtarget, the owning tree is reached
-					// through a fixed parent chain, Parent.Parent.Controls[0].Controls[0] as
-					// TreeViewMS. The row is marked changed when the comma-separated part at this
-					// row index differs between GenData and GenDataCopy.
+					// through a fixed parent chain: the first control of the split container's
+					// Panel1 (the order of the container's Controls differs between frameworks).
+					// The row is marked changed when the comma-separated part at this row index
+					// differs between GenData and GenDataCopy.
 					if( m_refGenData.DataType.ToLower() != "robtarget" && m_refGenData.DataType.ToLower() != "jointtarget" && Parent != null ) {
-						foreach( TreeNode node in ( Parent.Parent.Controls[0].Controls[0] as TreeViewMS ).Nodes) {
+						foreach( TreeNode node in ( ( (SplitContainer)Parent.Parent ).Panel1.Controls[0] as TreeViewMS ).Nodes) {
 							if( node.Text.ToLower() == m_refGenData.DataType.ToLower() ) {
 								foreach( TreeNode node1 in node.Nodes ) {
 									if( node1.Text.ToLower() == m_refGenData.DataName.ToLower() ) {

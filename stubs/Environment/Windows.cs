@@ -168,6 +168,8 @@ namespace ABB.Robotics.RobotStudio.Environment
             if (Contains(item)) return;
             base.InsertItem(index, item);
             UIEnvironment.Touch();
+            // A document the add-in opens comes to the front of the document area.
+            if (item is DocumentWindow && item.IsShown) Window.ActiveWindow = item;
         }
 
         protected override void RemoveItem(int index)

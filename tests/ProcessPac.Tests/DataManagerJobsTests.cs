@@ -1,0 +1,91 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ABB.Robotics.RobotStudio.Environment;
+using ABB.Robotics.RobotStudio.Stations;
+using ProcessPac.TreeViewUserControls;
+using Xunit;
+
+namespace ProcessPac.Tests
+{
+    /// <summary>Jobs 32-33: the data manager, and creating new generic data.</summary>
+    public class DataManagerJobsTests
+    {
+        [Fact]
+        public void DataManagerAppliesAnEditToTheStationSyncsItToTheVcAndTakesTheVcValueBack()
+        {
+            using (AddInSession s = new AddInSession())
+            using (OnScreen())
+            {
+                RsGenericDataDeclaration data = AddPose(s, "peOffset", "[[1,2,3],[1,0,0,0]]");
+                ucEditGenDataList manager = OpenDataManager(s);
+
+                TreeView list = Find<TreeView>(manager, "m_GenDataList");
+                TreeNode node = list.Nodes.Cast<TreeNode>().Single(n => n.Text == "pose").Nodes.Cast<TreeNode>().Single();
+                Assert.Equal("peOffset", node.Text);
+                list.SelectedNode = node;
+                ValueBox(manager, 2).Text = "30";
+                Find<Button>(manager, "m_OK").PerformClick();
+                Assert.Equal("[[1,2,30],[1,0,0,0]]", data.InitialExpression);
+
+                Find<Button>(manager, "m_SyncToVC").PerformClick();
+                Assert.Contains("peOffset:=[[1,2,30],[1,0,0,0]];", VcModuleText(s, "ProcessData").Replace(" ", ""));
+
+                ValueBox(manager, 2).Text = "99";
+                Find<Button>(manager, "m_UpdateToStnData").PerformClick();
+                Assert.Equal("30", ValueBox(manager, 2).Text);
+            }
+        }
+
+        /// <summary>Shows the host's main window for the test, as the user sees it.</summary>
+        private static System.IDisposable OnScreen()
+        {
+            UIEnvironment.MainWindow.Show();
+            Application.DoEvents();
+            return new Hide();
+        }
+
+        private sealed class Hide : System.IDisposable
+        {
+            public void Dispose()
+            {
+                UIEnvironment.MainWindow.Hide();
+            }
+        }
+
+        private static RsGenericDataDeclaration AddPose(AddInSession s, string name, string value)
+        {
+            RsGenericDataDeclaration data = new RsGenericDataDeclaration(name, "pose") { InitialExpression = value, ModuleName = "ProcessData" };
+            s.Task.DataDeclarations.Add(data);
+            return data;
+        }
+
+        /// <summary>Opens the data manager of the task from the ribbon, with the robot node selected.</summary>
+        private static ucEditGenDataList OpenDataManager(AddInSession s)
+        {
+            s.Tree.SelectedNode = s.Tree.Nodes[0];
+            Assert.True(s.Click("Ribbon_Task_DM"));
+            Application.DoEvents();
+            return ucEditGenDataList.Instance;
+        }
+
+        /// <summary>The editor's text box for the station value of this component row.</summary>
+        private static TextBox ValueBox(ucEditGenDataList manager, int row)
+        {
+            return Find<Panel>(manager, "m_pnDataComponentList").Controls.OfType<TextBox>().Single(t => (int)t.Tag == row);
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        private static string VcModuleText(AddInSession s, string module)
+        {
+            string folder = Path.Combine(s.Controller.SystemPath, "TEMP_G3");
+            Directory.CreateDirectory(folder);
+            MainClass.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTask(s.Task.Name).GetModule(module).SaveToFile(folder);
+            return File.ReadAllText(Path.Combine(folder, module + ".mod"));
+        }
+    }
+}
