@@ -15,6 +15,7 @@ namespace ProcessPac.TreeViewUserControls
     {
         private ArrayList _SelectedNodes = new ArrayList();
         private TreeNode _LastNode;
+        private Hashtable _OwnColors = new Hashtable();
 
         public TreeViewMS()
         {
@@ -103,10 +104,16 @@ namespace ProcessPac.TreeViewUserControls
             base.OnAfterSelect(e);
         }
 
+        /// <summary>
+        /// A node's own colours (for example a red mark) are kept while it is drawn selected and
+        /// given back when it is no longer selected.
+        /// </summary>
         private void pvPaintSelected()
         {
             foreach (TreeNode node in _SelectedNodes)
             {
+                if (!_OwnColors.ContainsKey(node))
+                    _OwnColors[node] = new Color[] { node.BackColor, node.ForeColor };
                 node.BackColor = SystemColors.Highlight;
                 node.ForeColor = SystemColors.HighlightText;
             }
@@ -116,8 +123,10 @@ namespace ProcessPac.TreeViewUserControls
         {
             foreach (TreeNode node in _SelectedNodes)
             {
-                node.BackColor = this.BackColor;
-                node.ForeColor = this.ForeColor;
+                Color[] Own = (Color[])_OwnColors[node];
+                _OwnColors.Remove(node);
+                node.BackColor = Own == null ? this.BackColor : Own[0];
+                node.ForeColor = Own == null ? this.ForeColor : Own[1];
             }
         }
     }

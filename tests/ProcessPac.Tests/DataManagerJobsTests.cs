@@ -37,6 +37,58 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void DeletingDataAsksFirstAndRemovesItFromTheStation()
+        {
+            using (AddInSession s = new AddInSession())
+            using (OnScreen())
+            {
+                RsGenericDataDeclaration used = AddPose(s, "peUsed", "[[1,2,3],[1,0,0,0]]");
+                AddPose(s, "peSpare", "[[0,0,0],[1,0,0,0]]");
+                s.Task.ImportProcessDefinitions(System.Xml.XmlReader.Create(new StringReader("<ProcessDefinitions><ActionInstructionDescription name='PDispSet'>" +
+                    "<InstructionParameterGroups><Group><Parameter name='DispFrame' dataType='pose'/></Group></InstructionParameterGroups>" +
+                    "<InstructionTemplate name='Default'><Argument name='DispFrame' value='peUsed'/></InstructionTemplate></ActionInstructionDescription></ProcessDefinitions>")));
+                Assert.True(s.Click("Ribbon_Create_Part"));
+                s.Task.PathProcedures.Cast<RsPathProcedure>().Single(p => p.Name == "Part_1_Pth_1").Instructions.Add(new RsActionInstruction(s.Task, "PDispSet", "Default"));
+                ucEditGenDataList manager = OpenDataManager(s);
+                TreeView list = Find<TreeView>(manager, "m_GenDataList");
+                TreeNode poses = list.Nodes.Cast<TreeNode>().Single(n => n.Text == "pose");
+
+                list.SelectedNode = poses.Nodes.Cast<TreeNode>().Single(n => n.Text == "peUsed");
+                AddInSession.WhenDialogOpens(null, DialogResult.Cancel);
+                Find<Button>(manager, "m_btnDeleteData").PerformClick();
+                Assert.Contains(used, s.Task.DataDeclarations.Cast<RsDataDeclaration>());
+
+                list.SelectedNode = poses.Nodes.Cast<TreeNode>().Single(n => n.Text == "peSpare");
+                AddInSession.WhenDialogOpens(null, DialogResult.OK);
+                Find<Button>(manager, "m_btnDeleteData").PerformClick();
+                Assert.DoesNotContain(s.Task.DataDeclarations.Cast<RsDataDeclaration>(), d => d.Name == "peSpare");
+                Assert.Equal(new[] { "peUsed" }, poses.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            }
+        }
+
+        [Fact]
+        public void MenuDataOfNoPathStaysRedInTheDataManagerList()
+        {
+            using (AddInSession s = new AddInSession())
+            using (OnScreen())
+            {
+                Assert.True(s.Click("Ribbon_Create_Part"));
+                foreach (string path in new[] { "Gone", "Part_1_Pth_1" })
+                    s.Task.DataDeclarations.Add(new RsGenericDataDeclaration("md" + path.Substring(0, 4), "menudata") { InitialExpression = new GenericData.MenuData { PathProcName = path, Type = 1 }.ToString(), ModuleName = "ProcessData" });
+                ucEditGenDataList manager = OpenDataManager(s);
+                TreeView list = Find<TreeView>(manager, "m_GenDataList");
+                TreeNode[] menus = list.Nodes.Cast<TreeNode>().Single(n => n.Text == "menudata").Nodes.Cast<TreeNode>().ToArray();
+                TreeNode gone = menus.Single(n => n.Text == "mdGone"), part = menus.Single(n => n.Text == "mdPart");
+                Assert.Equal(System.Drawing.Color.Red, gone.ForeColor);
+                Assert.NotEqual(System.Drawing.Color.Red, part.ForeColor);
+
+                list.SelectedNode = gone;
+                list.SelectedNode = part;
+                Assert.Equal(System.Drawing.Color.Red, gone.ForeColor);
+            }
+        }
+
         /// <summary>Shows the host's main window for the test, as the user sees it.</summary>
         private static System.IDisposable OnScreen()
         {
