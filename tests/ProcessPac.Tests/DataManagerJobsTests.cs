@@ -89,6 +89,59 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void CreatingNewDataDeclaresItInTheTaskWithTheChosenNameAndStorage()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                GenericData.ucCreateGenData page = NewDataPage(s, "pose");
+                AddInSession.WhenDialogOpens(form =>
+                {
+                    Find<TextBox>(form, "m_tbDataName").Text = "peFixture";
+                    Find<ComboBox>(form, "m_cmbStorageType").SelectedItem = RapidStorageType.TASK_PERS;
+                    Find<Button>(form, "m_OK").PerformClick();
+                });
+                Assert.Equal(DialogResult.OK, new PathViews.FrmBase(page, page.ControlHeaderText, true, false, true).ShowDialog(UIEnvironment.MainWindow));
+
+                Assert.True(page.CreateData());
+                RsGenericDataDeclaration data = s.Task.DataDeclarations.OfType<RsGenericDataDeclaration>().Single(d => d.Name == "peFixture");
+                Assert.Equal("pose", data.DataType);
+                Assert.Equal("[[0,0,0],[1,0,0,0]]", data.InitialExpression);
+                Assert.Equal(RapidStorageType.TASK_PERS, data.StorageType);
+            }
+        }
+
+        [Fact]
+        public void CreatingNewDataRefusesAnInvalidNameAndATaskListOfOneTask()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                foreach (string type in new[] { "pose", "tasks" })
+                {
+                    GenericData.ucCreateGenData page = NewDataPage(s, type);
+                    AddInSession.WhenDialogOpens(form =>
+                    {
+                        Find<TextBox>(form, "m_tbDataName").Text = "1" + type;
+                        Find<Button>(form, "m_OK").PerformClick();
+                    });
+                    new PathViews.FrmBase(page, page.ControlHeaderText, true, false, true).ShowDialog(UIEnvironment.MainWindow);
+                    bool told = false;
+                    AddInSession.WhenDialogOpens(box => told = true, DialogResult.OK);
+                    Assert.False(page.CreateData());
+                    Assert.True(told);
+                }
+                Assert.DoesNotContain(s.Task.DataDeclarations.Cast<RsDataDeclaration>(), d => d.Name.StartsWith("1"));
+            }
+        }
+
+        /// <summary>The page a "New..." entry of an instruction argument of this type opens.</summary>
+        private static GenericData.ucCreateGenData NewDataPage(AddInSession s, string type)
+        {
+            ppSupport.PpInstructionArgumentData argument = new ppSupport.PpInstructionArgumentData(0, true, 0, "Arg", type, false, true,
+                ParameterAccessMode.Input, 0, 1, 0, true, string.Empty, RsPointType.NotApplicable);
+            return new GenericData.ucCreateGenData(s.Task, "Create new", argument, string.Empty, System.Drawing.Point.Empty);
+        }
+
         /// <summary>Shows the host's main window for the test, as the user sees it.</summary>
         private static System.IDisposable OnScreen()
         {
