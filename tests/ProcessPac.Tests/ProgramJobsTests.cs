@@ -68,6 +68,23 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
+        public void SynchronisingTheRobotWritesEveryPartOfTheTaskToTheVc()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                CreatePartWithMove(s);
+                Assert.True(s.Click("Ribbon_Create_Part"));
+
+                s.ClickMenu(s.Tree.Nodes[0], "Synchronize to Virtual Controller...");
+
+                string part1 = VcModuleText(s, "mPart_1");
+                Assert.Contains(@"MoveL Target_10, v1000, z50, tWeldGun\WObj:=wobjPlate;", part1);
+                Assert.Matches(@"PROC Part_1\(\)\s+Part_1_Pth_1;", part1);
+                Assert.Matches(@"PROC Part_2\(\)\s+Part_2_Pth_1;", VcModuleText(s, "mPart_2"));
+            }
+        }
+
+        [Fact]
         public void SavingTheProgramWritesEachTaskProgramToTheControllerHome()
         {
             using (AddInSession s = new AddInSession())
