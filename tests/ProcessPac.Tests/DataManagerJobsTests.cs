@@ -187,7 +187,7 @@ namespace ProcessPac.Tests
 
         private static string VcModuleText(AddInSession s, string module)
         {
-            string folder = Path.Combine(s.Controller.SystemPath, "TEMP_G3");
+            string folder = Path.Combine(s.Controller.SystemPath, "ModulesRead");
             Directory.CreateDirectory(folder);
             MainClass.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTask(s.Task.Name).GetModule(module).SaveToFile(folder);
             return File.ReadAllText(Path.Combine(folder, module + ".mod"));

@@ -186,7 +186,7 @@ namespace ProcessPac.Tests
         {
             ABB.Robotics.Controllers.RapidDomain.Module m = VcTask(s).GetModule(module);
             Assert.True(m != null, "No module " + module + " in the VC");
-            string folder = Path.Combine(s.Controller.SystemPath, "TEMP_G3");
+            string folder = Path.Combine(s.Controller.SystemPath, "ModulesRead");
             Directory.CreateDirectory(folder);
             m.SaveToFile(folder);
             return File.ReadAllText(Path.Combine(folder, module + ".mod"));
