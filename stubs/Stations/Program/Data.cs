@@ -300,7 +300,7 @@ namespace ABB.Robotics.RobotStudio.Stations
 
         public ConfigurationData ConfigurationData { get; set; } = new ConfigurationData();
 
-        public ConfigurationStatus ConfigurationStatus { get; set; } = ConfigurationStatus.Unknown;
+        public ConfigurationStatus ConfigurationStatus { get; set; } = ConfigurationStatus.Undefined;
 
         /// <param name="inSIUnits">false: the values are in RAPID units (mm, degrees).</param>
         public void SetExternalAxes(ExternalAxisValues values, bool inSIUnits)
