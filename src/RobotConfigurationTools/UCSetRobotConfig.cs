@@ -125,7 +125,7 @@ namespace ProcessPac.RobotConfigurationTools
       _TaskIndex = ActiveView.TaskIndex;
       RsTask task1 = ((Station)(Project.ActiveProject)).Irc5Controllers[_ControllerIndex].Tasks[_TaskIndex];
 
-      if (_ActivePathItem.IsMotionInst && task1.Mechanism.MechanismType == MechanismType.SerialDeviceKinematic)
+      if (_ActivePathItem.IsMotionInst && task1.Mechanism.MechanismType == MechanismType.Robot)
       {
         PpConfigurationData ppCurrentConfig = null;
         // Reset on every refresh so that joint values from the previously shown item never feed
