@@ -1,0 +1,270 @@
+// Jobs 60-65 (section M): check reach and configurations, set the configuration, jump to,
+// move along and simulate the open path, and the simulation result log.
+using System;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using ABB.Robotics.Math;
+using ABB.Robotics.RobotStudio.Environment;
+using ABB.Robotics.RobotStudio.Stations;
+using ProcessPac.ObjectLogic;
+using ProcessPac.PathViews;
+using ProcessPac.ppUserControls;
+using Xunit;
+
+namespace ProcessPac.Tests
+{
+    public class RobotExecutionJobsTests
+    {
+        [Fact]
+        public void CheckReachStoresConfigurationsAndMarksTheUnreachableTarget()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                RsTarget[] targets = CreateSetupPath(s, new Vector3(0.1, 0.1, 0.01), new Vector3(0.3, 0.1, 0.01), new Vector3(5, 0, 0));
+                ItemListView view = OpenPath(s);
+                SelectRange(view, 1, 3);
+
+                RunCommand("PathView_Edit_Config_Check");
+
+                Assert.Equal(ConfigurationStatus.Existing, targets[0].RobTarget.ConfigurationStatus);
+                Assert.Equal(ConfigurationStatus.Existing, targets[1].RobTarget.ConfigurationStatus);
+                Assert.Equal(ConfigurationStatus.CannotReach, targets[2].RobTarget.ConfigurationStatus);
+                // The configuration stored is the robot's pose at the target: joints 1-3 put the flange 0.4 m above the TCP.
+                double[] joints = targets[1].RobTarget.ConfigurationData.GetJointValues();
+                Assert.Equal(6, joints.Length);
+                AssertClose(new Vector3(0.9, 0.1, 0.61), new Vector3(joints[0], joints[1], joints[2]));
+                Assert.True(new LgTarget(targets[1]).HasConfigSetting);
+            }
+        }
+
+        [Fact]
+        public void SetRobotConfigurationWritesTheChosenToolConfigurationToTheTarget()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                RsTarget[] targets = CreateSetupPath(s, new Vector3(0.1, 0.1, 0.01), new Vector3(0.3, 0.1, 0.01));
+                ItemListView view = OpenPath(s);
+                SelectRange(view, 2, 2);
+
+                Assert.True(CommandBarButton.FromID("PathView_Edit_Config_Set").PerformClick());
+                Control page = WaitForPage("ucSetRobotConfig");
+                // The jump took the wrist family nearest the robot's start (joint 6 a half turn); the tool-neutral
+                // picture asks for the other one, whose joint 6 stays within a quarter turn.
+                Assert.Equal(2, targets[1].RobTarget.ConfigurationData.Cf6);
+                UserInput.Click(Find(page, "pbTool2"), false);
+                Pump(100);
+                Button apply = (Button)Find(page, "m_Apply");
+                Assert.True(apply.Enabled);
+                apply.PerformClick();
+                Pump(100);
+
+                ConfigurationData config = targets[1].RobTarget.ConfigurationData;
+                Assert.Equal(ConfigurationStatus.SInternallCfgData, targets[1].RobTarget.ConfigurationStatus);
+                Assert.Equal(0, config.Cf6);
+                Assert.Equal(1, config.Cfx);
+                Assert.Equal(0, new LgTarget(targets[1]).ConfigSetting.ToolConfig);
+                Assert.Equal(config.GetJointValues(), s.Task.Mechanism.GetJointValues());
+            }
+        }
+
+        [Fact]
+        public void JumpToPutsTheToolOnTheSelectedTarget()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                RsTarget[] targets = CreateSetupPath(s, new Vector3(0.1, 0.1, 0.01), new Vector3(0.3, 0.2, 0.01));
+                ItemListView view = OpenPath(s);
+                SelectRange(view, 2, 2);
+
+                RunCommand("PathView_Button_Execute_JumpTo");
+
+                AssertClose(targets[1].Transform.GlobalMatrix.Translation, s.Tool.Frame.GlobalMatrix.Translation);
+                Assert.Equal(ConfigurationStatus.Valid, targets[1].RobTarget.ConfigurationStatus);
+            }
+        }
+
+        [Fact]
+        public void MoveToRunsTheToolAlongTheStraightLineBetweenTheTargets()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                RsTarget[] targets = CreateSetupPath(s, new Vector3(0.1, 0.1, 0.01), new Vector3(0.3, 0.2, 0.01));
+                ItemListView view = OpenPath(s);
+                SelectRange(view, 1, 2);
+                Vector3 from = targets[0].Transform.GlobalMatrix.Translation, to = targets[1].Transform.GlobalMatrix.Translation;
+                var tcp = new System.Collections.Generic.List<Vector3>();
+                s.Task.Mechanism.JointValuesChanged += (sender, e) => tcp.Add(s.Tool.Frame.GlobalMatrix.Translation);
+
+                RunCommand("PathView_Button_Execute_MoveTo");
+
+                Vector3[] line = tcp.SkipWhile(p => p.Distance(from) > 1e-6).ToArray();
+                Assert.True(line.Length > 5, "samples along the line: " + line.Length);
+                foreach (Vector3 p in line)
+                    Assert.True((p - from).Cross(to - from).Length() / (to - from).Length() < 1e-6, "off the line: " + p);
+                AssertClose(to, tcp.Last());
+            }
+        }
+
+        #region Helpers
+        /// <summary>Creates a setup path with the ribbon and fills it with linear moves to targets on
+        /// the work object (offsets in its frame, the tool pointing down and turned half a radian about its axis).</summary>
+        private static RsTarget[] CreateSetupPath(AddInSession s, params Vector3[] offsets)
+        {
+            Assert.True(s.Click("Ribbon_Create_SetupPath"));
+            RsPathProcedure path = s.Task.PathProcedures.Cast<RsPathProcedure>().Last();
+            LgTask task = new LgTask(s.Task);
+            s.Task.ActivePathProcedure = path;
+            return offsets.Select(o =>
+            {
+                RsTarget t = task.CreateTarget(s.WorkObject.ObjectFrame.GlobalMatrix, o, new Vector3(0, 0, -0.5), null, 1);
+                path.Instructions.Add(new RsMoveInstruction(s.Task, "Move", "Default", MotionType.Linear, s.WorkObject.Name, t.Name, s.Tool.Name));
+                return t;
+            }).ToArray();
+        }
+
+        /// <summary>Opens the selected browser node in the path view as the user does: Enter on the tree.</summary>
+        private static ItemListView OpenPath(AddInSession s)
+        {
+            Form main = UIEnvironment.MainWindow;
+            main.Show();
+            Window.ActiveWindow = MainClass.m_BrowserToolWindow;
+            Pump(50);
+            UserInput.Focus(main);
+            s.Tree.Focus();
+            SendKeys.SendWait("{ENTER}");
+            Assert.True(WaitFor(() => s.Browser.PathView != null && s.Browser.PathView.ItemLists.ActiveView.HasOpenNodes, 5000));
+            Pump(100);
+            return s.Browser.PathView.ItemLists.ActiveView;
+        }
+
+        /// <summary>Clicks the first item and shift-clicks the last, as the user marks a range.</summary>
+        private static void SelectRange(ItemListView view, int first, int last)
+        {
+            UserInput.Click(view.pnItemList.Controls[first], false);
+            Pump(50);
+            if (last != first)
+            {
+                UserInput.Click(view.pnItemList.Controls[last], true);
+                Pump(50);
+            }
+            Assert.Equal(first, view.SelectedIndexMin);
+            Assert.Equal(last, view.SelectedIndexMax);
+        }
+
+        /// <summary>The page a path view command opened in a tool window.</summary>
+        private static Control WaitForPage(string name)
+        {
+            Control page = null;
+            Assert.True(WaitFor(() => (page = UIEnvironment.Windows.Where(w => w.Control != null)
+                .SelectMany(w => w.Control.Controls.Find(name, true)).FirstOrDefault(c => c.Visible)) != null, 5000), name + " is not open");
+            Pump(100);
+            return page;
+        }
+
+        private static Control Find(Control parent, string name)
+        {
+            return parent.Controls.Find(name, true).Single();
+        }
+
+        private static void AssertClose(Vector3 expected, Vector3 actual)
+        {
+            Assert.True(expected.Distance(actual) < 1e-6, "expected " + expected + ", got " + actual);
+        }
+
+        /// <summary>Clicks a path view toolbar command and waits until its operation has ended (the stop
+        /// button is on while it runs).</summary>
+        private static void RunCommand(string id)
+        {
+            CommandBarButton button = CommandBarButton.FromID(id);
+            Assert.True(button.PerformClick());
+            Assert.True(WaitFor(() => !CommandBarButton.FromID("PathView_Button_Execute_Stop").DefaultEnabled, 20000));
+        }
+
+        private static void Pump(int ms)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(5);
+            }
+        }
+
+        private static bool WaitFor(Func<bool> done, int ms)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (!done())
+            {
+                if (DateTime.Now > end)
+                    return false;
+                Pump(20);
+            }
+            return true;
+        }
+
+        /// <summary>Keyboard focus and mouse clicks as the X server delivers them to the windows.</summary>
+        private static class UserInput
+        {
+            [StructLayout(LayoutKind.Sequential)]
+            private struct XButtonEvent
+            {
+                public int type; public IntPtr serial; public int send_event; public IntPtr display; public IntPtr window;
+                public IntPtr root; public IntPtr subwindow; public IntPtr time; public int x, y, x_root, y_root;
+                public uint state, button; public int same_screen;
+                [MarshalAs(UnmanagedType.ByValArray, SizeConst = 24)] public IntPtr[] pad;
+            }
+            [StructLayout(LayoutKind.Sequential)]
+            private struct XKeyEvent
+            {
+                public int type; public IntPtr serial; public int send_event; public IntPtr display; public IntPtr window;
+                public IntPtr root; public IntPtr subwindow; public IntPtr time; public int x, y, x_root, y_root;
+                public uint state, keycode; public int same_screen;
+                [MarshalAs(UnmanagedType.ByValArray, SizeConst = 24)] public IntPtr[] pad;
+            }
+            [DllImport("libX11")] private static extern IntPtr XOpenDisplay(IntPtr name);
+            [DllImport("libX11")] private static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
+            [DllImport("libX11")] private static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, ref XButtonEvent e);
+            [DllImport("libX11")] private static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, ref XKeyEvent e);
+            [DllImport("libX11")] private static extern int XFlush(IntPtr display);
+            [DllImport("libX11")] private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
+
+            private static IntPtr s_display;
+            private static long s_time = 1000;
+            private static IntPtr Display => s_display == IntPtr.Zero ? (s_display = XOpenDisplay(IntPtr.Zero)) : s_display;
+
+            public static void Focus(Form form)
+            {
+                XSetInputFocus(Display, form.Handle, 2, IntPtr.Zero);
+                XFlush(Display);
+                Pump(50);
+            }
+
+            public static void Click(Control control, bool shift)
+            {
+                byte shiftKey = XKeysymToKeycode(Display, (IntPtr)0xffe1);
+                if (shift)
+                    Key(control, 2, shiftKey, 0);
+                foreach (int type in new[] { 4, 5 })
+                {
+                    XButtonEvent e = new XButtonEvent { type = type, display = Display, window = control.Handle, time = (IntPtr)(s_time += 1000),
+                        x = control.Width / 2, y = control.Height / 2, button = 1, state = (uint)(shift ? 1 : 0) | (type == 5 ? 0x100u : 0), same_screen = 1, pad = new IntPtr[24] };
+                    XSendEvent(Display, control.Handle, false, (IntPtr)(type == 4 ? 4 : 8), ref e);
+                    XFlush(Display);
+                    Pump(30);
+                }
+                if (shift)
+                    Key(control, 3, shiftKey, 1);
+            }
+
+            private static void Key(Control control, int type, byte keycode, uint state)
+            {
+                XKeyEvent e = new XKeyEvent { type = type, display = Display, window = control.Handle, time = (IntPtr)(s_time += 10), keycode = keycode, state = state, same_screen = 1, pad = new IntPtr[24] };
+                XSendEvent(Display, control.Handle, false, (IntPtr)(type == 2 ? 1 : 2), ref e);
+                XFlush(Display);
+                Pump(30);
+            }
+        }
+        #endregion
+    }
+}
