@@ -39,10 +39,22 @@ namespace ABB.Robotics.RobotStudio.Environment
             Windows.AddDocked(new ToolWindow("ObjectBrowser", new TreeView(), "Layout"), DockStyle.Left);
             TextBox output = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both };
             Windows.AddDocked(new ToolWindow("Output", output, "Output"), DockStyle.Bottom);
+            // Lines wait while the output window is hidden: Mono's X11 driver waits for ever for the
+            // server's answer when a hidden text box scrolls.
+            System.Text.StringBuilder pending = new System.Text.StringBuilder();
+            Action flush = () =>
+            {
+                if (!output.Visible) return;
+                string text;
+                lock (pending) { text = pending.ToString(); pending.Clear(); }
+                if (text.Length > 0) output.AppendText(text);
+            };
+            output.VisibleChanged += (s, e) => { if (output.Visible && output.IsHandleCreated) output.BeginInvoke(flush); };
             Logger.Output = line =>
             {
-                if (output.IsHandleCreated && output.InvokeRequired) output.BeginInvoke((Action)(() => output.AppendText(line + "\r\n")));
-                else if (!output.InvokeRequired) output.AppendText(line + "\r\n");
+                lock (pending) pending.Append(line + "\r\n");
+                if (output.IsHandleCreated && output.InvokeRequired) output.BeginInvoke(flush);
+                else if (!output.InvokeRequired) flush();
             };
             Windows.Add(new DocumentWindow("GraphicView", new GraphicControl(), "View1"));
         }
