@@ -106,6 +106,75 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void SimulateRunsTheOpenPathOnTheVirtualControllerThroughTheTempModule()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                RsTarget[] targets = CreateSetupPath(s, new Vector3(0.1, 0.1, 0.01), new Vector3(0.3, 0.2, 0.01));
+                ItemListView view = OpenPath(s);
+                SelectRange(view, 1, 1);
+                RunCommand("PathView_Button_Execute_Simulate");
+                // Closing the add-in at the end asks whether the entry points go back to main.
+                AddInSession.WhenDialogOpens(null, DialogResult.Yes);
+
+                Assert.Equal(SimulationState.Stopped, Simulator.State);
+                ABB.Robotics.Controllers.RapidDomain.Task vcTask = MainClass.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTask(s.Task.Name);
+                ABB.Robotics.Controllers.RapidDomain.Module temp = vcTask.GetModules().Single(m => m.Name == "mPpTempSim");
+                Assert.Contains("PROC PpTempSim()\n  Path_1;\nENDPROC", ModuleText(temp).Replace("\r\n", "\n"));
+                Assert.Equal("PpTempSim", s.Task.EntryPoint);
+                AssertClose(targets[1].Transform.GlobalMatrix.Translation, s.Tool.Frame.GlobalMatrix.Translation);
+            }
+        }
+
+        [Fact]
+        public void SimulationLogMarksTheProcessBetweenItsSignalsAndJumpsToALoggedPose()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                RsTarget[] targets = CreateSetupPath(s, new Vector3(0.1, 0.1, 0.1), new Vector3(0.1, 0.1, 0.01), new Vector3(0.3, 0.2, 0.01));
+                // The weld signal goes on at the second target and off at the third; the log is told it is a process signal.
+                s.Task.ImportProcessDefinitions(System.Xml.XmlReader.Create(new System.IO.StringReader("<ProcessDefinitions><ActionInstructionDescription name='SetDO'>" +
+                    "<InstructionParameterGroups><Group><Parameter name='Signal' dataType='signaldo'/></Group><Group><Parameter name='Value' dataType='dionum'/></Group>" +
+                    "</InstructionParameterGroups><InstructionTemplate name='Default'><Argument name='Signal' value='doWeld'/><Argument name='Value' value='1'/>" +
+                    "</InstructionTemplate></ActionInstructionDescription></ProcessDefinitions>")));
+                RsPathProcedure path = s.Task.PathProcedures.Cast<RsPathProcedure>().Last();
+                RsActionInstruction weldOn = new LgTask(s.Task).CreateActionInstruction("SetDO", "Default");
+                RsActionInstruction weldOff = new LgTask(s.Task).CreateActionInstruction("SetDO", "Default");
+                weldOff.InstructionArguments["Value"].Value = "0";
+                path.Instructions.Add(weldOn, path.Instructions[1]);
+                path.Instructions.Add(weldOff);
+                string subscriptions = System.IO.Path.Combine(new LgController(s.Controller).GetBaseDirectory(), "HOME", "RS", "SimIoSubscribtions");
+                System.IO.Directory.CreateDirectory(subscriptions);
+                var list = new ProcessPac.SimulationLog.SimulationIoSubscribtions();
+                list.List.Add(new ProcessPac.SimulationLog.IoSubscribtionSignal(s.Task.Name, "doWeld", true));
+                using (var writer = new System.IO.StreamWriter(System.IO.Path.Combine(subscriptions, "Weld.xml")))
+                    new System.Xml.Serialization.XmlSerializer(typeof(ProcessPac.SimulationLog.SimulationIoSubscribtions)).Serialize(writer, list);
+                OpenPath(s);
+
+                RunCommand("PathView_Button_Execute_Simulate");
+                // Closing the add-in at the end asks whether the entry points go back to main.
+                AddInSession.WhenDialogOpens(null, DialogResult.Yes);
+
+                TreeView log = (TreeView)Find(WaitForPage("ucSimulationResult"), "m_EventList");
+                string[] events = log.Nodes["SimulationLog_Events"].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+                Assert.Contains(events, e => e.Contains("mSetup/Path_1") && e.EndsWith("SetDO"));
+                Assert.Contains(events, e => e.Contains("doWeld On"));
+                Assert.Contains(events, e => e.Contains("doWeld Off"));
+                TreeNode motion = log.Nodes["SimulationLog_RobotMotion_" + s.Task.Name];
+                TreeNode weld = motion.Nodes.Cast<TreeNode>().Single(n => n.Name == "Process");
+                Assert.True(weld.Nodes.Count > 3);
+                // Selecting a logged sample puts the robot back where it was then: the start of the run, then a pose of the weld.
+                Vector3 p0 = targets[0].Transform.GlobalMatrix.Translation, p1 = targets[1].Transform.GlobalMatrix.Translation, p2 = targets[2].Transform.GlobalMatrix.Translation;
+                log.SelectedNode = motion.Nodes[0].Nodes[0];
+                Pump(50);
+                AssertClose(p0, s.Tool.Frame.GlobalMatrix.Translation);
+                log.SelectedNode = weld.Nodes[weld.Nodes.Count / 2];
+                Pump(50);
+                Vector3 tcp = s.Tool.Frame.GlobalMatrix.Translation;
+                Assert.True(tcp.Distance(p1) + tcp.Distance(p2) - p1.Distance(p2) < 1e-6 && tcp.Distance(p1) > 0.01 && tcp.Distance(p2) > 0.01, "not within the weld: " + tcp);
+            }
+        }
         #region Helpers
         /// <summary>Creates a setup path with the ribbon and fills it with linear moves to targets on
         /// the work object (offsets in its frame, the tool pointing down and turned half a radian about its axis).</summary>
@@ -162,6 +231,17 @@ namespace ProcessPac.Tests
             return page;
         }
 
+        /// <summary>The RAPID text of a controller module, as it saves it to a file.</summary>
+        private static string ModuleText(ABB.Robotics.Controllers.RapidDomain.Module module)
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "g6_" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
+            module.SaveToFile(dir);
+            string text = System.IO.File.ReadAllText(System.IO.Directory.GetFiles(dir).Single());
+            System.IO.Directory.Delete(dir, true);
+            return text;
+        }
+
         private static Control Find(Control parent, string name)
         {
             return parent.Controls.Find(name, true).Single();
@@ -178,7 +258,7 @@ namespace ProcessPac.Tests
         {
             CommandBarButton button = CommandBarButton.FromID(id);
             Assert.True(button.PerformClick());
-            Assert.True(WaitFor(() => !CommandBarButton.FromID("PathView_Button_Execute_Stop").DefaultEnabled, 20000));
+            Assert.True(WaitFor(() => !CommandBarButton.FromID("PathView_Button_Execute_Stop").DefaultEnabled && Simulator.State == SimulationState.Stopped, 20000));
         }
 
         private static void Pump(int ms)
