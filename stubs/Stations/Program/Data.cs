@@ -338,18 +338,22 @@ namespace ABB.Robotics.RobotStudio.Stations
 
         public bool Visible { get; set; } = true;
 
-        /// <param name="inSIUnits">false: the values are in degrees.</param>
+        /// <param name="inSIUnits">false: the values are in RAPID units (mm for a linear joint of the task's robot, else degrees).</param>
         public void SetRobotAxes(RobotAxisValues values, bool inSIUnits)
         {
-            double f = inSIUnits ? 1.0 : System.Math.PI / 180.0;
-            _robotAxes = RobotAxisValues.From(values.GetAxisValues().Select(v => v * f).ToArray());
+            _robotAxes = RobotAxisValues.From(values.GetAxisValues().Select((v, i) => inSIUnits ? v : v * pvToSI(i)).ToArray());
             RaiseChanged(ProjectObjectChangeType.ModifiedNative);
         }
 
         public RobotAxisValues GetRobotAxes(bool inSIUnits)
         {
-            double f = inSIUnits ? 1.0 : 180.0 / System.Math.PI;
-            return RobotAxisValues.From(_robotAxes.GetAxisValues().Select(v => v * f).ToArray());
+            return RobotAxisValues.From(_robotAxes.GetAxisValues().Select((v, i) => inSIUnits ? v : v / pvToSI(i)).ToArray());
+        }
+
+        private double pvToSI(int axis)
+        {
+            JointType[] types = Task?.Mechanism?.GetJointTypes();
+            return types != null && axis < types.Length && types[axis] == JointType.Prismatic ? 0.001 : System.Math.PI / 180.0;
         }
 
         public void SetExternalAxes(ExternalAxisValues values, bool inSIUnits)
