@@ -175,6 +175,72 @@ namespace ProcessPac.Tests
                 Assert.True(tcp.Distance(p1) + tcp.Distance(p2) - p1.Distance(p2) < 1e-6 && tcp.Distance(p1) > 0.01 && tcp.Distance(p2) > 0.01, "not within the weld: " + tcp);
             }
         }
+        [Fact]
+        public void JumpToAnUnreachableTargetIsReportedAndLeavesTheRobot()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                RsTarget[] targets = CreateSetupPath(s, new Vector3(0.1, 0.1, 0.01), new Vector3(5, 0, 0.01));
+                ItemListView view = OpenPath(s);
+                SelectRange(view, 2, 2);
+                double[] before = s.Task.Mechanism.GetJointValues();
+                string reported = null;
+                AddInSession.WhenDialogOpens(form => reported = form.Text);
+
+                RunCommand("PathView_Button_Execute_JumpTo");
+
+                Assert.NotNull(reported);
+                Assert.Equal(before, s.Task.Mechanism.GetJointValues());
+                Assert.Equal(ConfigurationStatus.Invalid, targets[1].RobTarget.ConfigurationStatus);
+            }
+        }
+
+        [Fact]
+        public void StopEndsARunningSimulationBeforeThePathEnds()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                RsTarget[] targets = CreateSetupPath(s, new Vector3(0.1, 0.1, 0.01), new Vector3(0.3, 0.2, 0.01));
+                RsPathProcedure path = s.Task.PathProcedures.Cast<RsPathProcedure>().Last();
+                RsActionInstruction wait = new LgTask(s.Task).CreateActionInstruction("WaitTime", "Default");
+                wait.InstructionArguments["Time"].Value = "60";
+                path.Instructions.Add(wait, path.Instructions[0]);
+                OpenPath(s);
+
+                Assert.True(CommandBarButton.FromID("PathView_Button_Execute_Simulate").PerformClick());
+                AddInSession.WhenDialogOpens(null, DialogResult.Yes);
+                Assert.True(WaitFor(() => Simulator.State == SimulationState.Running, 10000));
+                Assert.True(CommandBarButton.FromID("PathView_Button_Execute_Stop").PerformClick());
+
+                Assert.True(WaitFor(() => Simulator.State == SimulationState.Stopped, 10000));
+                AssertClose(targets[0].Transform.GlobalMatrix.Translation, s.Tool.Frame.GlobalMatrix.Translation);
+            }
+        }
+
+        [Fact]
+        public void SimulateWritesTheJointTargetOfAnAbsoluteJointMoveInRapidUnits()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                RsTarget[] targets = CreateSetupPath(s, new Vector3(0.3, 0.2, 0.01));
+                RsPathProcedure path = s.Task.PathProcedures.Cast<RsPathProcedure>().Last();
+                // The robot's joints 1-3 are linear (m, RAPID mm), joints 4-6 turn (rad, RAPID degrees).
+                RsJointTarget home = new RsJointTarget { Name = new LgTask(s.Task).GetJointTargetName("jHome") };
+                s.Task.DataDeclarations.Add(home);
+                home.SetRobotAxes(new RobotAxisValues { Rax_1 = 0.5, Rax_2 = -0.25, Rax_3 = 1, Rax_4 = System.Math.PI / 2, Rax_5 = 0, Rax_6 = -System.Math.PI / 4 }, true);
+                path.Instructions.Insert(0, new RsMoveInstruction(s.Task, "MoveAbs", "Default", home.Name));
+                OpenPath(s);
+
+                RunCommand("PathView_Button_Execute_Simulate");
+                AddInSession.WhenDialogOpens(null, DialogResult.Yes);
+
+                ABB.Robotics.Controllers.RapidDomain.Task vcTask = MainClass.myVc.RsVirtControllers.List[0].VirtController.Rapid.GetTask(s.Task.Name);
+                string module = string.Join("\n", vcTask.GetModules().Select(ModuleText));
+                Assert.Contains(home.Name + ":=[[500,-250,1000,90,0,-45],", module.Replace(" ", ""));
+                AssertClose(targets[0].Transform.GlobalMatrix.Translation, s.Tool.Frame.GlobalMatrix.Translation);
+            }
+        }
+
         #region Helpers
         /// <summary>Creates a setup path with the ribbon and fills it with linear moves to targets on
         /// the work object (offsets in its frame, the tool pointing down and turned half a radian about its axis).</summary>
