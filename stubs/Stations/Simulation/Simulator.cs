@@ -1,5 +1,5 @@
 // Stand-in for the host's simulator (ABB.Robotics.RobotStudio.Stations.Simulator): a plain engine. On start it runs,
-// in steps of Resolution ms on a background thread, the entry routine of every task of the simulated controllers,
+// in steps of Resolution ms (at real-time speed) on a background thread, the entry routine of every task of the simulated controllers,
 // read from the controller stand-in's modules: each statement moves the program pointer (ProgramPositionChanged, which
 // the controller's task passes on as MotionPointerChanged); statements of a routine that is a path procedure of the
 // station run that procedure's instructions (moves through the Mechanism and the QualeLia interpolator, I/O
@@ -77,6 +77,7 @@ namespace ABB.Robotics.RobotStudio.Stations
                 {
                     CurrentTime += Resolution;
                     runners.RemoveAll(r => !r.MoveNext());
+                    Thread.Sleep((int)Resolution);
                 }
             }
             catch (Exception ex)
