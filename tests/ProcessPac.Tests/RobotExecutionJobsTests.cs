@@ -52,10 +52,8 @@ namespace ProcessPac.Tests
                 // The jump took the wrist family nearest the robot's start (joint 6 a half turn); the tool-neutral
                 // picture asks for the other one, whose joint 6 stays within a quarter turn.
                 Assert.Equal(2, targets[1].RobTarget.ConfigurationData.Cf6);
-                UserInput.Click(Find(page, "pbTool2"), false);
-                Pump(100);
                 Button apply = (Button)Find(page, "m_Apply");
-                Assert.True(apply.Enabled);
+                ClickUntil(Find(page, "pbTool2"), false, () => apply.Enabled);
                 apply.PerformClick();
                 Pump(100);
 
@@ -266,9 +264,14 @@ namespace ProcessPac.Tests
             Window.ActiveWindow = MainClass.m_BrowserToolWindow;
             Pump(50);
             UserInput.Focus(main);
-            s.Tree.Focus();
-            SendKeys.SendWait("{ENTER}");
-            Assert.True(WaitFor(() => s.Browser.PathView != null && s.Browser.PathView.ItemLists.ActiveView.HasOpenNodes, 5000));
+            Func<bool> open = () => s.Browser.PathView != null && s.Browser.PathView.ItemLists.ActiveView.HasOpenNodes;
+            for (int i = 0; i < 3 && !open(); i++)
+            {
+                s.Tree.Focus();
+                SendKeys.SendWait("{ENTER}");
+                WaitFor(open, 2000);
+            }
+            Assert.True(open(), "the path did not open");
             Pump(100);
             return s.Browser.PathView.ItemLists.ActiveView;
         }
@@ -276,15 +279,21 @@ namespace ProcessPac.Tests
         /// <summary>Clicks the first item and shift-clicks the last, as the user marks a range.</summary>
         private static void SelectRange(ItemListView view, int first, int last)
         {
-            UserInput.Click(view.pnItemList.Controls[first], false);
-            Pump(50);
+            ClickUntil(view.pnItemList.Controls[first], false, () => view.SelectedIndexMin == first && view.SelectedIndexMax == first);
             if (last != first)
+                ClickUntil(view.pnItemList.Controls[last], true, () => view.SelectedIndexMin == first && view.SelectedIndexMax == last);
+        }
+
+        /// <summary>Clicks again (a click that lands does the same once more) while a click right after
+        /// the window showed has not reached the control.</summary>
+        private static void ClickUntil(Control control, bool shift, Func<bool> landed)
+        {
+            for (int i = 0; i < 5 && !landed(); i++)
             {
-                UserInput.Click(view.pnItemList.Controls[last], true);
-                Pump(50);
+                UserInput.Click(control, shift);
+                WaitFor(landed, 1000);
             }
-            Assert.Equal(first, view.SelectedIndexMin);
-            Assert.Equal(last, view.SelectedIndexMax);
+            Assert.True(landed(), "the click on " + control.Name + " did not land");
         }
 
         /// <summary>The page a path view command opened in a tool window.</summary>
