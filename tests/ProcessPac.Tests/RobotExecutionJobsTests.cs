@@ -239,6 +239,52 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void MoveToStopsBeforeAnUnreachableTargetAndReportsIt()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                RsTarget[] targets = CreateSetupPath(s, new Vector3(0.1, 0.1, 0.01), new Vector3(5, 0, 0.01));
+                ItemListView view = OpenPath(s);
+                SelectRange(view, 1, 2);
+                bool reported = false;
+                AddInSession.WhenDialogOpens(form => reported = true);
+
+                RunCommand("PathView_Button_Execute_MoveTo");
+
+                Assert.True(reported);
+                AssertClose(targets[0].Transform.GlobalMatrix.Translation, s.Tool.Frame.GlobalMatrix.Translation);
+                Assert.Equal(2, view.ActiveIndex);
+            }
+        }
+
+        [Fact]
+        public void MoveToRunsACircularMoveAlongTheArcThroughItsCirclePoint()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                RsTarget[] targets = CreateSetupPath(s, new Vector3(0.1, 0.1, 0.01), new Vector3(0.2, 0.2, 0.01), new Vector3(0.3, 0.1, 0.01));
+                RsPathProcedure path = s.Task.PathProcedures.Cast<RsPathProcedure>().Last();
+                path.Instructions.Remove(path.Instructions[2]);
+                path.Instructions.Remove(path.Instructions[1]);
+                path.Instructions.Add(new RsMoveInstruction(s.Task, "Move", "Default", s.WorkObject.Name, targets[1].Name, targets[2].Name, s.Tool.Name));
+                ItemListView view = OpenPath(s);
+                SelectRange(view, 1, 3);
+                Vector3 center = s.WorkObject.ObjectFrame.GlobalMatrix.Translation + new Vector3(0.2, 0.1, 0.01);
+                var tcp = new System.Collections.Generic.List<Vector3>();
+                s.Task.Mechanism.JointValuesChanged += (sender, e) => tcp.Add(s.Tool.Frame.GlobalMatrix.Translation);
+
+                RunCommand("PathView_Button_Execute_MoveTo");
+
+                Vector3[] arc = tcp.SkipWhile(p => p.Distance(targets[0].Transform.GlobalMatrix.Translation) > 1e-6).ToArray();
+                Assert.True(arc.Length > 5, "samples along the arc: " + arc.Length);
+                foreach (Vector3 p in arc)
+                    Assert.True(System.Math.Abs(p.Distance(center) - 0.1) < 1e-6, "off the arc: " + p);
+                Assert.Contains(arc, p => p.y > center.y + 0.09);
+                AssertClose(targets[2].Transform.GlobalMatrix.Translation, tcp.Last());
+            }
+        }
+
         #region Helpers
         /// <summary>Creates a setup path with the ribbon and fills it with linear moves to targets on
         /// the work object (offsets in its frame, the tool pointing down and turned half a radian about its axis).</summary>
