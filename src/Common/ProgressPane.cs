@@ -82,7 +82,7 @@ namespace ProcessPac.Common
     /// <summary>
     /// Progress window for the add-in's long operations. It is shown on the calling (UI) thread:
     /// a window with a message loop on a second thread takes window events that the UI thread
-    /// waits for (a tree scrolling in a dialog then hangs under Mono's X11 driver).
+    /// waits for, and draws at the same time as the UI thread, which Mono's drawing does not bear.
     /// </summary>
     public static class ThreadedProgressPane
     {
