@@ -104,6 +104,7 @@ namespace ProcessPac.Tests
         {
             Form[] before = Application.OpenForms.Cast<Form>().ToArray();
             Timer timer = new Timer { Interval = 100 };
+            s_pendingAnswers.Add(timer);
             timer.Tick += (sender, e) =>
             {
                 Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !before.Contains(f));
@@ -113,6 +114,7 @@ namespace ProcessPac.Tests
                 }
                 timer.Stop();
                 timer.Dispose();
+                s_pendingAnswers.Remove(timer);
                 answer?.Invoke(dialog);
                 if (!dialog.IsDisposed && dialog.Visible)
                 {
@@ -121,6 +123,9 @@ namespace ProcessPac.Tests
             };
             timer.Start();
         }
+
+        /// <summary>Answers that no window asked for; a session's end drops them, so none answers a later test's window.</summary>
+        private static readonly System.Collections.Generic.List<Timer> s_pendingAnswers = new System.Collections.Generic.List<Timer>();
 
         private static T Call<T>(string name)
         {
@@ -132,6 +137,13 @@ namespace ProcessPac.Tests
         {
             AddIn.OnDeactivate();
             Project.ActiveProject = null;
+            // Each test starts as the others do: a test that shows the host's window hides it again.
+            UIEnvironment.MainWindow.Hide();
+            foreach (Timer timer in s_pendingAnswers)
+            {
+                timer.Dispose();
+            }
+            s_pendingAnswers.Clear();
         }
 
         #region G3

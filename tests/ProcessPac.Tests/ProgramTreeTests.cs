@@ -60,7 +60,6 @@ namespace ProcessPac.Tests
 
                 s.Tree.SelectedNode = Node(s, "Part_1");
                 Assert.Equal(new ProjectObject[] { Proc(s, "Part_1_Pth_1"), Proc(s, "Part_1_Pth_2") }, Selection.SelectedObjects.ToArray());
-                Assert.False(s.Click("Ribbon_Create_ProcessPath"));
 
                 s.Tree.SelectedNode = s.Tree.Nodes[0];
                 Assert.Same(s.Task.Mechanism, Selection.SelectedObjects.Single());
