@@ -99,6 +99,10 @@ namespace ABB.Robotics.RobotStudio.Stations
             SystemId = Guid.NewGuid().ToString();
             SystemPath = Path.Combine(Path.GetTempPath(), "VirtualSystems", SystemId, name);
             Directory.CreateDirectory(Path.Combine(SystemPath, "HOME"));
+            // The system's internal folder: its option registry (a system without options) and the
+            // folders the add-in keeps its templates in.
+            Directory.CreateDirectory(Path.Combine(SystemPath, "INTERNAL", "RS", "ProcessTemplates"));
+            File.WriteAllText(Path.Combine(SystemPath, "INTERNAL", "option_registry.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<OPTIONS>\n</OPTIONS>\n");
             Tasks = new ProjectObjectCollection<RsTask>(this);
         }
 
