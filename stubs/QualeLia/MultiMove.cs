@@ -2,8 +2,8 @@
 // sync-identity codes that MoveTo uses.
 namespace QualeLia.MultiMove.API
 {
-    /// <summary>Results of a move-to operation, as the path view reads them (1 error, 2 failed move, 3 cancelled).</summary>
-    public enum PathItemResults { Ok = 0, Error = 1, Uncompleted = 2, OperationCanceled = 3 }
+    /// <summary>Results of a move-to operation, as the path view reads them (1 stopped by the user, 2 failed move, 3 error).</summary>
+    public enum PathItemResults { Ok = 0, OperationCanceled = 1, Uncompleted = 2, Error = 3 }
 
     /// <summary>Motion types of a path item: the same numbers as the station's MotionType.</summary>
     public enum PathItemMotionTypes
