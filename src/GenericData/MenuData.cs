@@ -16,7 +16,7 @@ namespace ProcessPac.GenericData
         public byte ValidPosition = byte.MaxValue;
         public bool AllowAfterError;
         public bool BlockOtherTasks;
-        public int Type;
+        public int Type = 1;
         public int MinUserLevel;
 
         public MenuData() { }
