@@ -30,8 +30,13 @@ namespace ProcessPac.Tests
         public readonly MainClass AddIn;
         public readonly PpBrowser Browser;
 
+        /// <summary>The session the last test began; a test that failed before its end leaves it open.</summary>
+        private static AddInSession s_current;
+
         public AddInSession()
         {
+            s_current?.Dispose();
+            s_current = this;
             Station = new Station { Name = "Cell" };
             Controller = new RsIrc5Controller("IRC5_" + Guid.NewGuid().ToString("N").Substring(0, 6)) { SystemState = SystemState.Started };
             Station.Irc5Controllers.Add(Controller);
@@ -135,7 +140,12 @@ namespace ProcessPac.Tests
 
         public void Dispose()
         {
-            AddIn.OnDeactivate();
+            if (s_current != this)
+            {
+                return;
+            }
+            s_current = null;
+            AddIn?.OnDeactivate();
             Project.ActiveProject = null;
             // Each test starts as the others do: a test that shows the host's window hides it again.
             UIEnvironment.MainWindow.Hide();

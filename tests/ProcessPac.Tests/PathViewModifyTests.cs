@@ -924,7 +924,7 @@ namespace ProcessPac.Tests
                 if (found == null && ++tries < 50)
                     owner.BeginInvoke(look);
                 else
-                    Application.ExitThread();
+                    CloseMenu(menu);
             };
             IntPtr handle = owner.Handle;
             owner.BeginInvoke(look);
@@ -932,6 +932,13 @@ namespace ProcessPac.Tests
             Application.DoEvents();
             Assert.NotNull(found);
             return found;
+        }
+
+        /// <summary>Closes a shown context menu as a click beside it does (Mono's menu tracker ends its loop).</summary>
+        private static void CloseMenu(Menu menu)
+        {
+            object tracker = typeof(Menu).GetField("tracker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu);
+            tracker.GetType().GetMethod("Deactivate", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(tracker, null);
         }
 
         private static IEnumerable<MenuItem> Flatten(Menu.MenuItemCollection items)
