@@ -296,7 +296,9 @@ namespace ProcessPac.CreateForms
 				this.ExternalAxesValues = default(ExternalAxisValues);
 				foreach (RsMechanicalUnit rsMechanicalUnit in RsIrc5Controller.FindMechanicalUnitsByTask(rsTask))
 				{
-					bool isTcpRobot = rsMechanicalUnit.MechanicalUnitType == MechanicalUnitType.TcpRobot;
+					// The task's own robot is its TCP robot, whatever type its unit reports (the task
+					// lists it as a Robot unit).
+					bool isTcpRobot = rsMechanicalUnit.MechanicalUnitType == MechanicalUnitType.TcpRobot || rsMechanicalUnit.Mechanism == rsTask.Mechanism;
 					if (isTcpRobot)
 					{
 						hasRobot = true;

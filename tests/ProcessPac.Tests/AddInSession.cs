@@ -132,5 +132,194 @@ namespace ProcessPac.Tests
             AddIn.OnDeactivate();
             Project.ActiveProject = null;
         }
+
+        #region G4
+        // The user's mouse and keys, sent to the X display the tests run on (Xvfb): a click reaches a
+        // control's own handlers, and a context menu is walked with the arrow keys as a user does.
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] static extern int XFlush(IntPtr display);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] static extern uint XKeysymToKeycode(IntPtr display, IntPtr keysym);
+        [System.Runtime.InteropServices.DllImport("libXtst.so.6")] static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, ulong delay);
+        [System.Runtime.InteropServices.DllImport("libXtst.so.6")] static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
+        [System.Runtime.InteropServices.DllImport("libXtst.so.6")] static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, ulong delay);
+        static IntPtr s_display;
+
+        /// <summary>Shows the host's main window with the add-in's browser in front, so the user can click into them.</summary>
+        public void ShowMainWindow()
+        {
+            UIEnvironment.MainWindow.Show();
+            Window.ActiveWindow = MainClass.m_BrowserToolWindow;
+            Pump(300);
+        }
+
+        /// <summary>The first node of the browser tree with this text, scrolled into view.</summary>
+        public TreeNode Node(string text)
+        {
+            TreeNode node = pvFind(Tree.Nodes, text);
+            Assert.True(node != null, "no browser node " + text);
+            node.EnsureVisible();
+            Pump(100);
+            return node;
+        }
+
+        static TreeNode pvFind(TreeNodeCollection nodes, string text)
+        {
+            foreach (TreeNode n in nodes)
+            {
+                TreeNode found = n.Text == text ? n : pvFind(n.Nodes, text);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        /// <summary>Opens a path (or part) in the path view with a double-click on its browser node.</summary>
+        public ucPathView OpenPath(string nodeText)
+        {
+            TreeNode node = Node(nodeText);
+            Click(Tree, new System.Drawing.Point(node.Bounds.X + 4, node.Bounds.Y + node.Bounds.Height / 2), 1, 2);
+            return (ucPathView)MainClass.m_PathViewToolWindow.Control;
+        }
+
+        /// <summary>Right-clicks a browser node and chooses the menu item that the keys lead to.</summary>
+        public void ChooseFromNodeMenu(string nodeText, params Keys[] keys)
+        {
+            TreeNode node = Node(nodeText);
+            ChooseFromContextMenu(Tree, new System.Drawing.Point(node.Bounds.X + 4, node.Bounds.Y + node.Bounds.Height / 2), keys);
+        }
+
+        /// <summary>Clicks a button of the path view's toolbar (or of one of its popups).</summary>
+        public static bool PathViewCommand(string id)
+        {
+            ToolBarControl bar = pvAll(MainClass.m_PathViewToolWindow.Control).OfType<ToolBarControl>().First();
+            bool done = pvCommands(bar.CommandBar.Controls.Cast<CommandBarControl>()).OfType<CommandBarButton>().First(b => b.Id == id).PerformClick();
+            Pump(300);
+            return done;
+        }
+
+        static System.Collections.Generic.IEnumerable<CommandBarControl> pvCommands(System.Collections.Generic.IEnumerable<CommandBarControl> controls)
+        {
+            foreach (CommandBarControl c in controls)
+            {
+                yield return c;
+                if (c is CommandBarPopup popup)
+                    foreach (CommandBarControl inner in pvCommands(popup.Controls.Cast<CommandBarControl>())) yield return inner;
+            }
+        }
+
+        /// <summary>The page of this type shown in one of the host's tool windows.</summary>
+        public static T Page<T>() where T : Control
+        {
+            return UIEnvironment.Windows.OfType<ToolWindow>().Where(w => w.Visible && w.Control != null).SelectMany(w => pvAll(w.Control)).OfType<T>().First();
+        }
+
+        /// <summary>A control of a page or form by its name.</summary>
+        public static T Find<T>(Control owner, string name) where T : Control
+        {
+            return pvAll(owner).OfType<T>().First(c => c.Name == name);
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> pvAll(Control owner)
+        {
+            foreach (Control c in owner.Controls)
+            {
+                yield return c;
+                foreach (Control inner in pvAll(c)) yield return inner;
+            }
+        }
+
+        /// <summary>Answers the next file dialog with this file name, then hands on to <paramref name="next"/> (if any).</summary>
+        public static void WhenFileDialogOpens(string fileName, Action next = null)
+        {
+            WhenDialogOpens(form =>
+            {
+                next?.Invoke();
+                ComboBox name = pvAll(form).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+                name.Text = fileName;
+                pvAll(form).OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            });
+        }
+
+        /// <summary>Runs the window messages for a while (the tests run on the UI thread).</summary>
+        public static void Pump(int milliseconds)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            do
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            } while (DateTime.Now < end);
+        }
+
+        /// <summary>Clicks (button 1 left, 3 right) at a point of a shown control, with a key held down if given.</summary>
+        public static void Click(Control control, System.Drawing.Point at, uint button = 1, int clicks = 1, Keys modifier = Keys.None)
+        {
+            System.Drawing.Point p = control.PointToScreen(at);
+            IntPtr d = pvDisplay();
+            XTestFakeMotionEvent(d, -1, p.X, p.Y, 0);
+            if (modifier != Keys.None) XTestFakeKeyEvent(d, pvKeyCode(modifier), true, 0);
+            for (int i = 0; i < clicks; i++)
+            {
+                XTestFakeButtonEvent(d, button, true, 0);
+                XTestFakeButtonEvent(d, button, false, 0);
+            }
+            if (modifier != Keys.None) XTestFakeKeyEvent(d, pvKeyCode(modifier), false, 0);
+            XFlush(d);
+            Pump(300);
+        }
+
+        /// <summary>Right-clicks a control and, once its context menu is up, walks it with the keys given.</summary>
+        public static void ChooseFromContextMenu(Control control, System.Drawing.Point at, params Keys[] keys)
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                // The menu runs its own message loop; the keys are sent from inside it.
+                if (!new System.Diagnostics.StackTrace().ToString().Contains("TrackPopupMenu"))
+                    return;
+                timer.Stop();
+                timer.Dispose();
+                PressKeys(keys);
+            };
+            timer.Start();
+            Click(control, at, 3);
+        }
+
+        /// <summary>Presses and releases each key in turn.</summary>
+        public static void PressKeys(params Keys[] keys)
+        {
+            IntPtr d = pvDisplay();
+            foreach (Keys k in keys)
+            {
+                XTestFakeKeyEvent(d, pvKeyCode(k), true, 0);
+                XTestFakeKeyEvent(d, pvKeyCode(k), false, 0);
+            }
+            XFlush(d);
+        }
+
+        static uint pvKeyCode(Keys key)
+        {
+            int keysym;
+            switch (key)
+            {
+                case Keys.Down: keysym = 0xff54; break;
+                case Keys.Up: keysym = 0xff52; break;
+                case Keys.Right: keysym = 0xff53; break;
+                case Keys.Left: keysym = 0xff51; break;
+                case Keys.Return: keysym = 0xff0d; break;
+                case Keys.Escape: keysym = 0xff1b; break;
+                case Keys.ShiftKey: keysym = 0xffe1; break;
+                case Keys.ControlKey: keysym = 0xffe3; break;
+                default: throw new ArgumentException(key.ToString());
+            }
+            return XKeysymToKeycode(pvDisplay(), (IntPtr)keysym);
+        }
+
+        static IntPtr pvDisplay()
+        {
+            if (s_display == IntPtr.Zero)
+                s_display = XOpenDisplay(IntPtr.Zero);
+            return s_display;
+        }
+        #endregion
     }
 }

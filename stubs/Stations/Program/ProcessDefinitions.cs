@@ -80,9 +80,11 @@ namespace ABB.Robotics.RobotStudio.Stations
                 "<InstructionTemplate motionType='Circular' name='MoveC'>" + Defaults + "</InstructionTemplate>" +
             "</ProcessTemplate></ProcessDefinition>" +
             "<ProcessDefinition name='MoveAbs' joint='MoveAbsJ'><ProcessTemplate name='Default' activeMotionType='Jointtarget'>" +
-                "<InstructionTemplate motionType='Jointtarget' name='MoveAbsJ'>" + Defaults + "</InstructionTemplate></ProcessTemplate></ProcessDefinition>" +
+                "<InstructionTemplate motionType='Jointtarget' name='MoveAbsJ'>" + Defaults + "</InstructionTemplate>" +
+                "<InstructionTemplate motionType='Joint' name='MoveAbsJ'>" + Defaults + "</InstructionTemplate></ProcessTemplate></ProcessDefinition>" +
             "<ProcessDefinition name='MoveExt' joint='MoveExtJ'><ProcessTemplate name='Default' activeMotionType='Jointtarget'>" +
                 "<InstructionTemplate motionType='Jointtarget' name='MoveExtJ'><Argument name='Speed' value='v1000'/><Argument name='Zone' value='z50'/></InstructionTemplate>" +
+                "<InstructionTemplate motionType='Joint' name='MoveExtJ'><Argument name='Speed' value='v1000'/><Argument name='Zone' value='z50'/></InstructionTemplate>" +
             "</ProcessTemplate></ProcessDefinition>" +
             "</ProcessDefinitions>";
 
