@@ -4,6 +4,7 @@ using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac.CreateForms;
+using ProcessPac.CreateUserControls;
 using ProcessPac.PathViews;
 using ProcessPac.Slider;
 using Xunit;
@@ -21,8 +22,7 @@ namespace ProcessPac.Tests
                 ucPathView view = pvOpenNewPath(s);
                 Assert.True(AddInSession.PathViewCommand("PathView_Create_Air_Instruction"));
                 ucCreateAirInst page = AddInSession.Page<ucCreateAirInst>();
-                ComboBox process = AddInSession.Find<ComboBox>(page, "m_ActiveProcess");
-                process.SelectedIndex = process.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "MoveJ");
+                pvChoose(AddInSession.Find<ComboBox>(page, "m_ActiveProcess"), "MoveJ");
                 NumericTextBoxArray position = AddInSession.Find<NumericTextBoxArray>(page, "m_PosInput");
                 position[0].Value = 0.7;
                 position[1].Value = 0.1;
@@ -66,11 +66,115 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void CreateActionInstructionInsertsTheChosenInstructionWithTheTypedArgument()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                ucPathView view = pvOpenNewPath(s);
+                Assert.True(AddInSession.PathViewCommand("PathView_Create_Action_Instruction"));
+                ucCreateActionInst page = AddInSession.Page<ucCreateActionInst>();
+                pvChoose(AddInSession.Find<ComboBox>(page, "m_Instruction"), "WaitTime");
+                AddInSession.Find<Panel>(page, "m_InstArgs").Controls.OfType<ComboBox>().Single().Text = "2.5";
+                AddInSession.Find<Button>(page, "m_OK").PerformClick();
+                AddInSession.Pump(300);
+
+                RsActionInstruction wait = Assert.IsType<RsActionInstruction>(pvPath(s).Instructions.Single());
+                Assert.Equal("WaitTime", wait.Name);
+                Assert.Equal("2.5", wait.InstructionArguments["Time"].Value);
+                Assert.Equal(2, view.ActiveView.pnItemList.Controls.Count);
+            }
+        }
+
+        [Fact]
+        public void CreateProcedureCallCallsTheChosenSetupPath()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.ShowMainWindow();
+                Assert.True(s.Click("Ribbon_Create_Part"));
+                Assert.True(s.Click("Ribbon_Create_SetupPath"));
+                string setup = s.Node("Setup procedures").Nodes[0].Text;
+                s.OpenPath("Part_1_Pth_1");
+                Assert.True(AddInSession.PathViewCommand("PathView_Create_Procedure_Call"));
+                ucCreateProcCall page = AddInSession.Page<ucCreateProcCall>();
+                Assert.Equal(new object[] { setup }, AddInSession.Find<ComboBox>(page, "m_Instruction").Items.Cast<object>());
+                AddInSession.Find<Button>(page, "m_OK").PerformClick();
+                AddInSession.Pump(300);
+
+                RsActionInstruction call = Assert.IsType<RsActionInstruction>(pvPath(s).Instructions.Single());
+                Assert.Equal(setup, call.Name);
+            }
+        }
+
+        [Fact]
+        public void CreateSearchInstructionAddsASearchFromAnImportedSearchDefinition()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.ShowMainWindow();
+                Assert.True(s.Click("Ribbon_Create_Part"));
+                string file = pvTempFile("SearchSeq.xml");
+                System.IO.File.WriteAllText(file, cSearchDefinition);
+                AddInSession.WhenFileDialogOpens(file);
+                s.ChooseFromNodeMenu("Search templates", Keys.Down, Keys.Return); // Import template...
+                Assert.Equal("Edge", s.Node("Search templates").Nodes[0].Nodes[0].Text);
+
+                s.OpenPath("Part_1_Pth_1");
+                Assert.True(AddInSession.PathViewCommand("PathView_Create_Search_Instruction"));
+                ucCreateSearch page = AddInSession.Page<ucCreateSearch>();
+                // Template, search name, search speed (mm/s), search length (m), OK.
+                pvChoose(page.Controls.OfType<ComboBox>().Single(), "SearchSeq / Edge");
+                page.Controls.OfType<TextBox>().Single().Text = "Seam_A";
+                page.Controls.OfType<NumericTextBox>().ElementAt(0).Value = 15;
+                page.Controls.OfType<NumericTextBox>().ElementAt(1).Value = 0.04;
+                page.Controls.OfType<Button>().First().PerformClick();
+                AddInSession.Pump(300);
+
+                RsMoveInstruction search = Assert.IsType<RsMoveInstruction>(pvPath(s).Instructions.Single());
+                Assert.Equal("SearchJ", search.Name);
+                Assert.Equal(s.Task.Targets.Single().Name, search.GetToPointArgument().Value);
+                Assert.Equal("\"Seam_A\"", search.InstructionArguments["SearchName"].Value);
+                Assert.Equal("15", search.InstructionArguments["SchSpeed"].Value);
+                Assert.Equal("40", search.InstructionArguments["InitSchL"].Value);
+            }
+        }
+
+        // A search sequence as a process definition file in the controller's format: a search
+        // instruction (it has a search name) and one template for it.
+        const string cSearchDefinition = "<ProcessDefinitions>" +
+            "<MoveInstructionDescription name='SearchJ' motionType='Joint'><InstructionParameterGroups>" +
+            "<Group><Parameter name='ToPoint' dataType='robtarget' pointType='ToPoint'/></Group>" +
+            "<Group><Parameter name='SearchName' dataType='string'/></Group>" +
+            "<Group><Parameter name='SchSpeed' dataType='num'/></Group>" +
+            "<Group><Parameter name='InitSchL' dataType='num'/></Group>" +
+            "<Group><Parameter name='Speed' dataType='speeddata'/></Group>" +
+            "<Group><Parameter name='Tool' dataType='tooldata' accessMode='Persistent'/></Group>" +
+            "<Group optional='true'><Parameter name='WObj' dataType='wobjdata' accessMode='Persistent'/></Group>" +
+            "</InstructionParameterGroups></MoveInstructionDescription>" +
+            "<ProcessDefinition name='SearchSeq' joint='SearchJ'><ProcessTemplate name='Edge' activeMotionType='Joint'>" +
+            "<InstructionTemplate motionType='Joint' name='SearchJ'><Argument name='SearchName' value='\"\"'/><Argument name='SchSpeed' value='20'/>" +
+            "<Argument name='InitSchL' value='30'/><Argument name='Speed' value='v100'/><Argument name='Tool' value='tool0'/><Argument name='WObj' value='wobj0'/></InstructionTemplate>" +
+            "</ProcessTemplate></ProcessDefinition></ProcessDefinitions>";
+
         static ucPathView pvOpenNewPath(AddInSession s)
         {
             s.ShowMainWindow();
             Assert.True(s.Click("Ribbon_Create_Part"));
             return s.OpenPath("Part_1_Pth_1");
+        }
+
+        /// <summary>A file name in a new folder of its own under the temp folder.</summary>
+        static string pvTempFile(string name)
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "g4_" + System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
+            return System.IO.Path.Combine(dir, name);
+        }
+
+        static void pvChoose(ComboBox box, string text)
+        {
+            box.SelectedIndex = box.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == text);
         }
 
         static RsPathProcedure pvPath(AddInSession s)
