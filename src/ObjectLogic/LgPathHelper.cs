@@ -69,7 +69,7 @@ namespace ProcessPac.ObjectLogic
                 if (!pvIsZero(AppDepOffset))
                 {
                     RsTarget ApproachTarget = lgTask.CreateTarget(RefFrame, Offset + AppDepOffset, AngleXYS, ConfigSetting, 8);
-                    Before = pvInsert(Path, pvCreateMoveInstruction(Task, Process.Approach, Process.Name, WObjName, ApproachTarget.Name, ToolName), Before);
+                    Before = pvInsert(Path, pvCreateMoveInstruction(Task, Process.Approach, Process.Name, WObjName, ApproachTarget, ToolName), Before);
                     LastIndex++;
                 }
             }
@@ -94,7 +94,7 @@ namespace ProcessPac.ObjectLogic
             if ((InstructionType == 128) && !pvIsZero(AppDepOffset))
             {
                 RsTarget DepartTarget = lgTask.CreateTarget(RefFrame, Offset + AppDepOffset, AngleXYS, ConfigSetting, 16);
-                Before = pvInsert(Path, pvCreateMoveInstruction(Task, Process.Depart, Process.Name, WObjName, DepartTarget.Name, ToolName), Before);
+                Before = pvInsert(Path, pvCreateMoveInstruction(Task, Process.Depart, Process.Name, WObjName, DepartTarget, ToolName), Before);
                 LastIndex++;
             }
 
@@ -256,16 +256,17 @@ namespace ProcessPac.ObjectLogic
 
         /// <summary>
         /// An approach or depart move with the template's motion type; a circular template moves
-        /// linearly, as there is one point only.
+        /// linearly, as there is one point only. The process name goes on the target, since the
+        /// move is not in a path yet and cannot find its target.
         /// </summary>
-        private static RsMoveInstruction pvCreateMoveInstruction(RsTask Task, Definition Definition, string ProcessName, string WObjName, string TargetName, string ToolName)
+        private static RsMoveInstruction pvCreateMoveInstruction(RsTask Task, Definition Definition, string ProcessName, string WObjName, RsTarget Target, string ToolName)
         {
             MotionType AppDepMotionType = Definition.MotionType;
             if (AppDepMotionType == MotionType.Circular)
                 AppDepMotionType = MotionType.Linear;
 
-            RsMoveInstruction Instruction = new RsMoveInstruction(Task, Definition.DefinitionName, Definition.TemplateName, AppDepMotionType, WObjName, TargetName, ToolName);
-            new LgMoveInstruction(Instruction).StoredProcessTemplateName = ProcessName;
+            RsMoveInstruction Instruction = new RsMoveInstruction(Task, Definition.DefinitionName, Definition.TemplateName, AppDepMotionType, WObjName, Target.Name, ToolName);
+            new LgTarget(Target).StoredProcessTemplateName = ProcessName;
             return Instruction;
         }
 
@@ -288,7 +289,7 @@ namespace ProcessPac.ObjectLogic
             if ((Target == null) || (AppDepDefinition == null))
                 return null;
 
-            return pvCreateMoveInstruction(Task, AppDepDefinition, Process.Name, lgProcessInstruction.WObjName, Target.Name, lgProcessInstruction.ToolName);
+            return pvCreateMoveInstruction(Task, AppDepDefinition, Process.Name, lgProcessInstruction.WObjName, Target, lgProcessInstruction.ToolName);
         }
 
         private static RsInstruction pvAddActionInstructions(RsTask Task, RsPathProcedure Path, PpActionInstructions ActionInstructions, RsInstruction Before, string SeamName, ref int LastIndex)

@@ -294,14 +294,13 @@ namespace ProcessPac.ppUserControls
         }
 
         /// <summary>
-        /// Clears the value and the marker and leaves the input inactive and unarmed.
+        /// Clears the marker and leaves the input inactive, unarmed and not entered. The last value
+        /// stays: a form that closes on OK still reads its picks after the reset.
         /// </summary>
         public void ResetControl()
         {
             pvRemoveIndicator();
             _PickPositionValid = false;
-            _Matrix = Matrix4.Identity;
-            _FaceNormal = pvAxis(_Matrix, _ShowVector);
             _ShowArrow = false;
             m_Arrow.UseVisualStyleBackColor = true;
             m_Arrow.BackColor = SystemColors.Control;

@@ -15,7 +15,7 @@ namespace ABB.Robotics.Controllers
     /// <summary>The state of one virtual controller, shared by all connections to it.</summary>
     internal sealed class VirtualController
     {
-        /// <summary>The controller's own routines, seen from every task (not part of any task's program).</summary>
+        /// <summary>The controller's own routines and predefined data, seen from every task (not part of any task's program).</summary>
         internal const string BuiltInText = @"MODULE BUILTIN (SYSMODULE, NOVIEW)
   PROC MoveL(robtarget ToPoint, speeddata Speed, zonedata Zone, PERS tooldata Tool, \PERS wobjdata WObj)
   ENDPROC
@@ -25,6 +25,11 @@ namespace ABB.Robotics.Controllers
   ENDPROC
   PROC MoveAbsJ(jointtarget ToJointPos, speeddata Speed, zonedata Zone, PERS tooldata Tool, \PERS wobjdata WObj)
   ENDPROC
+  CONST speeddata v100 := [100,500,5000,1000];
+  CONST speeddata v1000 := [1000,500,5000,1000];
+  CONST zonedata fine := [TRUE,0,0,0,0,0,0];
+  CONST zonedata z10 := [FALSE,10,15,15,1.5,15,1.5];
+  CONST zonedata z50 := [FALSE,50,75,75,7.5,75,7.5];
 ENDMODULE
 ";
         /// <summary>The system module every task starts with.</summary>

@@ -143,6 +143,7 @@ namespace ProcessPac.Tests
         [System.Runtime.InteropServices.DllImport("libXtst.so.6")] static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
         [System.Runtime.InteropServices.DllImport("libXtst.so.6")] static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, ulong delay);
         static IntPtr s_display;
+        static DateTime s_lastClick;
 
         /// <summary>Shows the host's main window with the add-in's browser in front, so the user can click into them.</summary>
         public void ShowMainWindow()
@@ -185,6 +186,41 @@ namespace ProcessPac.Tests
         {
             TreeNode node = Node(nodeText);
             ChooseFromContextMenu(Tree, new System.Drawing.Point(node.Bounds.X + 4, node.Bounds.Y + node.Bounds.Height / 2), keys);
+        }
+
+        /// <summary>
+        /// Gives the controller the arc-weld process template the add-in loads as its default
+        /// (DefaultProcess: air, approach, start, via, end and depart definitions, welds with
+        /// ArcL/ArcC instructions), in the controller's INTERNAL RS folders, and refreshes the
+        /// browser from the robot node's menu, as a user does after installing templates.
+        /// </summary>
+        public void AddDefaultProcessTemplate()
+        {
+            string dir = System.IO.Path.Combine(new ProcessPac.ObjectLogic.LgController(Controller).GetBaseDirectory(), "INTERNAL", "RS", "ProcessTemplates");
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(dir, "RSTemplates"));
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "RSTemplates", "DefaultProcess.xml"), pvProcessDefinitions("DefaultProcess"));
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "DefaultProcess.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<ArcProcessProperties>\r\n" +
+                "  <Name>DefaultProcess</Name>\r\n  <Description>Arc weld</Description>\r\n  <ProcessDefinitionDocumentName>DefaultProcess</ProcessDefinitionDocumentName>\r\n</ArcProcessProperties>\r\n");
+            ChooseFromNodeMenu(Tree.Nodes[0].Text, Keys.Down, Keys.Down, Keys.Return); // Refresh
+        }
+
+        static string pvProcessDefinitions(string process)
+        {
+            const string args = "<Argument name='Speed' value='v1000'/><Argument name='Zone' value='z50'/><Argument name='Tool' value='tool0'/><Argument name='WObj' value='wobj0'/>";
+            Func<string, bool, string> arc = (name, circular) => "<MoveInstructionDescription name='" + name + "' motionType='" + (circular ? "Circular" : "Linear") + "'><InstructionParameterGroups>" +
+                (circular ? "<Group><Parameter name='CirPoint' dataType='robtarget' pointType='CirPoint'/></Group>" : "") +
+                "<Group><Parameter name='ToPoint' dataType='robtarget' pointType='ToPoint'/></Group><Group><Parameter name='Speed' dataType='speeddata'/></Group>" +
+                "<Group optional='true'><Parameter name='SeamName' dataType='string'/></Group><Group><Parameter name='Zone' dataType='zonedata'/></Group>" +
+                "<Group><Parameter name='Tool' dataType='tooldata' accessMode='Persistent'/></Group>" +
+                "<Group optional='true'><Parameter name='WObj' dataType='wobjdata' accessMode='Persistent'/></Group></InstructionParameterGroups></MoveInstructionDescription>";
+            Func<int, string, string, string, string, string> definition = (n, template, linear, other, otherType) =>
+                "<ProcessDefinition name='" + process + "_" + n + "'><ProcessTemplate name='" + template + "' activeMotionType='Linear'>" +
+                "<InstructionTemplate motionType='Linear' name='" + linear + "'>" + args + "</InstructionTemplate>" +
+                "<InstructionTemplate motionType='" + otherType + "' name='" + other + "'>" + args + "</InstructionTemplate></ProcessTemplate></ProcessDefinition>";
+            return "<ProcessDefinitions>" + arc("ArcLStart", false) + arc("ArcL", false) + arc("ArcLEnd", false) + arc("ArcCStart", true) + arc("ArcC", true) + arc("ArcCEnd", true) +
+                definition(0, "_Air", "MoveL", "MoveJ", "Joint") + definition(1, "_Approach", "MoveL", "MoveJ", "Joint") +
+                definition(2, "_ProcStart", "ArcLStart", "ArcCStart", "Circular") + definition(3, "_ProcVia", "ArcL", "ArcC", "Circular") +
+                definition(4, "_ProcEnd", "ArcLEnd", "ArcCEnd", "Circular") + definition(5, "_Depart", "MoveL", "MoveJ", "Joint") + "</ProcessDefinitions>";
         }
 
         /// <summary>Clicks a button of the path view's toolbar (or of one of its popups).</summary>
@@ -253,6 +289,10 @@ namespace ProcessPac.Tests
         /// <summary>Clicks (button 1 left, 3 right) at a point of a shown control, with a key held down if given.</summary>
         public static void Click(Control control, System.Drawing.Point at, uint button = 1, int clicks = 1, Keys modifier = Keys.None)
         {
+            // Two clicks within the double-click time would make a double-click of separate clicks.
+            int wait = SystemInformation.DoubleClickTime + 50 - (int)(DateTime.Now - s_lastClick).TotalMilliseconds;
+            if (wait > 0)
+                Pump(wait);
             System.Drawing.Point p = control.PointToScreen(at);
             IntPtr d = pvDisplay();
             XTestFakeMotionEvent(d, -1, p.X, p.Y, 0);
@@ -264,24 +304,30 @@ namespace ProcessPac.Tests
             }
             if (modifier != Keys.None) XTestFakeKeyEvent(d, pvKeyCode(modifier), false, 0);
             XFlush(d);
+            s_lastClick = DateTime.Now;
             Pump(300);
         }
 
         /// <summary>Right-clicks a control and, once its context menu is up, walks it with the keys given.</summary>
         public static void ChooseFromContextMenu(Control control, System.Drawing.Point at, params Keys[] keys)
         {
+            bool sent = false;
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (sender, e) =>
             {
                 // The menu runs its own message loop; the keys are sent from inside it.
-                if (!new System.Diagnostics.StackTrace().ToString().Contains("TrackPopupMenu"))
+                if (sent || !new System.Diagnostics.StackTrace().ToString().Contains("TrackPopupMenu"))
                     return;
-                timer.Stop();
-                timer.Dispose();
+                sent = true;
                 PressKeys(keys);
             };
             timer.Start();
             Click(control, at, 3);
+            for (int i = 0; i < 20 && !sent; i++)
+                Pump(100);
+            timer.Stop();
+            timer.Dispose();
+            Assert.True(sent, "no context menu opened on " + control.Name);
         }
 
         /// <summary>Presses and releases each key in turn.</summary>

@@ -6,6 +6,7 @@ using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac.CreateForms;
 using ProcessPac.CreateUserControls;
 using ProcessPac.PathViews;
+using ProcessPac.ppUserControls;
 using ProcessPac.Slider;
 using Xunit;
 
@@ -14,6 +15,70 @@ namespace ProcessPac.Tests
     /// <summary>Jobs 39-47: the path view's create commands, each page driven as the user does.</summary>
     public class PathViewCreateJobsTests
     {
+        [Fact]
+        public void CreateWeldSeamFromPicksOnThePlateAddsApproachStartEndAndDepart()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                pvCreateSeam(s, true);
+
+                RsPathProcedure path = pvPath(s);
+                Assert.Equal(new[] { "MoveJ", "ArcLStart", "ArcLEnd", "MoveL" }, path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
+                RsMoveInstruction start = (RsMoveInstruction)path.Instructions[1];
+                Assert.Equal("\"Part_1_Pth_1_Weld_1\"", start.InstructionArguments["SeamName"].Value);
+                pvAssertAt(s, path.Instructions[1], 0.7, -0.2, 0.21);
+                pvAssertAt(s, path.Instructions[2], 0.9, -0.2, 0.21);
+                // Approach and depart lie above the seam's ends, on the plate's side.
+                Assert.True(pvTarget(s, path.Instructions[0]).Transform.GlobalMatrix.Translation.z > 0.21);
+                Assert.True(pvTarget(s, path.Instructions[3]).Transform.GlobalMatrix.Translation.z > 0.21);
+                Assert.Equal(5, UIManager.PathView.ActiveView.pnItemList.Controls.Count);
+            }
+        }
+
+        [Fact]
+        public void CreateWeldInstructionAfterTheSeamEndLengthensTheSeamToThePickedPoint()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                ucPathView view = pvCreateSeam(s, true);
+                AddInSession.Click(pvItem(view, "ArcLEnd"), new System.Drawing.Point(8, 8));
+                Assert.True(AddInSession.PathViewCommand("PathView_Create_Weld_Instruction"));
+                ucCreateProcInst page = AddInSession.Page<ucCreateProcInst>();
+                GraphicPicker.RaisePick(pvTopFace(s), new Vector3(0.95, -0.2, 0.21));
+                AddInSession.Find<Button>(page, "m_OK").PerformClick();
+                AddInSession.Pump(300);
+
+                RsPathProcedure path = pvPath(s);
+                Assert.Equal(new[] { "MoveJ", "ArcLStart", "ArcL", "ArcLEnd", "MoveL" }, path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
+                pvAssertAt(s, path.Instructions[2], 0.9, -0.2, 0.21);
+                pvAssertAt(s, path.Instructions[3], 0.95, -0.2, 0.21);
+                Assert.Equal(0.95, pvTarget(s, path.Instructions[4]).Transform.GlobalMatrix.Translation.x, 6);
+            }
+        }
+
+        [Fact]
+        public void CreateApproachAndDepartFromTheItemMenuAdds50mmMovesToASeamWithoutThem()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                ucPathView view = pvCreateSeam(s, false);
+                Assert.Equal(new[] { "ArcLStart", "ArcLEnd" }, pvPath(s).Instructions.Cast<RsInstruction>().Select(i => i.Name));
+
+                // Create > Weld instruction, Action instruction, Approach.
+                AddInSession.ChooseFromContextMenu(pvItem(view, "ArcLStart"), new System.Drawing.Point(30, 8), Keys.Down, Keys.Right, Keys.Down, Keys.Down, Keys.Return);
+                // Create > Weld, Weld instruction, Air, Abs joint, Action, Procedure call, Import section, Depart.
+                AddInSession.ChooseFromContextMenu(pvItem(view, "ArcLEnd"), new System.Drawing.Point(30, 8),
+                    Keys.Down, Keys.Right, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return);
+
+                RsPathProcedure path = pvPath(s);
+                Assert.Equal(new[] { "MoveJ", "ArcLStart", "ArcLEnd", "MoveL" }, path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
+                Vector3 start = pvTarget(s, path.Instructions[1]).Transform.GlobalMatrix.Translation;
+                Vector3 end = pvTarget(s, path.Instructions[2]).Transform.GlobalMatrix.Translation;
+                Assert.Equal(0.05, pvTarget(s, path.Instructions[0]).Transform.GlobalMatrix.Translation.Distance(start), 6);
+                Assert.Equal(0.05, pvTarget(s, path.Instructions[3]).Transform.GlobalMatrix.Translation.Distance(end), 6);
+            }
+        }
+
         [Fact]
         public void CreateAirMoveAddsAMoveToANewTargetAtTheTypedPosition()
         {
@@ -156,6 +221,64 @@ namespace ProcessPac.Tests
             "<InstructionTemplate motionType='Joint' name='SearchJ'><Argument name='SearchName' value='\"\"'/><Argument name='SchSpeed' value='20'/>" +
             "<Argument name='InitSchL' value='30'/><Argument name='Speed' value='v100'/><Argument name='Tool' value='tool0'/><Argument name='WObj' value='wobj0'/></InstructionTemplate>" +
             "</ProcessTemplate></ProcessDefinition></ProcessDefinitions>";
+
+        /// <summary>
+        /// A straight seam along the plate's front top edge, from 0.7 to 0.9 m in x, made with the
+        /// weld page ("One linear": start, end, base plate), with or without approach and depart.
+        /// </summary>
+        static ucPathView pvCreateSeam(AddInSession s, bool approachAndDepart)
+        {
+            s.ShowMainWindow();
+            Assert.True(s.Click("Ribbon_Create_Part"));
+            s.AddDefaultProcessTemplate();
+            ucPathView view = s.OpenPath("Part_1_Pth_1");
+            Assert.True(AddInSession.PathViewCommand("PathView_Create_Weld"));
+            ucAddWeld page = AddInSession.Page<ucAddWeld>();
+            AddInSession.Find<CheckBox>(page, "m_AddApproach").Checked = approachAndDepart;
+            AddInSession.Find<CheckBox>(page, "m_AddDepart").Checked = approachAndDepart;
+            GraphicPicker.RaisePick(pvFrontEdge(s), new Vector3(0.7, -0.2, 0.21));
+            GraphicPicker.RaisePick(pvFrontEdge(s), new Vector3(0.9, -0.2, 0.21));
+            GraphicPicker.RaisePick(pvTopFace(s), new Vector3(0.8, 0, 0.21));
+            AddInSession.Find<Button>(page, "m_OK").PerformClick();
+            AddInSession.Pump(300);
+            return view;
+        }
+
+        static Face pvTopFace(AddInSession s)
+        {
+            return s.Plate.Bodies[0].Shells[0].Faces.First(f =>
+            {
+                Vector3 at, normal;
+                return f.GetNormalToSurface(new Vector3(0.8, 0, 0.21), out at, out normal) && normal.z > 0.99 && System.Math.Abs(at.z - 0.21) < 1e-9;
+            });
+        }
+
+        static Edge pvFrontEdge(AddInSession s)
+        {
+            return s.Plate.Bodies[0].Shells[0].Faces.SelectMany(f => f.Loops).SelectMany(l => l.Coedges).Select(c => c.Edge)
+                .First(e => e.StartVertex.Position.Distance(new Vector3(0.6, -0.2, 0.21)) < 1e-9 && e.EndVertex.Position.Distance(new Vector3(1, -0.2, 0.21)) < 1e-9);
+        }
+
+        /// <summary>The item of the open path that shows the first instruction of that name.</summary>
+        static PathItem pvItem(ucPathView view, string instruction)
+        {
+            return view.ActiveView.pnItemList.Controls.OfType<PathItem>().First(i => i.InstructionIndex >= 0 && i.IsMotionInst
+                && i.PathProcedure.Instructions[i.InstructionIndex].Name == instruction);
+        }
+
+        static RsTarget pvTarget(AddInSession s, RsInstruction move)
+        {
+            string name = ((RsMoveInstruction)move).GetToPointArgument().Value;
+            return s.Task.Targets.Cast<RsTarget>().Single(t => t.RobTarget.Name == name);
+        }
+
+        static void pvAssertAt(AddInSession s, RsInstruction move, double x, double y, double z)
+        {
+            Vector3 at = pvTarget(s, move).Transform.GlobalMatrix.Translation;
+            Assert.Equal(x, at.x, 6);
+            Assert.Equal(y, at.y, 6);
+            Assert.Equal(z, at.z, 6);
+        }
 
         static ucPathView pvOpenNewPath(AddInSession s)
         {
