@@ -45,6 +45,8 @@ namespace ABB.Robotics.RobotStudio.Environment
                 else if (!output.InvokeRequired) output.AppendText(line + "\r\n");
             };
             Windows.Add(new DocumentWindow("GraphicView", new GraphicControl(), "View1"));
+            // The host keeps running when a window's message handler throws: the error goes to its output.
+            Application.ThreadException += (s, e) => Logger.AddMessage(new LogMessage(e.Exception.ToString(), "Host", LogMessageSeverity.Error));
         }
 
         public static Form MainWindow => s_main;

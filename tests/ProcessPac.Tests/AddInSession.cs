@@ -139,6 +139,7 @@ namespace ProcessPac.Tests
         [System.Runtime.InteropServices.DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
         [System.Runtime.InteropServices.DllImport("libX11.so.6")] static extern int XFlush(IntPtr display);
         [System.Runtime.InteropServices.DllImport("libX11.so.6")] static extern uint XKeysymToKeycode(IntPtr display, IntPtr keysym);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
         [System.Runtime.InteropServices.DllImport("libXtst.so.6")] static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, ulong delay);
         [System.Runtime.InteropServices.DllImport("libXtst.so.6")] static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
         [System.Runtime.InteropServices.DllImport("libXtst.so.6")] static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, ulong delay);
@@ -263,10 +264,32 @@ namespace ProcessPac.Tests
             }
         }
 
+        /// <summary>
+        /// Answers the next modal window with <paramref name="answer"/>, which closes it with one of
+        /// its buttons as a user does. (Closing it a second time from outside, while it is closing,
+        /// can leave the window loop's quit behind for the next modal window, which then takes it for
+        /// the host exiting and closes every window.)
+        /// </summary>
+        public static void WhenWindowOpens(Action<Form> answer)
+        {
+            Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !before.Contains(f));
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                timer.Dispose();
+                answer(dialog);
+            };
+            timer.Start();
+        }
+
         /// <summary>Answers the next file dialog with this file name, then hands on to <paramref name="next"/> (if any).</summary>
         public static void WhenFileDialogOpens(string fileName, Action next = null)
         {
-            WhenDialogOpens(form =>
+            WhenWindowOpens(form =>
             {
                 next?.Invoke();
                 ComboBox name = pvAll(form).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
@@ -312,32 +335,49 @@ namespace ProcessPac.Tests
         public static void ChooseFromContextMenu(Control control, System.Drawing.Point at, params Keys[] keys)
         {
             bool sent = false;
+            int ticksInMenu = 0;
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (sender, e) =>
             {
-                // The menu runs its own message loop; the keys are sent from inside it.
-                if (sent || !new System.Diagnostics.StackTrace().ToString().Contains("TrackPopupMenu"))
+                // The menu runs its own message loop: the keys are sent from inside it, once the menu
+                // has been up for a moment. A menu still up long after (the keys went astray) is
+                // closed, so that the test fails instead of waiting for ever.
+                string stack = new System.Diagnostics.StackTrace().ToString();
+                if (!stack.Contains("TrackPopupMenu") || stack.Contains("MenuItem.OnClick"))
                     return;
-                sent = true;
-                PressKeys(keys);
+                ticksInMenu++;
+                if (ticksInMenu == 3)
+                {
+                    // The menu takes its keys through the window it belongs to.
+                    sent = true;
+                    XSetInputFocus(pvDisplay(), control.FindForm().Handle, 2, IntPtr.Zero);
+                    PressKeys(keys);
+                }
+                else if (ticksInMenu == 40)
+                {
+                    sent = false;
+                    PressKeys(Keys.Escape, Keys.Escape, Keys.Escape);
+                }
             };
             timer.Start();
             Click(control, at, 3);
-            for (int i = 0; i < 20 && !sent; i++)
+            for (int i = 0; i < 20 && ticksInMenu < 3; i++)
                 Pump(100);
             timer.Stop();
             timer.Dispose();
-            Assert.True(sent, "no context menu opened on " + control.Name);
+            Assert.True(sent, "no context menu opened on " + control.Name + " or it did not take the keys");
         }
 
         /// <summary>Presses and releases each key in turn.</summary>
         public static void PressKeys(params Keys[] keys)
         {
             IntPtr d = pvDisplay();
+            // Each event a little after the one before: a release and a press of the same key at one
+            // instant would be taken for the key repeating.
             foreach (Keys k in keys)
             {
-                XTestFakeKeyEvent(d, pvKeyCode(k), true, 0);
-                XTestFakeKeyEvent(d, pvKeyCode(k), false, 0);
+                XTestFakeKeyEvent(d, pvKeyCode(k), true, 20);
+                XTestFakeKeyEvent(d, pvKeyCode(k), false, 20);
             }
             XFlush(d);
         }

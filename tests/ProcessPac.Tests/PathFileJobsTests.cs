@@ -1,0 +1,156 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ABB.Robotics.Math;
+using ABB.Robotics.RobotStudio.Stations;
+using ABB.Robotics.RobotStudio.Stations.Forms;
+using ProcessPac.CreateForms;
+using ProcessPac.PathViews;
+using Xunit;
+
+namespace ProcessPac.Tests
+{
+    /// <summary>Jobs 34-38: path files (XML) written and read back, and the CAD shape file.</summary>
+    public class PathFileJobsTests
+    {
+        [Fact]
+        public void ExportPartWritesItsPathsMovesAndTargetsToThePathFile()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                string file = pvExportPart(s);
+
+                XElement root = XDocument.Load(file).Root;
+                Assert.Equal("Part_1", root.Element("PartDescription").Element("PartName").Value);
+                XElement path = root.Element("ProcedureDescriptions").Elements("PpProcedureDescription").Single();
+                Assert.Equal("Part_1_Pth_1", path.Element("ProcName").Value);
+                XElement move = path.Element("InstructionList").Elements("PpInstructionDescription").Single();
+                Assert.Equal("Move", move.Element("ProcessDefinitionName").Value);
+                Assert.Equal(((int)MotionType.Joint).ToString(), move.Element("TargetData").Element("MotionType").Value);
+                // The target is written in its work object (wobjPlate at 0.6, 0, 0.2).
+                Assert.Equal("wobjPlate", move.Element("TargetData").Element("WorkObjectName").Value);
+                XElement at = move.Element("TargetData").Element("ToPoint").Element("RefFrame").Element("Translation");
+                Assert.Equal(0.1, double.Parse(at.Element("x").Value, System.Globalization.CultureInfo.InvariantCulture), 9);
+                Assert.Equal(0.1, double.Parse(at.Element("y").Value, System.Globalization.CultureInfo.InvariantCulture), 9);
+                Assert.Equal(0.1, double.Parse(at.Element("z").Value, System.Globalization.CultureInfo.InvariantCulture), 9);
+            }
+        }
+
+        [Fact]
+        public void ImportPartFromAnExportedFileCreatesThePartUnderANewNameOnTheChosenWorkObject()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                pvAddTable(s);
+                string file = pvExportPart(s);
+                AddInSession.WhenFileDialogOpens(file, () => AddInSession.WhenWindowOpens(form =>
+                {
+                    AddInSession.Find<TextBox>(form, "m_NewPathPartName").Text = "Part_2";
+                    AddInSession.Find<ComboBox>(form, "m_ImportReference").SelectedItem = "wobjTable";
+                    AddInSession.Find<Button>(form, "m_OK").PerformClick();
+                }));
+                s.ChooseFromNodeMenu("Part cycles", Keys.Down, Keys.Down, Keys.Return); // Import part...
+
+                TreeNode part = s.Node("Part_2");
+                RsPathProcedure path = s.Task.PathProcedures.Cast<RsPathProcedure>().Single(p => p.Name == part.Nodes[0].Text);
+                RsMoveInstruction move = Assert.IsType<RsMoveInstruction>(path.Instructions.Cast<RsInstruction>().Single());
+                Assert.Equal("MoveJ", move.Name);
+                pvAssertOnTable(s, move);
+            }
+        }
+
+        [Fact]
+        public void ImportPathFromAnExportedPathFileAddsAPathBesideItOnTheChosenWorkObject()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                pvAddTable(s);
+                s.ShowMainWindow();
+                Assert.True(s.Click("Ribbon_Create_Part"));
+                pvAddAirMove(s, "Part_1_Pth_1", new Vector3(0.7, 0.1, 0.3));
+                s.ChooseFromNodeMenu("Part_1", Keys.Down, Keys.Return); // Close
+                string file = pvTempFile("Path.xml");
+                // Open, Create path, Sync, Export path...
+                AddInSession.WhenFileDialogOpens(file, () => AddInSession.WhenWindowOpens(form => AddInSession.Find<Button>(form, "m_OK").PerformClick()));
+                s.ChooseFromNodeMenu("Part_1_Pth_1", Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return);
+                // ... Import path..., onto another work object.
+                AddInSession.WhenFileDialogOpens(file, () => AddInSession.WhenWindowOpens(form =>
+                {
+                    AddInSession.Find<ComboBox>(form, "m_ImportReference").SelectedItem = "wobjTable";
+                    AddInSession.Find<Button>(form, "m_OK").PerformClick();
+                }));
+                s.ChooseFromNodeMenu("Part_1_Pth_1", Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return);
+
+                TreeNode part = s.Node("Part_1");
+                Assert.Equal(2, part.Nodes.Count);
+                RsPathProcedure path = s.Task.PathProcedures.Cast<RsPathProcedure>().Single(p => p.Name == part.Nodes[1].Text);
+                RsMoveInstruction move = Assert.IsType<RsMoveInstruction>(path.Instructions.Cast<RsInstruction>().Single());
+                pvAssertOnTable(s, move);
+            }
+        }
+
+        /// <summary>
+        /// A part whose path holds one air move to (0.7, 0.1, 0.3), closed again and exported from
+        /// the part node's menu (Properties, Open, Create part, Create path, Sync, Export part).
+        /// </summary>
+        static string pvExportPart(AddInSession s)
+        {
+            s.ShowMainWindow();
+            Assert.True(s.Click("Ribbon_Create_Part"));
+            pvAddAirMove(s, "Part_1_Pth_1", new Vector3(0.7, 0.1, 0.3));
+            s.ChooseFromNodeMenu("Part_1", Keys.Down, Keys.Return); // Close
+            string file = pvTempFile("Part_1.xml");
+            AddInSession.WhenFileDialogOpens(file, () => AddInSession.WhenWindowOpens(form => AddInSession.Find<Button>(form, "m_OK").PerformClick()));
+            s.ChooseFromNodeMenu("Part_1", Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return);
+            Assert.True(File.Exists(file), "no path file written");
+            return file;
+        }
+
+        /// <summary>A second work object of the station, wobjTable, at (0.2, 0.5, 0).</summary>
+        static void pvAddTable(AddInSession s)
+        {
+            RsWorkObject table = new RsWorkObject { Name = "wobjTable", ModuleName = "CalibData" };
+            table.UserFrame.Translation = new Vector3(0.2, 0.5, 0);
+            s.Task.DataDeclarations.Add(table);
+        }
+
+        /// <summary>
+        /// The move's target is a new one on wobjTable, where the exported target (0.1, 0.1, 0.1 in
+        /// wobjPlate) keeps its place in the work object.
+        /// </summary>
+        static void pvAssertOnTable(AddInSession s, RsMoveInstruction move)
+        {
+            RsTarget target = s.Task.Targets.Cast<RsTarget>().Single(t => t.RobTarget.Name == move.GetToPointArgument().Value);
+            Assert.Equal("wobjTable", target.WorkObject.Name);
+            Assert.Equal(2, s.Task.Targets.Count);
+            Vector3 at = target.Transform.GlobalMatrix.Translation;
+            Assert.Equal(0.3, at.x, 6);
+            Assert.Equal(0.6, at.y, 6);
+            Assert.Equal(0.1, at.z, 6);
+        }
+
+        static void pvAddAirMove(AddInSession s, string path, Vector3 at)
+        {
+            s.OpenPath(path);
+            Assert.True(AddInSession.PathViewCommand("PathView_Create_Air_Instruction"));
+            ucCreateAirInst page = AddInSession.Page<ucCreateAirInst>();
+            ComboBox process = AddInSession.Find<ComboBox>(page, "m_ActiveProcess");
+            process.SelectedIndex = process.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "MoveJ");
+            NumericTextBoxArray position = AddInSession.Find<NumericTextBoxArray>(page, "m_PosInput");
+            position[0].Value = at.x;
+            position[1].Value = at.y;
+            position[2].Value = at.z;
+            AddInSession.Find<Button>(page, "m_OK").PerformClick();
+            AddInSession.Pump(300);
+        }
+
+        /// <summary>A file name in a new folder of its own under the temp folder.</summary>
+        static string pvTempFile(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "g4_" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return Path.Combine(dir, name);
+        }
+    }
+}
