@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Threading;
 using System.Windows.Forms;
 
 namespace ProcessPac.Common
@@ -81,89 +80,45 @@ namespace ProcessPac.Common
     }
 
     /// <summary>
-    /// Progress window running on a thread of its own, so it keeps moving while the UI thread
-    /// is busy.
+    /// The progress window of Helper.StartProgressBar and StopProgressBar. It is shown on the
+    /// calling (UI) thread: a window loop on a thread of its own shares the display with the UI
+    /// thread and could stall it.
     /// </summary>
     public static class ThreadedProgressPane
     {
-        private static readonly object _Lock = new object();
         private static PpProgressForm _Form;
-        private static ManualResetEvent _Shown;
 
         public static void StartProgressBar()
         {
-            ManualResetEvent Shown = new ManualResetEvent(false);
-            lock (_Lock)
-            {
-                if (_Shown != null)
-                    return;
-                _Shown = Shown;
-            }
-            Thread Worker = new Thread(() =>
-            {
-                try
-                {
-                    PpProgressForm Form = new PpProgressForm(string.Empty, false);
-                    Form.Shown += (s, e) =>
-                    {
-                        bool Stopped;
-                        lock (_Lock)
-                        {
-                            Stopped = _Shown != Shown;
-                            if (!Stopped)
-                                _Form = Form;
-                        }
-                        // A stop that came while the window was opening closes it at once.
-                        if (Stopped)
-                            Form.Close();
-                        Shown.Set();
-                    };
-                    Application.Run(Form);
-                }
-                catch (Exception ex)
-                {
-                    Helper.OutputLogDebug("StartProgressBar", ex);
-                }
-                finally
-                {
-                    Shown.Set();
-                }
-            });
-            Worker.IsBackground = true;
-            Worker.SetApartmentState(ApartmentState.STA);
-            Worker.Start();
-        }
-
-        /// <summary>
-        /// Closes the window; waits up to two seconds for it to appear first.
-        /// </summary>
-        public static void StopProgressBar()
-        {
-            ManualResetEvent Shown;
-            lock (_Lock)
-            {
-                Shown = _Shown;
-                _Shown = null;
-            }
-            if (Shown == null)
+            if (_Form != null)
                 return;
-            Shown.WaitOne(2000);
-
-            PpProgressForm Form;
-            lock (_Lock)
-            {
-                Form = _Form;
-                _Form = null;
-            }
             try
             {
-                if (Form != null && Form.IsHandleCreated)
-                    Form.BeginInvoke(new MethodInvoker(Form.Close));
+                _Form = new PpProgressForm(string.Empty, false);
+                _Form.Show();
+                Application.DoEvents();
+            }
+            catch (Exception ex)
+            {
+                Helper.OutputLogDebug("StartProgressBar", ex);
+                _Form = null;
+            }
+        }
+
+        public static void StopProgressBar()
+        {
+            if (_Form == null)
+                return;
+            try
+            {
+                _Form.Close();
+                _Form.Dispose();
             }
             catch (Exception ex)
             {
                 Helper.OutputLogDebug("StopProgressBar", ex);
             }
+            _Form = null;
         }
     }
 }

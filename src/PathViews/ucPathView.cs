@@ -2001,7 +2001,8 @@ namespace ProcessPac.PathViews
 
         /// <summary>
         /// Marker codes: straight points get 5 before any circle, 1 after, 9 when last; circular
-        /// moves get 6 for the first circle, 2 after, 10 when last. Z is always written as 0.
+        /// moves get 6 for the first circle, 2 after, 10 when last. Z is always written as 0. The
+        /// last move closes the array.
         /// </summary>
         ArrayList GetCadShapeData(RsPathProcedure Path)
         {
@@ -2017,7 +2018,7 @@ namespace ProcessPac.PathViews
                         LgMoveInstruction tui = new LgMoveInstruction((RsMoveInstruction)Path.Instructions[i]);
                         if (tui.HasCircPoint)
                         {
-                            string txtComma = "],";
+                            string txtComma = (i == Path.Instructions.Count - 1) ? "]];" : "],";
                             if (!circFound)
                                 PtMarker = 6;
                             else if (i == Path.Instructions.Count - 1)
@@ -2040,7 +2041,7 @@ namespace ProcessPac.PathViews
                         }
                         else
                         {
-                            string txtComma = "],";
+                            string txtComma = (i == Path.Instructions.Count - 1) ? "]];" : "],";
                             if (!circFound)
                                 PtMarker = 5;
                             else if (i == Path.Instructions.Count - 1)

@@ -281,7 +281,16 @@ namespace ProcessPac.Tests
                     return;
                 timer.Stop();
                 timer.Dispose();
-                answer(dialog);
+                try
+                {
+                    answer(dialog);
+                }
+                catch (Exception ex)
+                {
+                    // Not the window the test expected: it is closed, so that the test goes on to fail.
+                    Console.WriteLine("Unexpected window '" + dialog.Text + "': " + string.Join(" | ", pvAll(dialog).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))) + " (" + ex.Message + ")");
+                    dialog.DialogResult = DialogResult.Cancel;
+                }
             };
             timer.Start();
         }
@@ -319,13 +328,18 @@ namespace ProcessPac.Tests
             System.Drawing.Point p = control.PointToScreen(at);
             IntPtr d = pvDisplay();
             XTestFakeMotionEvent(d, -1, p.X, p.Y, 0);
-            if (modifier != Keys.None) XTestFakeKeyEvent(d, pvKeyCode(modifier), true, 0);
+            if (modifier != Keys.None)
+            {
+                // The window takes the key, so that it knows the key is down at the click.
+                XSetInputFocus(d, control.FindForm().Handle, 2, IntPtr.Zero);
+                XTestFakeKeyEvent(d, pvKeyCode(modifier), true, 20);
+            }
             for (int i = 0; i < clicks; i++)
             {
                 XTestFakeButtonEvent(d, button, true, 0);
                 XTestFakeButtonEvent(d, button, false, 0);
             }
-            if (modifier != Keys.None) XTestFakeKeyEvent(d, pvKeyCode(modifier), false, 0);
+            if (modifier != Keys.None) XTestFakeKeyEvent(d, pvKeyCode(modifier), false, 20);
             XFlush(d);
             s_lastClick = DateTime.Now;
             Pump(300);
@@ -348,10 +362,12 @@ namespace ProcessPac.Tests
                 ticksInMenu++;
                 if (ticksInMenu == 3)
                 {
-                    // The menu takes its keys through the window it belongs to.
+                    // The menu takes its keys through the window it belongs to. The pointer rests on
+                    // the menu's corner and may have lit its first item already: Up (to the last item,
+                    // round from the first) and Down bring the first item up either way.
                     sent = true;
                     XSetInputFocus(pvDisplay(), control.FindForm().Handle, 2, IntPtr.Zero);
-                    PressKeys(keys);
+                    PressKeys(keys.Length > 0 && keys[0] == Keys.Down ? new[] { Keys.Up }.Concat(keys).ToArray() : keys);
                 }
                 else if (ticksInMenu == 40)
                 {

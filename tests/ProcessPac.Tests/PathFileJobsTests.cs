@@ -6,6 +6,8 @@ using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.RobotStudio.Stations.Forms;
 using ProcessPac.CreateForms;
+using ProcessPac.ObjectLogic;
+using ProcessPac.ppUserControls;
 using ProcessPac.PathViews;
 using Xunit;
 
@@ -90,6 +92,49 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void ExportAsCadShapeWritesTheXYOfEachMoveOfACadPathAsAClosedRapidArray()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.ShowMainWindow();
+                AddInSession.WhenWindowOpens(form =>
+                {
+                    AddInSession.Find<TextBox>(form, "m_PathName").Text = "Cad_Square";
+                    AddInSession.Find<Button>(form, "m_OK").PerformClick();
+                });
+                Assert.True(s.Click("CreateSetupWithSettings"));
+                pvAddAirMove(s, "Cad_Square", new Vector3(0.7, 0.1, 0.3), new Vector3(0.8, 0.1, 0.3), new Vector3(0.8, -0.1, 0.3));
+                // On the path's own item: Create, Synchronize to VC, Export as CAD shape.
+                PathItem head = UIManager.PathView.ActiveView.pnItemList.Controls.OfType<PathItem>().First();
+                AddInSession.ChooseFromContextMenu(head, new System.Drawing.Point(8, 8), Keys.Down, Keys.Down, Keys.Down, Keys.Return);
+
+                string file = Path.Combine(new LgController(s.Controller).GetBaseDirectory(), "HOME", "CwCadShapes", "Cad_Square.mod");
+                string[] lines = File.ReadAllLines(file);
+                Assert.Contains("MODULE Cad_Square", lines);
+                // The points in mm in the work object (wobjPlate at 0.6, 0, 0.2), the last closing the array.
+                int shape = System.Array.IndexOf(lines, "CONST pthpos Shape{3}:=[");
+                Assert.True(shape > 0);
+                Assert.Equal("[[100.000,100.000,0],5],", lines[shape + 1]);
+                Assert.Equal("[[200.000,100.000,0],5],", lines[shape + 2]);
+                Assert.Equal("[[200.000,-100.000,0],5]];", lines[shape + 3]);
+                Assert.Contains("ENDMODULE", lines);
+            }
+        }
+
+        [Fact]
+        public void ExportPathSectionWritesTheSelectedRangeOfMovesToASectionFile()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                string file = pvExportSection(s);
+
+                XElement root = XDocument.Load(file).Root;
+                XElement section = root.Element("ProcedureDescriptions").Elements("PpProcedureDescription").Single();
+                Assert.Equal(2, section.Element("InstructionList").Elements("PpInstructionDescription").Count());
+            }
+        }
+
         /// <summary>
         /// A part whose path holds one air move to (0.7, 0.1, 0.3), closed again and exported from
         /// the part node's menu (Properties, Open, Create part, Create path, Sync, Export part).
@@ -130,19 +175,43 @@ namespace ProcessPac.Tests
             Assert.Equal(0.1, at.z, 6);
         }
 
-        static void pvAddAirMove(AddInSession s, string path, Vector3 at)
+        /// <summary>
+        /// A path of three air moves; the second and third are selected (click, shift-click) and
+        /// exported from the item menu (Modify, Configuration, Jump to, Move to, Export section).
+        /// </summary>
+        static string pvExportSection(AddInSession s)
+        {
+            s.ShowMainWindow();
+            Assert.True(s.Click("Ribbon_Create_Part"));
+            pvAddAirMove(s, "Part_1_Pth_1", new Vector3(0.7, 0.1, 0.3), new Vector3(0.8, 0.1, 0.3), new Vector3(0.8, -0.1, 0.3));
+            PathItem[] items = UIManager.PathView.ActiveView.pnItemList.Controls.OfType<PathItem>().ToArray();
+            AddInSession.Click(items[2], new System.Drawing.Point(8, 8));
+            AddInSession.Click(items[3], new System.Drawing.Point(8, 8), 1, 1, Keys.ShiftKey);
+            string file = pvTempFile("Section.xml");
+            AddInSession.WhenFileDialogOpens(file, () => AddInSession.WhenWindowOpens(form => AddInSession.Find<Button>(form, "m_OK").PerformClick()));
+            AddInSession.ChooseFromContextMenu(items[3], new System.Drawing.Point(8, 8), Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return);
+            Assert.True(File.Exists(file), "no section file written");
+            return file;
+        }
+
+        /// <summary>Opens the path and adds an air move (MoveJ) to each point in turn, each after the last item.</summary>
+        static void pvAddAirMove(AddInSession s, string path, params Vector3[] points)
         {
             s.OpenPath(path);
-            Assert.True(AddInSession.PathViewCommand("PathView_Create_Air_Instruction"));
-            ucCreateAirInst page = AddInSession.Page<ucCreateAirInst>();
-            ComboBox process = AddInSession.Find<ComboBox>(page, "m_ActiveProcess");
-            process.SelectedIndex = process.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "MoveJ");
-            NumericTextBoxArray position = AddInSession.Find<NumericTextBoxArray>(page, "m_PosInput");
-            position[0].Value = at.x;
-            position[1].Value = at.y;
-            position[2].Value = at.z;
-            AddInSession.Find<Button>(page, "m_OK").PerformClick();
-            AddInSession.Pump(300);
+            foreach (Vector3 at in points)
+            {
+                AddInSession.Click(UIManager.PathView.ActiveView.pnItemList.Controls.OfType<PathItem>().Last(), new System.Drawing.Point(8, 8));
+                Assert.True(AddInSession.PathViewCommand("PathView_Create_Air_Instruction"));
+                ucCreateAirInst page = AddInSession.Page<ucCreateAirInst>();
+                ComboBox process = AddInSession.Find<ComboBox>(page, "m_ActiveProcess");
+                process.SelectedIndex = process.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "MoveJ");
+                NumericTextBoxArray position = AddInSession.Find<NumericTextBoxArray>(page, "m_PosInput");
+                position[0].Value = at.x;
+                position[1].Value = at.y;
+                position[2].Value = at.z;
+                AddInSession.Find<Button>(page, "m_OK").PerformClick();
+                AddInSession.Pump(300);
+            }
         }
 
         /// <summary>A file name in a new folder of its own under the temp folder.</summary>
