@@ -739,15 +739,15 @@ namespace ProcessPac.ObjectLogic
             // Look for an existing target with target defined in section
             RsTarget Target = null;
             string NewName = "";
-            // A named description with a name list first reuses any target already bound to that
+            // A named description with a name list first reuses the target of that name on the
             // work object. Otherwise it tries to keep the requested name.
             if (TargetDescription.TargetName.Length > 0 && RapidNames != null)
             {
                 if (RapidNames.NameHasBeenDefined(TargetDescription.TargetName, out NewName))
                 {
-                    // When the name has been defined before, the first target on the work object
-                    // is taken, whatever its name.
-                    RsTarget[] TargetArray = Task.FindTargetsByWorkObject(WorkObject);
+                    // When the name has been defined before, the target made for it on the work
+                    // object is taken.
+                    RsTarget[] TargetArray = Task.FindTargetsByWorkObject(WorkObject).Where(t => t.RobTarget.Name == NewName).ToArray();
                     if (TargetArray.Length > 0)
                     {
                         Target = TargetArray[0];
@@ -769,8 +769,8 @@ namespace ProcessPac.ObjectLogic
                     }
                     else
                     {
-                        // First check if there is a target in the station
-                        RsTarget[] TargetArray = Task.FindTargetsByWorkObject(WorkObject);
+                        // First check if there is a target of that name in the station
+                        RsTarget[] TargetArray = Task.FindTargetsByWorkObject(WorkObject).Where(t => t.RobTarget.Name == TargetDescription.TargetName).ToArray();
                         if (TargetArray.Length > 0)
                         {
                             // If same use target but check if data is thesame

@@ -135,6 +135,31 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void ImportPathSectionPutsTheSectionsMovesOnTheChosenWorkObjectAtTheStartOfThePath()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                pvAddTable(s);
+                string file = pvExportSection(s);
+                // The path's own item, then Import path section from the toolbar.
+                AddInSession.Click(UIManager.PathView.ActiveView.pnItemList.Controls.OfType<PathItem>().First(), new System.Drawing.Point(8, 8));
+                AddInSession.WhenFileDialogOpens(file);
+                Assert.True(AddInSession.PathViewCommand("PathView_Import_PathSection"));
+                ProcessPac.CreateForms.ucImportPathSection page = AddInSession.Page<ProcessPac.CreateForms.ucImportPathSection>();
+                AddInSession.Find<ComboBox>(page, "m_ImportReference").SelectedItem = "wobjTable";
+                AddInSession.Find<ComboBox>(page, "m_WObjData").SelectedItem = "wobjTable";
+                AddInSession.Find<Button>(page, "m_OK").PerformClick();
+                AddInSession.Pump(300);
+
+                RsPathProcedure path = s.Task.PathProcedures.Cast<RsPathProcedure>().Single(p => p.Name == "Part_1_Pth_1");
+                Assert.Equal(5, path.Instructions.Count);
+                // The exported moves were at (0.2, 0.1, 0.1) and (0.2, -0.1, 0.1) in wobjPlate.
+                pvAssertAt(s, path.Instructions[0], "wobjTable", 0.4, 0.6, 0.1);
+                pvAssertAt(s, path.Instructions[1], "wobjTable", 0.4, 0.4, 0.1);
+            }
+        }
+
         /// <summary>
         /// A part whose path holds one air move to (0.7, 0.1, 0.3), closed again and exported from
         /// the part node's menu (Properties, Open, Create part, Create path, Sync, Export part).
@@ -192,6 +217,17 @@ namespace ProcessPac.Tests
             AddInSession.ChooseFromContextMenu(items[3], new System.Drawing.Point(8, 8), Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return);
             Assert.True(File.Exists(file), "no section file written");
             return file;
+        }
+
+        static void pvAssertAt(AddInSession s, RsInstruction instruction, string workObject, double x, double y, double z)
+        {
+            RsMoveInstruction move = Assert.IsType<RsMoveInstruction>(instruction);
+            RsTarget target = s.Task.Targets.Cast<RsTarget>().Single(t => t.RobTarget.Name == move.GetToPointArgument().Value);
+            Assert.Equal(workObject, target.WorkObject.Name);
+            Vector3 at = target.Transform.GlobalMatrix.Translation;
+            Assert.Equal(x, at.x, 6);
+            Assert.Equal(y, at.y, 6);
+            Assert.Equal(z, at.z, 6);
         }
 
         /// <summary>Opens the path and adds an air move (MoveJ) to each point in turn, each after the last item.</summary>
