@@ -177,7 +177,13 @@ namespace ProcessPac.Tests
         /// <summary>Opens a path (or part) in the path view with a double-click on its browser node.</summary>
         public ucPathView OpenPath(string nodeText)
         {
-            TreeNode node = Node(nodeText);
+            return OpenPath(Node(nodeText));
+        }
+
+        public ucPathView OpenPath(TreeNode node)
+        {
+            node.EnsureVisible();
+            Pump(100);
             Click(Tree, new System.Drawing.Point(node.Bounds.X + 4, node.Bounds.Y + node.Bounds.Height / 2), 1, 2);
             return (ucPathView)MainClass.m_PathViewToolWindow.Control;
         }
@@ -187,6 +193,32 @@ namespace ProcessPac.Tests
         {
             TreeNode node = Node(nodeText);
             ChooseFromContextMenu(Tree, new System.Drawing.Point(node.Bounds.X + 4, node.Bounds.Y + node.Bounds.Height / 2), keys);
+        }
+
+        /// <summary>
+        /// Gives the controller a second robot task (T_ROB2 with robot IRB_2, tool tWeldGun2 and its
+        /// own wobjPlate), as a MultiMove system has, then has the add-in connect to the controllers
+        /// again as its start does and refreshes the browser from the robot node's menu.
+        /// </summary>
+        public RsTask AddSecondRobotTask()
+        {
+            RsTask task = new RsTask("T_ROB2") { Mechanism = new Mechanism("IRB_2", MechanismType.Robot) };
+            Controller.Tasks.Add(task);
+            Station.GraphicComponents.Add(task.Mechanism);
+            RsToolData tool = new RsToolData { Name = "tWeldGun2", ModuleName = "CalibData" };
+            tool.Frame.Translation = new Vector3(0, 0, 0.4);
+            task.DataDeclarations.Add(tool);
+            task.ActiveTool = tool;
+            RsWorkObject workObject = new RsWorkObject { Name = "wobjPlate", ModuleName = "CalibData" };
+            workObject.UserFrame.Translation = new Vector3(0.6, 0, 0.2);
+            task.DataDeclarations.Add(workObject);
+            task.ActiveWorkObject = workObject;
+            MainClass.myVc = new VC();
+            MainClass.myVc.InitScanner();
+            Assert.True(MainClass.myVc.UpdateControllerInfo());
+            MainClass.myVc.LoadDefaultModulesInVc();
+            ChooseFromNodeMenu(Tree.Nodes[0].Text, Keys.Down, Keys.Down, Keys.Return); // Refresh
+            return task;
         }
 
         /// <summary>
@@ -222,6 +254,28 @@ namespace ProcessPac.Tests
                 definition(0, "_Air", "MoveL", "MoveJ", "Joint") + definition(1, "_Approach", "MoveL", "MoveJ", "Joint") +
                 definition(2, "_ProcStart", "ArcLStart", "ArcCStart", "Circular") + definition(3, "_ProcVia", "ArcL", "ArcC", "Circular") +
                 definition(4, "_ProcEnd", "ArcLEnd", "ArcCEnd", "Circular") + definition(5, "_Depart", "MoveL", "MoveJ", "Joint") + "</ProcessDefinitions>";
+        }
+
+        /// <summary>
+        /// Adds an air move (MoveJ) to each point (world, m) in turn at the end of the active path of
+        /// the path view: the last item is clicked, then Create air instruction, position, OK.
+        /// </summary>
+        public static void AddAirMoves(params Vector3[] points)
+        {
+            foreach (Vector3 at in points)
+            {
+                Click(UIManager.PathView.ActiveView.pnItemList.Controls.OfType<ProcessPac.ppUserControls.PathItem>().Last(), new System.Drawing.Point(8, 8));
+                Assert.True(PathViewCommand("PathView_Create_Air_Instruction"));
+                ProcessPac.CreateForms.ucCreateAirInst page = Page<ProcessPac.CreateForms.ucCreateAirInst>();
+                ComboBox process = Find<ComboBox>(page, "m_ActiveProcess");
+                process.SelectedIndex = process.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "MoveJ");
+                ABB.Robotics.RobotStudio.Stations.Forms.NumericTextBoxArray position = Find<ABB.Robotics.RobotStudio.Stations.Forms.NumericTextBoxArray>(page, "m_PosInput");
+                position[0].Value = at.x;
+                position[1].Value = at.y;
+                position[2].Value = at.z;
+                Find<Button>(page, "m_OK").PerformClick();
+                Pump(300);
+            }
         }
 
         /// <summary>Clicks a button of the path view's toolbar (or of one of its popups).</summary>
@@ -371,11 +425,23 @@ namespace ProcessPac.Tests
                 }
                 else if (ticksInMenu == 40)
                 {
+                    // A click outside closes the menu.
                     sent = false;
-                    PressKeys(Keys.Escape, Keys.Escape, Keys.Escape);
+                    IntPtr d = pvDisplay();
+                    XTestFakeMotionEvent(d, -1, 1, 1, 0);
+                    XTestFakeButtonEvent(d, 1, true, 0);
+                    XTestFakeButtonEvent(d, 1, false, 0);
+                    XFlush(d);
                 }
             };
             timer.Start();
+            // The menu gets its keys from the control that has the keyboard, which must be one of
+            // the menu's window (not one left in a page that has closed): the user's control takes it.
+            for (Control c = control; c != null; c = c.Parent)
+            {
+                if (c.CanFocus && c.Focus())
+                    break;
+            }
             Click(control, at, 3);
             for (int i = 0; i < 20 && ticksInMenu < 3; i++)
                 Pump(100);

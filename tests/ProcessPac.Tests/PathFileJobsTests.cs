@@ -230,24 +230,10 @@ namespace ProcessPac.Tests
             Assert.Equal(z, at.z, 6);
         }
 
-        /// <summary>Opens the path and adds an air move (MoveJ) to each point in turn, each after the last item.</summary>
         static void pvAddAirMove(AddInSession s, string path, params Vector3[] points)
         {
             s.OpenPath(path);
-            foreach (Vector3 at in points)
-            {
-                AddInSession.Click(UIManager.PathView.ActiveView.pnItemList.Controls.OfType<PathItem>().Last(), new System.Drawing.Point(8, 8));
-                Assert.True(AddInSession.PathViewCommand("PathView_Create_Air_Instruction"));
-                ucCreateAirInst page = AddInSession.Page<ucCreateAirInst>();
-                ComboBox process = AddInSession.Find<ComboBox>(page, "m_ActiveProcess");
-                process.SelectedIndex = process.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "MoveJ");
-                NumericTextBoxArray position = AddInSession.Find<NumericTextBoxArray>(page, "m_PosInput");
-                position[0].Value = at.x;
-                position[1].Value = at.y;
-                position[2].Value = at.z;
-                AddInSession.Find<Button>(page, "m_OK").PerformClick();
-                AddInSession.Pump(300);
-            }
+            AddInSession.AddAirMoves(points);
         }
 
         /// <summary>A file name in a new folder of its own under the temp folder.</summary>

@@ -222,6 +222,108 @@ namespace ProcessPac.Tests
             "<Argument name='InitSchL' value='30'/><Argument name='Speed' value='v100'/><Argument name='Tool' value='tool0'/><Argument name='WObj' value='wobj0'/></InstructionTemplate>" +
             "</ProcessTemplate></ProcessDefinition></ProcessDefinitions>";
 
+        [Fact]
+        public void CreateMultiMoveSectionWrapsTheSelectedMovesInSyncMoveOnAndOffWithNewSyncData()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                RsTask second = pvCreateMultiMoveSection(s);
+
+                RsPathProcedure path = pvPath(s);
+                Assert.Equal(new[] { "MoveJ", "SyncMoveOn", "MoveJ", "MoveJ", "SyncMoveOff" }, path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
+                RsInstruction syncOn = path.Instructions[1];
+                string tasks = syncOn.InstructionArguments["TaskList"].Value;
+                RsGenericDataDeclaration taskList = s.Task.DataDeclarations.OfType<RsGenericDataDeclaration>().Single(d => d.Name == tasks);
+                Assert.Contains("T_ROB1", taskList.InitialExpression);
+                Assert.Contains("T_ROB2", taskList.InitialExpression);
+                // The sync data are made in the other task too, and the moves between get ids 10, 20.
+                Assert.NotNull(second.DataDeclarations.OfType<RsGenericDataDeclaration>().SingleOrDefault(d => d.Name == tasks));
+                Assert.NotEqual(syncOn.InstructionArguments["SyncID"].Value, path.Instructions[4].InstructionArguments["SyncID"].Value);
+                Assert.Equal("10", path.Instructions[2].InstructionArguments["ID"].Value);
+                Assert.Equal("20", path.Instructions[3].InstructionArguments["ID"].Value);
+            }
+        }
+
+        [Fact]
+        public void ResequenceMultiMoveNumbersTheMovesOfTheSectionFrom10In10s()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                pvCreateMultiMoveSection(s);
+                // A move added inside the section has no id yet.
+                PathItem[] items = UIManager.PathView.ActiveView.pnItemList.Controls.OfType<PathItem>().ToArray();
+                PathItem third = items.Single(i => i.InstructionIndex == 3);
+                AddInSession.Click(third, new System.Drawing.Point(8, 8));
+                Assert.True(AddInSession.PathViewCommand("PathView_Create_Air_Instruction"));
+                AddInSession.Find<Button>(AddInSession.Page<ucCreateAirInst>(), "m_OK").PerformClick();
+                AddInSession.Pump(300);
+                RsPathProcedure path = pvPath(s);
+                Assert.Equal(new[] { "MoveJ", "SyncMoveOn", "MoveJ", "MoveJ", "MoveJ", "SyncMoveOff" }, path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
+
+                // The section from SyncMoveOn to SyncMoveOff, then Modify > RCS position, RCS
+                // rotation, Offset, Stick-out, External axes, Resequence MultiMove.
+                items = UIManager.PathView.ActiveView.pnItemList.Controls.OfType<PathItem>().ToArray();
+                AddInSession.Click(items.Single(i => i.InstructionIndex == 1), new System.Drawing.Point(8, 8));
+                AddInSession.Click(items.Single(i => i.InstructionIndex == 5), new System.Drawing.Point(8, 8), 1, 1, Keys.ShiftKey);
+                AddInSession.ChooseFromContextMenu(items.Single(i => i.InstructionIndex == 5), new System.Drawing.Point(8, 8),
+                    Keys.Down, Keys.Right, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return);
+
+                Assert.Equal(new[] { "10", "20", "30" }, new[] { 2, 3, 4 }.Select(i => path.Instructions[i].InstructionArguments["ID"].Value));
+            }
+        }
+
+        /// <summary>
+        /// A station with a second robot task, and a path of three air moves in T_ROB1 whose last two
+        /// are made a MultiMove section (selected, then Modify > Air to weld, RCS position, RCS
+        /// rotation, Offset, Stick-out, External axes, Create MultiMove) with new sync data.
+        /// </summary>
+        static RsTask pvCreateMultiMoveSection(AddInSession s)
+        {
+            s.ShowMainWindow();
+            RsTask second = s.AddSecondRobotTask();
+            Assert.True(s.Click("Ribbon_Create_Part"));
+            s.OpenPath("Part_1_Pth_1");
+            AddInSession.AddAirMoves(new Vector3(0.7, 0.1, 0.3), new Vector3(0.8, 0.1, 0.3), new Vector3(0.8, -0.1, 0.3));
+            PathItem[] items = UIManager.PathView.ActiveView.pnItemList.Controls.OfType<PathItem>().ToArray();
+            AddInSession.Click(items[2], new System.Drawing.Point(8, 8));
+            AddInSession.Click(items[3], new System.Drawing.Point(8, 8), 1, 1, Keys.ShiftKey);
+            AddInSession.ChooseFromContextMenu(items[3], new System.Drawing.Point(8, 8),
+                Keys.Down, Keys.Right, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return);
+            ucCreateMultiMoveSection page = AddInSession.Page<ucCreateMultiMoveSection>();
+            ComboBox[] on = AddInSession.Find<GroupBox>(page, "m_SyncMoveOn").Controls.OfType<ComboBox>().ToArray();
+            ComboBox off = AddInSession.Find<GroupBox>(page, "m_SyncMoveOff").Controls.OfType<ComboBox>().Single();
+            pvCreateNewData(on[0]);   // SyncID
+            pvCreateNewData(on[1]);   // TaskList
+            pvCreateNewData(off);     // SyncID
+            AddInSession.Find<Button>(page, "m_OK").PerformClick();
+            AddInSession.Pump(300);
+            return second;
+        }
+
+        /// <summary>
+        /// Chooses "Create new..." in an argument's box (clicked into first) and OKs the data page,
+        /// with the data made in the second task too. The new data is then chosen again from the
+        /// box: here the box has lost the keyboard to the closed page, so the first choice is not
+        /// taken for the argument.
+        /// </summary>
+        static string pvCreateNewData(ComboBox box)
+        {
+            AddInSession.WhenWindowOpens(form =>
+            {
+                CheckBox other = AddInSession.Find<GroupBox>(form, "m_grTaskList").Controls.OfType<CheckBox>().First(c => c.Text.Contains("T_ROB2"));
+                other.Checked = true;
+                AddInSession.Find<Button>(form, "m_OK").PerformClick();
+            });
+            box.Focus();
+            box.SelectedItem = "Create new...";
+            AddInSession.Pump(300);
+            string name = box.Text;
+            box.Focus();
+            box.SelectedIndex = 0;
+            box.SelectedItem = name;
+            return name;
+        }
+
         /// <summary>
         /// A straight seam along the plate's front top edge, from 0.7 to 0.9 m in x, made with the
         /// weld page ("One linear": start, end, base plate), with or without approach and depart.
