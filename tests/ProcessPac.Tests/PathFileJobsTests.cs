@@ -160,6 +160,42 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void ImportRefusesAFileOfTheWrongKindWithAMessageAndChangesNothing()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                string section = pvExportSection(s);
+                int instructions = UIManager.PathView.ActiveView.pnItemList.Controls.Count;
+                string message = null;
+
+                // A section of another kind of mechanism, into the open path after its last move.
+                AddInSession.Click(UIManager.PathView.ActiveView.pnItemList.Controls.OfType<PathItem>().Last(), new System.Drawing.Point(8, 8));
+                string otherMechanism = pvTempFile("Other.xml");
+                File.WriteAllText(otherMechanism, File.ReadAllText(section).Replace("<MechanismType>1</MechanismType>", "<MechanismType>2</MechanismType>"));
+                AddInSession.WhenFileDialogOpens(otherMechanism, () => AddInSession.WhenWindowOpens(form => message = pvAnswerOk(form)));
+                Assert.True(AddInSession.PathViewCommand("PathView_Import_PathSection"));
+                Assert.NotNull(message);
+                Assert.Equal(instructions, UIManager.PathView.ActiveView.pnItemList.Controls.Count);
+
+                // A path section as a part.
+                message = null;
+                s.ChooseFromNodeMenu("Part_1", Keys.Down, Keys.Return); // Close
+                AddInSession.WhenFileDialogOpens(section, () => AddInSession.WhenWindowOpens(form => message = pvAnswerOk(form)));
+                s.ChooseFromNodeMenu("Part cycles", Keys.Down, Keys.Down, Keys.Return); // Import part...
+                Assert.NotNull(message);
+                Assert.Single(s.Node("Part cycles").Nodes.Cast<TreeNode>());
+            }
+        }
+
+        /// <summary>The text of a message window, closed with its OK button.</summary>
+        static string pvAnswerOk(Form form)
+        {
+            string text = string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text));
+            form.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            return text;
+        }
+
         /// <summary>
         /// A part whose path holds one air move to (0.7, 0.1, 0.3), closed again and exported from
         /// the part node's menu (Properties, Open, Create part, Create path, Sync, Export part).

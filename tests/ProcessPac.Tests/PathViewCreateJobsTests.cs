@@ -272,6 +272,55 @@ namespace ProcessPac.Tests
             }
         }
 
+        [Fact]
+        public void CheckMultiMoveMakesTheLastMovesOfBothTasksSectionsFine()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                RsTask second = pvCreateMultiMoveSection(s);
+                RsPathProcedure path = pvPath(s);
+                string[] sync = { path.Instructions[1].InstructionArguments["SyncID"].Value, path.Instructions[1].InstructionArguments["TaskList"].Value,
+                    path.Instructions[4].InstructionArguments["SyncID"].Value };
+
+                // The same section in T_ROB2: a part made from its robot node, two moves, the section
+                // with the sync data the first task made for both.
+                TreeNode robot2 = s.Tree.Nodes[1];
+                AddInSession.Click(s.Tree, new System.Drawing.Point(robot2.Bounds.X + 4, robot2.Bounds.Y + 4));
+                Assert.True(s.Click("Ribbon_Create_Part"));
+                s.OpenPath(robot2.Nodes.Cast<TreeNode>().Single(n => n.Text == "Part cycles").Nodes[0].Nodes[0]);
+                AddInSession.AddAirMoves(new Vector3(0.7, 0.3, 0.3), new Vector3(0.8, 0.3, 0.3));
+                PathItem[] items = UIManager.PathView.ActiveView.pnItemList.Controls.OfType<PathItem>().ToArray();
+                AddInSession.Click(items[1], new System.Drawing.Point(8, 8));
+                AddInSession.Click(items[2], new System.Drawing.Point(8, 8), 1, 1, Keys.ShiftKey);
+                AddInSession.ChooseFromContextMenu(items[2], new System.Drawing.Point(8, 8),
+                    Keys.Down, Keys.Right, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return);
+                ucCreateMultiMoveSection page = AddInSession.Page<ucCreateMultiMoveSection>();
+                ComboBox[] boxes = AddInSession.Find<GroupBox>(page, "m_SyncMoveOn").Controls.OfType<ComboBox>()
+                    .Concat(AddInSession.Find<GroupBox>(page, "m_SyncMoveOff").Controls.OfType<ComboBox>()).ToArray();
+                for (int i = 0; i < 3; i++)
+                {
+                    boxes[i].Focus();
+                    boxes[i].SelectedItem = sync[i];
+                }
+                AddInSession.Find<Button>(page, "m_OK").PerformClick();
+                AddInSession.Pump(300);
+                RsPathProcedure path2 = second.PathProcedures.Cast<RsPathProcedure>().Single(p => p.Name == "Part_1_Pth_1");
+                Assert.Equal(new[] { "SyncMoveOn", "MoveJ", "MoveJ", "SyncMoveOff" }, path2.Instructions.Cast<RsInstruction>().Select(i => i.Name));
+
+                // Back in T_ROB1: the section, then Modify > RCS position, RCS rotation, Offset,
+                // Stick-out, External axes, Resequence MultiMove, Check MultiMove.
+                PathItem[] items1 = UIManager.PathView.Controls.OfType<ItemListView>().First(v => v.TaskName == "T_ROB1").pnItemList.Controls.OfType<PathItem>().ToArray();
+                AddInSession.Click(items1.Single(i => i.InstructionIndex == 1), new System.Drawing.Point(8, 8));
+                AddInSession.Click(items1.Single(i => i.InstructionIndex == 4), new System.Drawing.Point(8, 8), 1, 1, Keys.ShiftKey);
+                AddInSession.ChooseFromContextMenu(items1.Single(i => i.InstructionIndex == 4), new System.Drawing.Point(8, 8),
+                    Keys.Down, Keys.Right, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return);
+
+                Assert.Equal("fine", path.Instructions[3].InstructionArguments["Zone"].Value);
+                Assert.Equal("fine", path2.Instructions[2].InstructionArguments["Zone"].Value);
+                Assert.Equal("z50", path.Instructions[2].InstructionArguments["Zone"].Value);
+            }
+        }
+
         /// <summary>
         /// A station with a second robot task, and a path of three air moves in T_ROB1 whose last two
         /// are made a MultiMove section (selected, then Modify > Air to weld, RCS position, RCS
