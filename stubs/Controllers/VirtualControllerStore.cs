@@ -15,7 +15,7 @@ namespace ABB.Robotics.Controllers
     /// <summary>The state of one virtual controller, shared by all connections to it.</summary>
     internal sealed class VirtualController
     {
-        /// <summary>The controller's own routines, seen from every task (not part of any task's program).</summary>
+        /// <summary>The controller's own routines and predefined data, seen from every task (not part of any task's program).</summary>
         internal const string BuiltInText = @"MODULE BUILTIN (SYSMODULE, NOVIEW)
   PROC MoveL(robtarget ToPoint, speeddata Speed, zonedata Zone, PERS tooldata Tool, \PERS wobjdata WObj)
   ENDPROC
