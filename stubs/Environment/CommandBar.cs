@@ -253,7 +253,8 @@ namespace ABB.Robotics.RobotStudio.Environment
             if (s_timer == null)
             {
                 s_timer = new Timer { Interval = 300 };
-                s_timer.Tick += (s, e) => { foreach (Binding x in s_bindings.ToArray()) pvRefresh(x); };
+                // Strips that are in no window (a closed view's toolbar) wait until they are shown again.
+                s_timer.Tick += (s, e) => { foreach (Binding x in s_bindings.ToArray()) if (x.Strip.FindForm() != null) pvRefresh(x); };
                 s_timer.Start();
             }
         }
@@ -271,7 +272,9 @@ namespace ABB.Robotics.RobotStudio.Environment
                 if (b.Version != UIEnvironment.Version)
                 {
                     b.Version = UIEnvironment.Version;
+                    ToolStripItem[] old = b.Strip.Items.Cast<ToolStripItem>().ToArray();
                     b.Strip.Items.Clear();
+                    foreach (ToolStripItem item in old) item.Dispose();
                     b.Build(b.Strip.Items);
                 }
                 if (b.Strip.Visible) UpdateItems(b.Strip.Items);
@@ -287,7 +290,7 @@ namespace ABB.Robotics.RobotStudio.Environment
             foreach (ToolStripItem item in items)
             {
                 (item.Tag as CommandBarControl)?.UpdateItem(item);
-                if (item is ToolStripDropDownItem dd && dd.DropDown.Visible) UpdateItems(dd.DropDownItems);
+                if (item is ToolStripDropDownItem dd && dd.HasDropDownItems && dd.DropDown.Visible) UpdateItems(dd.DropDownItems);
             }
         }
     }

@@ -82,6 +82,32 @@ namespace ProcessPac.Tests
             MainClass.m_BrowserToolWindow.Visible = true;
             Browser.FormIsActive = true;
             UIEnvironment.ActiveRibbonTab = MainClass.RibbonTab;
+            m_watchdog.Tick += pvWatch;
+            m_watchdog.Start();
+        }
+
+        /// <summary>
+        /// A window that no answer closes would hold the whole run: one left open for a minute is
+        /// cancelled, and the test fails on what it then finds.
+        /// </summary>
+        private readonly Timer m_watchdog = new Timer { Interval = 5000 };
+        private readonly System.Collections.Generic.Dictionary<Form, DateTime> m_openSince = new System.Collections.Generic.Dictionary<Form, DateTime>();
+
+        private void pvWatch(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+            {
+                DateTime since;
+                if (!m_openSince.TryGetValue(form, out since))
+                {
+                    m_openSince[form] = DateTime.Now;
+                }
+                else if (DateTime.Now - since > TimeSpan.FromMinutes(1))
+                {
+                    Console.WriteLine("No answer came for the window \"" + form.Text + "\": it is cancelled.");
+                    form.DialogResult = DialogResult.Cancel;
+                }
+            }
         }
 
         /// <summary>The browser tree of the first controller's tab.</summary>
@@ -145,6 +171,9 @@ namespace ProcessPac.Tests
                 return;
             }
             s_current = null;
+            m_watchdog.Dispose();
+            // A path view still on a simulation's temporary entry point asks whether to set it back to main.
+            WhenDialogOpens(null, DialogResult.Yes);
             AddIn?.OnDeactivate();
             Project.ActiveProject = null;
             // Each test starts as the others do: a test that shows the host's window hides it again.
@@ -154,6 +183,49 @@ namespace ProcessPac.Tests
                 timer.Dispose();
             }
             s_pendingAnswers.Clear();
+            pvDisposeLeftControls();
+        }
+
+        /// <summary>
+        /// The host frees what the add-in's windows held when the add-in closes: each control that
+        /// is the add-in's own and still has a window (pages the add-in replaced
+        /// or closed; the add-in keeps its forms) is disposed, so that windows do not pile up from
+        /// test to test.
+        /// </summary>
+        private static Control pvTop(Control control)
+        {
+            while (control.Parent != null)
+            {
+                control = control.Parent;
+            }
+            return control;
+        }
+
+        private static void pvDisposeLeftControls()
+        {
+            FieldInfo field = typeof(Control).Assembly.GetType("System.Windows.Forms.Hwnd")?.GetField("windows", BindingFlags.NonPublic | BindingFlags.Static);
+            System.Collections.IDictionary windows = field?.GetValue(null) as System.Collections.IDictionary;
+            if (windows == null)
+            {
+                return;
+            }
+            Control[] left;
+            lock (windows)
+            {
+                left = windows.Keys.Cast<IntPtr>().Select(Control.FromHandle).Where(c => c != null).Select(pvTop)
+                    .Where(c => c.GetType().IsPublic && !(c is Form) && c.GetType().Namespace.StartsWith("ProcessPac")).Distinct().ToArray();
+            }
+            foreach (Control control in left)
+            {
+                try
+                {
+                    control.Dispose();
+                }
+                catch (Exception)
+                {
+                    // A control whose own Dispose fails keeps its window; the others are freed.
+                }
+            }
         }
 
         #region G3
@@ -289,19 +361,22 @@ namespace ProcessPac.Tests
         }
 
         /// <summary>
-        /// Gives the controller the arc-weld process template the add-in loads as its default
-        /// (DefaultProcess: air, approach, start, via, end and depart definitions, welds with
-        /// ArcL/ArcC instructions), in the controller's INTERNAL RS folders, and refreshes the
-        /// browser from the robot node's menu, as a user does after installing templates.
+        /// Replaces the task's default process template (DefaultProcess: air, approach, start, via,
+        /// end and depart definitions) with an arc-weld one, welds with ArcL/ArcC instructions: the
+        /// files are written to the controller's INTERNAL RS folders and imported from the Process
+        /// templates menu, as a user replaces a template.
         /// </summary>
         public void AddDefaultProcessTemplate()
         {
             string dir = System.IO.Path.Combine(new ProcessPac.ObjectLogic.LgController(Controller).GetBaseDirectory(), "INTERNAL", "RS", "ProcessTemplates");
             System.IO.Directory.CreateDirectory(System.IO.Path.Combine(dir, "RSTemplates"));
             System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "RSTemplates", "DefaultProcess.xml"), pvProcessDefinitions("DefaultProcess"));
-            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "DefaultProcess.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<ArcProcessProperties>\r\n" +
+            string file = System.IO.Path.Combine(dir, "DefaultProcess.xml");
+            System.IO.File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<ArcProcessProperties>\r\n" +
                 "  <Name>DefaultProcess</Name>\r\n  <Description>Arc weld</Description>\r\n  <ProcessDefinitionDocumentName>DefaultProcess</ProcessDefinitionDocumentName>\r\n</ArcProcessProperties>\r\n");
-            ChooseFromNodeMenu(Tree.Nodes[0].Text, Keys.Down, Keys.Down, Keys.Return); // Refresh
+            // The shipped DefaultProcess is there already: the add-in asks before replacing it.
+            WhenFileDialogOpens(name => WhenDialogOpens(null, DialogResult.Yes), file);
+            ClickMenu(Node("Process templates"), "Import Process Template...");
         }
 
         static string pvProcessDefinitions(string process)

@@ -23,7 +23,7 @@ namespace ProcessPac.Tests
                 pvCreateSeam(s, true);
 
                 RsPathProcedure path = pvPath(s);
-                Assert.Equal(new[] { "MoveJ", "ArcLStart", "ArcLEnd", "MoveL" }, path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
+                Assert.Equal(new[] { "MoveL", "ArcLStart", "ArcLEnd", "MoveL" }, path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
                 RsMoveInstruction start = (RsMoveInstruction)path.Instructions[1];
                 Assert.Equal("\"Part_1_Pth_1_Weld_1\"", start.InstructionArguments["SeamName"].Value);
                 pvAssertAt(s, path.Instructions[1], 0.7, -0.2, 0.21);
@@ -49,7 +49,7 @@ namespace ProcessPac.Tests
                 AddInSession.Pump(300);
 
                 RsPathProcedure path = pvPath(s);
-                Assert.Equal(new[] { "MoveJ", "ArcLStart", "ArcL", "ArcLEnd", "MoveL" }, path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
+                Assert.Equal(new[] { "MoveL", "ArcLStart", "ArcL", "ArcLEnd", "MoveL" }, path.Instructions.Cast<RsInstruction>().Select(i => i.Name));
                 pvAssertAt(s, path.Instructions[2], 0.9, -0.2, 0.21);
                 pvAssertAt(s, path.Instructions[3], 0.95, -0.2, 0.21);
                 Assert.Equal(0.95, pvTarget(s, path.Instructions[4]).Transform.GlobalMatrix.Translation.x, 6);

@@ -24,7 +24,7 @@ namespace ProcessPac.Tests
                 AddInSession.WhenFileDialogOpens(file);
                 s.ClickMenu(s.Node("Process templates"), "Import Process Template...");
 
-                Assert.Equal(new[] { "Weld" }, s.Node("Process templates").Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "DefaultProcess", "Weld" }, s.Node("Process templates").Nodes.Cast<TreeNode>().Select(n => n.Text));
                 for (int i = 0; i < 6; i++)
                     Assert.True(s.Task.ProcessDefinitions.Contains("Weld_" + i));
             }
@@ -40,7 +40,7 @@ namespace ProcessPac.Tests
 
                 AddInSession.WhenDialogOpens(form => form.Controls.Find("m_Description", true)[0].Text = "Copied seams");
                 s.ClickMenu(s.Node("Weld"), "Copy Process Template");
-                Assert.Equal(new[] { "Weld", "Weld_2" }, templates.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "DefaultProcess", "Weld", "Weld_2" }, templates.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.True(s.Task.ProcessDefinitions.Contains("Weld_2_5"));
 
                 string file = Path.Combine(s.Controller.SystemPath, "HOME", "Weld_saved.xml");
@@ -54,13 +54,15 @@ namespace ProcessPac.Tests
 
                 AddInSession.WhenDialogOpens(null, DialogResult.Yes);
                 s.ClickMenu(s.Node("Weld_2"), "Delete");
-                Assert.Equal(new[] { "Weld" }, templates.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "DefaultProcess", "Weld" }, templates.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.False(s.Task.ProcessDefinitions.Contains("Weld_2_0"));
 
-                AddInSession.WhenDialogOpens(null, DialogResult.OK);
+                AddInSession.WhenDialogOpens(null, DialogResult.Yes);
                 s.ClickMenu(s.Node("Weld"), "Delete");
-                Assert.Equal(new[] { "Weld" }, templates.Nodes.Cast<TreeNode>().Select(n => n.Text));
-                Assert.True(s.Task.ProcessDefinitions.Contains("Weld_0"));
+                AddInSession.WhenDialogOpens(null, DialogResult.OK);
+                s.ClickMenu(s.Node("DefaultProcess"), "Delete");
+                Assert.Equal(new[] { "DefaultProcess" }, templates.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.True(s.Task.ProcessDefinitions.Contains("DefaultProcess_0"));
             }
         }
 
