@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
-using System.Threading;
 using System.Windows.Forms;
 using ABB.Robotics.Controllers;
 using ABB.Robotics.Controllers.RapidDomain;
@@ -80,7 +79,7 @@ namespace ProcessPac.Tests
                 MainClass.myVc.RsVirtControllers.List[0].VirtController.Logoff();
                 Assert.Contains(MainClass.RibbonTab, UIEnvironment.RibbonTabs);
 
-                Pump(() => !UIEnvironment.RibbonTabs.Contains(MainClass.RibbonTab));
+                AddInSession.WaitFor(() => !UIEnvironment.RibbonTabs.Contains(MainClass.RibbonTab));
                 Assert.DoesNotContain(MainClass.RibbonTab, UIEnvironment.RibbonTabs);
                 Assert.IsType<EmptyControl>(MainClass.m_BrowserToolWindow.Control);
             }
@@ -279,15 +278,5 @@ namespace ProcessPac.Tests
             (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
 
         private static string Text(string name) => new ResourceManager("ProcessPac.Properties.Resources", typeof(MainClass).Assembly).GetString(name);
-
-        private static void Pump(Func<bool> done, int timeoutMs = 3000)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-        }
     }
 }

@@ -514,6 +514,21 @@ namespace ProcessPac.Tests
             } while (DateTime.Now < end);
         }
 
+        /// <summary>Pumps the window messages until <paramref name="done"/> holds or the time is up, and tells which came first.</summary>
+        public static bool WaitFor(Func<bool> done, int milliseconds = 3000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (!done())
+            {
+                if (DateTime.Now > end)
+                {
+                    return false;
+                }
+                Pump(20);
+            }
+            return true;
+        }
+
         /// <summary>Clicks (button 1 left, 3 right) at a point of a shown control, with a key held down if given.</summary>
         public static void Click(Control control, System.Drawing.Point at, uint button = 1, int clicks = 1, Keys modifier = Keys.None)
         {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
-using System.Threading;
 using System.Windows.Forms;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Stations;
@@ -41,11 +40,11 @@ namespace ProcessPac.Tests
             using (AddInSession s = new AddInSession())
             {
                 s.Click("Ribbon_Create_Part");
-                Pump(() => false, 300);   // the change supervision starts 200 ms after the undo step
+                AddInSession.Pump(300);   // the change supervision starts 200 ms after the undo step
 
                 Proc(s, "Part_1_Pth_1").Name = "Seam_A";
 
-                Pump(() => Children(Node(s, "Part_1")).SequenceEqual(new[] { "Seam_A" }));
+                AddInSession.WaitFor(() => Children(Node(s, "Part_1")).SequenceEqual(new[] { "Seam_A" }));
                 Assert.Equal(new[] { "Seam_A" }, Children(Node(s, "Part_1")));
                 Assert.Equal(new[] { "Seam_A" }, SavedPaths(s));
             }
@@ -273,15 +272,5 @@ namespace ProcessPac.Tests
 
         private static void RaiseOn(Control control, string method, EventArgs e) =>
             typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
-
-        private static void Pump(Func<bool> done, int timeoutMs = 3000)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-        }
     }
 }

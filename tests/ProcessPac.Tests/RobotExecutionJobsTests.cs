@@ -55,7 +55,7 @@ namespace ProcessPac.Tests
                 Button apply = (Button)Find(page, "m_Apply");
                 ClickUntil(Find(page, "pbTool2"), false, () => apply.Enabled);
                 apply.PerformClick();
-                Pump(100);
+                AddInSession.Pump(100);
 
                 ConfigurationData config = targets[1].RobTarget.ConfigurationData;
                 Assert.Equal(ConfigurationStatus.SInternallCfgData, targets[1].RobTarget.ConfigurationStatus);
@@ -165,10 +165,10 @@ namespace ProcessPac.Tests
                 // Selecting a logged sample puts the robot back where it was then: the start of the run, then a pose of the weld.
                 Vector3 p0 = targets[0].Transform.GlobalMatrix.Translation, p1 = targets[1].Transform.GlobalMatrix.Translation, p2 = targets[2].Transform.GlobalMatrix.Translation;
                 log.SelectedNode = motion.Nodes[0].Nodes[0];
-                Pump(50);
+                AddInSession.Pump(50);
                 AssertClose(p0, s.Tool.Frame.GlobalMatrix.Translation);
                 log.SelectedNode = weld.Nodes[weld.Nodes.Count / 2];
-                Pump(50);
+                AddInSession.Pump(50);
                 Vector3 tcp = s.Tool.Frame.GlobalMatrix.Translation;
                 Assert.True(tcp.Distance(p1) + tcp.Distance(p2) - p1.Distance(p2) < 1e-6 && tcp.Distance(p1) > 0.01 && tcp.Distance(p2) > 0.01, "not within the weld: " + tcp);
             }
@@ -207,10 +207,10 @@ namespace ProcessPac.Tests
 
                 Assert.True(CommandBarButton.FromID("PathView_Button_Execute_Simulate").PerformClick());
                 AddInSession.WhenDialogOpens(null, DialogResult.Yes);
-                Assert.True(WaitFor(() => Simulator.State == SimulationState.Running, 10000));
+                Assert.True(AddInSession.WaitFor(() => Simulator.State == SimulationState.Running, 10000));
                 Assert.True(CommandBarButton.FromID("PathView_Button_Execute_Stop").PerformClick());
 
-                Assert.True(WaitFor(() => Simulator.State == SimulationState.Stopped, 10000));
+                Assert.True(AddInSession.WaitFor(() => Simulator.State == SimulationState.Stopped, 10000));
                 AssertClose(targets[0].Transform.GlobalMatrix.Translation, s.Tool.Frame.GlobalMatrix.Translation);
             }
         }
@@ -308,17 +308,17 @@ namespace ProcessPac.Tests
             Form main = UIEnvironment.MainWindow;
             main.Show();
             Window.ActiveWindow = MainClass.m_BrowserToolWindow;
-            Pump(50);
+            AddInSession.Pump(50);
             UserInput.Focus(main);
             Func<bool> open = () => s.Browser.PathView != null && s.Browser.PathView.ItemLists.ActiveView.HasOpenNodes;
             for (int i = 0; i < 3 && !open(); i++)
             {
                 s.Tree.Focus();
                 SendKeys.SendWait("{ENTER}");
-                WaitFor(open, 2000);
+                AddInSession.WaitFor(open, 2000);
             }
             Assert.True(open(), "the path did not open");
-            Pump(100);
+            AddInSession.Pump(100);
             return s.Browser.PathView.ItemLists.ActiveView;
         }
 
@@ -337,7 +337,7 @@ namespace ProcessPac.Tests
             for (int i = 0; i < 5 && !landed(); i++)
             {
                 UserInput.Click(control, shift);
-                WaitFor(landed, 1000);
+                AddInSession.WaitFor(landed, 1000);
             }
             Assert.True(landed(), "the click on " + control.Name + " did not land");
         }
@@ -346,9 +346,9 @@ namespace ProcessPac.Tests
         private static Control WaitForPage(string name)
         {
             Control page = null;
-            Assert.True(WaitFor(() => (page = UIEnvironment.Windows.Where(w => w.Control != null)
+            Assert.True(AddInSession.WaitFor(() => (page = UIEnvironment.Windows.Where(w => w.Control != null)
                 .SelectMany(w => w.Control.Controls.Find(name, true)).FirstOrDefault(c => c.Visible)) != null, 5000), name + " is not open");
-            Pump(100);
+            AddInSession.Pump(100);
             return page;
         }
 
@@ -379,29 +379,7 @@ namespace ProcessPac.Tests
         {
             CommandBarButton button = CommandBarButton.FromID(id);
             Assert.True(button.PerformClick());
-            Assert.True(WaitFor(() => !CommandBarButton.FromID("PathView_Button_Execute_Stop").DefaultEnabled && Simulator.State == SimulationState.Stopped, 20000));
-        }
-
-        private static void Pump(int ms)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(5);
-            }
-        }
-
-        private static bool WaitFor(Func<bool> done, int ms)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (!done())
-            {
-                if (DateTime.Now > end)
-                    return false;
-                Pump(20);
-            }
-            return true;
+            Assert.True(AddInSession.WaitFor(() => !CommandBarButton.FromID("PathView_Button_Execute_Stop").DefaultEnabled && Simulator.State == SimulationState.Stopped, 20000));
         }
 
         /// <summary>Keyboard focus and mouse clicks as the X server delivers them to the windows.</summary>
@@ -438,7 +416,7 @@ namespace ProcessPac.Tests
             {
                 XSetInputFocus(Display, form.Handle, 2, IntPtr.Zero);
                 XFlush(Display);
-                Pump(50);
+                AddInSession.Pump(50);
             }
 
             public static void Click(Control control, bool shift)
@@ -452,7 +430,7 @@ namespace ProcessPac.Tests
                         x = control.Width / 2, y = control.Height / 2, button = 1, state = (uint)(shift ? 1 : 0) | (type == 5 ? 0x100u : 0), same_screen = 1, pad = new IntPtr[24] };
                     XSendEvent(Display, control.Handle, false, (IntPtr)(type == 4 ? 4 : 8), ref e);
                     XFlush(Display);
-                    Pump(30);
+                    AddInSession.Pump(30);
                 }
                 if (shift)
                     Key(control, 3, shiftKey, 1);
@@ -463,7 +441,7 @@ namespace ProcessPac.Tests
                 XKeyEvent e = new XKeyEvent { type = type, display = Display, window = control.Handle, time = (IntPtr)(s_time += 10), keycode = keycode, state = state, same_screen = 1, pad = new IntPtr[24] };
                 XSendEvent(Display, control.Handle, false, (IntPtr)(type == 2 ? 1 : 2), ref e);
                 XFlush(Display);
-                Pump(30);
+                AddInSession.Pump(30);
             }
         }
         #endregion
