@@ -1060,12 +1060,12 @@ namespace ProcessPac.CreateForms
                 if ((cbValue.Length > 0) && (InstArgData.BaseDataType == "num") && (Helper.IsRapidNumValue(cbValue)))
                     cb.Text = Helper.RapidNumValue(cbValue, InstArgData.InitValue, true);
 
-                SaveInstructionArgumentDatas();
-
-                m_OK.Enabled = InstructionArgumentsComplete();
                 // Marks the box as typed so that saving and "create new" use the text instead of
                 // the selected entry.
                 cbTag.TextChanged = true;
+                SaveInstructionArgumentDatas();
+
+                m_OK.Enabled = InstructionArgumentsComplete();
             }
             cb.TextChanged += new System.EventHandler(this.cb_TextChanged);
 

@@ -234,6 +234,7 @@ namespace ProcessPac.ModifyUserControls
             if (Proc.Valid)
             {
                 lgPath.ApplyPpProcessTmpl(Proc, lower, upper, ApplyNewProcess);
+                new LgMoveInstruction((RsMoveInstruction)lgPath.Path.Instructions[lower]).SetSeamName(SeamName);
 
                 // The depart goes in at upper before the approach is added at lower, and upper is
                 // raised once for each added instruction before it is passed to RefreshItemList.

@@ -293,9 +293,7 @@ namespace ProcessPac.PathViews
                         TreeNode createdTreeNode2 = pvCreatePart(tansnode, InitialPartName, FUC.PartName, FUC.PathBeforeName, FUC.PathList, FUC.PathAfterName, FUC.ModuleName,
                     FUC.PartDataDataDescription, FUC.IncludePartData);
 
-                        // The created name is looked up in the selected task, not the other task,
-                        // so these attributes land on the procedure of the selected task.
-                        ABB.Robotics.RobotStudio.Stations.RsPathProcedure Procedure1 = lstask.FindPartProcedure(createdTreeNode2.Text, false);
+                        ABB.Robotics.RobotStudio.Stations.RsPathProcedure Procedure1 = new ProcessPac.ObjectLogic.LgTask(((ABB.Robotics.RobotStudio.Stations.Station)ABB.Robotics.RobotStudio.Project.ActiveProject).Irc5Controllers[nb.ControllerIndex].Tasks[tanslist[i]]).FindPartProcedure(createdTreeNode2.Text, false);
                         ProcessPac.ppSupport.ObjAttributes.WriteBool(Procedure1, "isOverriden", FUC.IsOverridden);
                         ProcessPac.ppSupport.ObjAttributes.WriteBool(Procedure1, "isAirJointAsInline", FUC.IsAirJointAsInline);
                         ProcessPac.ppSupport.ObjAttributes.WriteBool(Procedure1, "isAppDepAsInline", FUC.IsAppDepAsInline);

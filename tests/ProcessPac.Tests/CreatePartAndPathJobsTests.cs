@@ -57,6 +57,29 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
+        public void CreatePartWithSettingsInAnotherTaskGivesThatTasksPartTheFlagsGivenInTheDialog()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.ShowMainWindow();
+                RsTask second = s.AddSecondRobotTask();
+                AddInSession.WhenDialogOpens(form =>
+                {
+                    Find<TextBox>(form, "m_tbPartName").Text = "Flange";
+                    Find<CheckBox>(form, "m_ckbOverrideTaskProperties").Checked = true;
+                    Find<CheckBox>(form, "m_ckbAirAsInline").Checked = true;
+                    Find<GroupBox>(form, "m_grTasks").Controls.OfType<CheckBox>().Single(c => c.Text == "T_ROB2").Checked = true;
+                    Find<Button>(form, "m_OK").PerformClick();
+                });
+                Assert.True(s.Click("CreatePartWithSettings"));
+
+                RsPathProcedure flange = second.PathProcedures.Cast<RsPathProcedure>().Single(p => p.Name == "Flange");
+                Assert.True(ObjAttributes.ReadBool(flange, "isOverriden"));
+                Assert.True(ObjAttributes.ReadBool(flange, "isAirJointAsInline"));
+            }
+        }
+
+        [Fact]
         public void CreateProcessPathFromAPathAddsTheNextPathToItsPart()
         {
             using (AddInSession s = new AddInSession())

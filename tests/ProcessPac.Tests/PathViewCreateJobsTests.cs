@@ -140,7 +140,11 @@ namespace ProcessPac.Tests
                 Assert.True(AddInSession.PathViewCommand("PathView_Create_Action_Instruction"));
                 ucCreateActionInst page = AddInSession.Page<ucCreateActionInst>();
                 pvChoose(AddInSession.Find<ComboBox>(page, "m_Instruction"), "WaitTime");
-                AddInSession.Find<Panel>(page, "m_InstArgs").Controls.OfType<ComboBox>().Single().Text = "2.5";
+                ComboBox time = AddInSession.Find<Panel>(page, "m_InstArgs").Controls.OfType<ComboBox>().Single();
+                // The required Time emptied: OK stays off until a time is typed.
+                time.Text = "";
+                Assert.False(AddInSession.Find<Button>(page, "m_OK").Enabled);
+                time.Text = "2.5";
                 AddInSession.Find<Button>(page, "m_OK").PerformClick();
                 AddInSession.Pump(300);
 
@@ -273,7 +277,7 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
-        public void CheckMultiMoveMakesTheLastMovesOfBothTasksSectionsFine()
+        public void CheckMultiMoveMakesTheOtherTasksPairOfAFineMoveFine()
         {
             using (AddInSession s = new AddInSession())
             {
@@ -307,17 +311,18 @@ namespace ProcessPac.Tests
                 RsPathProcedure path2 = second.PathProcedures.Cast<RsPathProcedure>().Single(p => p.Name == "Part_1_Pth_1");
                 Assert.Equal(new[] { "SyncMoveOn", "MoveJ", "MoveJ", "SyncMoveOff" }, path2.Instructions.Cast<RsInstruction>().Select(i => i.Name));
 
-                // Back in T_ROB1: the section, then Modify > RCS position, RCS rotation, Offset,
-                // Stick-out, External axes, Resequence MultiMove, Check MultiMove.
+                // Back in T_ROB1: its first move of the section made fine (T_ROB2's pair is not), the
+                // section, then Modify > RCS position, RCS rotation, Offset, Stick-out, External axes,
+                // Resequence MultiMove, Check MultiMove.
+                Assert.Equal("z50", path2.Instructions[1].InstructionArguments["Zone"].Value);
+                path.Instructions[2].InstructionArguments["Zone"].Value = "fine";
                 PathItem[] items1 = UIManager.PathView.Controls.OfType<ItemListView>().First(v => v.TaskName == "T_ROB1").pnItemList.Controls.OfType<PathItem>().ToArray();
                 AddInSession.Click(items1.Single(i => i.InstructionIndex == 1), new System.Drawing.Point(8, 8));
                 AddInSession.Click(items1.Single(i => i.InstructionIndex == 4), new System.Drawing.Point(8, 8), 1, 1, Keys.ShiftKey);
                 AddInSession.ChooseFromContextMenu(items1.Single(i => i.InstructionIndex == 4), new System.Drawing.Point(8, 8),
                     Keys.Down, Keys.Right, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return);
 
-                Assert.Equal("fine", path.Instructions[3].InstructionArguments["Zone"].Value);
-                Assert.Equal("fine", path2.Instructions[2].InstructionArguments["Zone"].Value);
-                Assert.Equal("z50", path.Instructions[2].InstructionArguments["Zone"].Value);
+                Assert.Equal("fine", path2.Instructions[1].InstructionArguments["Zone"].Value);
             }
         }
 

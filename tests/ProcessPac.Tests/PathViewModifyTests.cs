@@ -352,6 +352,7 @@ namespace ProcessPac.Tests
                 Find<NumericTextBox>(page, "m_ApproachDist").Value = 0.05;
                 Find<CheckBox>(page, "m_ckbAddDepart").Checked = true;
                 Find<NumericTextBox>(page, "m_DepartDist").Value = 0.04;
+                Find<TextBox>(page, "m_SeamName").Text = "SeamX";
                 page.m_OK_Click(null, EventArgs.Empty);
 
                 Assert.Equal(new[] { "MoveL:0", "MoveL:1", "ArcL:2", "ArcL:4", "MoveL:5", "MoveL:0" }, Kinds(p.Path));
@@ -361,6 +362,7 @@ namespace ProcessPac.Tests
                 LgMoveInstruction end = new LgMoveInstruction((RsMoveInstruction)p.Path.Instructions[3]);
                 Assert.Equal(0.05, approach.ToPoint.Transform.GlobalMatrix.Translation.Subtract(start.ToPoint.Transform.GlobalMatrix.Translation).Length(), 9);
                 Assert.Equal(0.04, depart.ToPoint.Transform.GlobalMatrix.Translation.Subtract(end.ToPoint.Transform.GlobalMatrix.Translation).Length(), 9);
+                Assert.Equal("SeamX", start.GetSeamName(true));
                 Assert.Equal(7, p.List.pnItemList.Controls.Count);
             }
         }
@@ -971,7 +973,8 @@ namespace ProcessPac.Tests
             "<Group><Parameter name='Speed' dataType='speeddata'/></Group>" +
             "<Group><Parameter name='Zone' dataType='zonedata'/></Group>" +
             "<Group><Parameter name='Tool' dataType='tooldata' accessMode='Persistent'/></Group>" +
-            "<Group optional='true'><Parameter name='WObj' dataType='wobjdata' accessMode='Persistent'/></Group>";
+            "<Group optional='true'><Parameter name='WObj' dataType='wobjdata' accessMode='Persistent'/></Group>" +
+            "<Group optional='true'><Parameter name='SeamName' dataType='string'/></Group>";
         private const string cArgs = "<Argument name='Speed' value='v1000'/><Argument name='Zone' value='z10'/><Argument name='Tool' value='tool0'/>" +
             "<Argument name='WObj' value='wobj0' enabled='true'/>";
 
