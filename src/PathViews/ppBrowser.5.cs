@@ -293,7 +293,7 @@ namespace ProcessPac.PathViews
                         TreeNode createdTreeNode2 = pvCreatePart(tansnode, InitialPartName, FUC.PartName, FUC.PathBeforeName, FUC.PathList, FUC.PathAfterName, FUC.ModuleName,
                     FUC.PartDataDataDescription, FUC.IncludePartData);
 
-                        ABB.Robotics.RobotStudio.Stations.RsPathProcedure Procedure1 = new ProcessPac.ObjectLogic.LgTask(((ABB.Robotics.RobotStudio.Stations.Station)ABB.Robotics.RobotStudio.Project.ActiveProject).Irc5Controllers[nb.ControllerIndex].Tasks[tanslist[i]]).FindPartProcedure(createdTreeNode2.Text, false);
+                        ABB.Robotics.RobotStudio.Stations.RsPathProcedure Procedure1 = new ProcessPac.ObjectLogic.LgTask(Helper.GetStation().Irc5Controllers[nb.ControllerIndex].Tasks[tanslist[i]]).FindPartProcedure(createdTreeNode2.Text, false);
                         ProcessPac.ppSupport.ObjAttributes.WriteBool(Procedure1, "isOverriden", FUC.IsOverridden);
                         ProcessPac.ppSupport.ObjAttributes.WriteBool(Procedure1, "isAirJointAsInline", FUC.IsAirJointAsInline);
                         ProcessPac.ppSupport.ObjAttributes.WriteBool(Procedure1, "isAppDepAsInline", FUC.IsAppDepAsInline);

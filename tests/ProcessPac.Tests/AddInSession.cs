@@ -192,15 +192,6 @@ namespace ProcessPac.Tests
         /// or closed; the add-in keeps its forms) is disposed, so that windows do not pile up from
         /// test to test.
         /// </summary>
-        private static Control pvTop(Control control)
-        {
-            while (control.Parent != null)
-            {
-                control = control.Parent;
-            }
-            return control;
-        }
-
         private static void pvDisposeLeftControls()
         {
             FieldInfo field = typeof(Control).Assembly.GetType("System.Windows.Forms.Hwnd")?.GetField("windows", BindingFlags.NonPublic | BindingFlags.Static);
@@ -226,6 +217,15 @@ namespace ProcessPac.Tests
                     // A control whose own Dispose fails keeps its window; the others are freed.
                 }
             }
+        }
+
+        private static Control pvTop(Control control)
+        {
+            while (control.Parent != null)
+            {
+                control = control.Parent;
+            }
+            return control;
         }
 
         #region G3
