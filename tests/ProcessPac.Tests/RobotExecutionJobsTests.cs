@@ -2,7 +2,6 @@
 // move along and simulate the open path, and the simulation result log.
 using System;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio.Environment;
@@ -302,19 +301,14 @@ namespace ProcessPac.Tests
             }).ToArray();
         }
 
-        /// <summary>Opens the selected browser node in the path view as the user does: Enter on the tree.</summary>
+        /// <summary>Opens the selected browser node in the path view as the user does: a double-click on the tree.</summary>
         private static ItemListView OpenPath(AddInSession s)
         {
-            Form main = UIEnvironment.MainWindow;
-            main.Show();
-            Window.ActiveWindow = MainClass.m_BrowserToolWindow;
-            AddInSession.Pump(50);
-            UserInput.Focus(main);
+            s.ShowMainWindow();
             Func<bool> open = () => s.Browser.PathView != null && s.Browser.PathView.ItemLists.ActiveView.HasOpenNodes;
             for (int i = 0; i < 3 && !open(); i++)
             {
-                s.Tree.Focus();
-                SendKeys.SendWait("{ENTER}");
+                s.OpenPath(s.Tree.SelectedNode);
                 AddInSession.WaitFor(open, 2000);
             }
             Assert.True(open(), "the path did not open");
@@ -336,7 +330,7 @@ namespace ProcessPac.Tests
         {
             for (int i = 0; i < 5 && !landed(); i++)
             {
-                UserInput.Click(control, shift);
+                AddInSession.Click(control, new System.Drawing.Point(control.Width / 2, control.Height / 2), 1, 1, shift ? Keys.ShiftKey : Keys.None);
                 AddInSession.WaitFor(landed, 1000);
             }
             Assert.True(landed(), "the click on " + control.Name + " did not land");
@@ -380,69 +374,6 @@ namespace ProcessPac.Tests
             CommandBarButton button = CommandBarButton.FromID(id);
             Assert.True(button.PerformClick());
             Assert.True(AddInSession.WaitFor(() => !CommandBarButton.FromID("PathView_Button_Execute_Stop").DefaultEnabled && Simulator.State == SimulationState.Stopped, 20000));
-        }
-
-        /// <summary>Keyboard focus and mouse clicks as the X server delivers them to the windows.</summary>
-        private static class UserInput
-        {
-            [StructLayout(LayoutKind.Sequential)]
-            private struct XButtonEvent
-            {
-                public int type; public IntPtr serial; public int send_event; public IntPtr display; public IntPtr window;
-                public IntPtr root; public IntPtr subwindow; public IntPtr time; public int x, y, x_root, y_root;
-                public uint state, button; public int same_screen;
-                [MarshalAs(UnmanagedType.ByValArray, SizeConst = 24)] public IntPtr[] pad;
-            }
-            [StructLayout(LayoutKind.Sequential)]
-            private struct XKeyEvent
-            {
-                public int type; public IntPtr serial; public int send_event; public IntPtr display; public IntPtr window;
-                public IntPtr root; public IntPtr subwindow; public IntPtr time; public int x, y, x_root, y_root;
-                public uint state, keycode; public int same_screen;
-                [MarshalAs(UnmanagedType.ByValArray, SizeConst = 24)] public IntPtr[] pad;
-            }
-            [DllImport("libX11")] private static extern IntPtr XOpenDisplay(IntPtr name);
-            [DllImport("libX11")] private static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
-            [DllImport("libX11")] private static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, ref XButtonEvent e);
-            [DllImport("libX11")] private static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, ref XKeyEvent e);
-            [DllImport("libX11")] private static extern int XFlush(IntPtr display);
-            [DllImport("libX11")] private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
-
-            private static IntPtr s_display;
-            private static long s_time = 1000;
-            private static IntPtr Display => s_display == IntPtr.Zero ? (s_display = XOpenDisplay(IntPtr.Zero)) : s_display;
-
-            public static void Focus(Form form)
-            {
-                XSetInputFocus(Display, form.Handle, 2, IntPtr.Zero);
-                XFlush(Display);
-                AddInSession.Pump(50);
-            }
-
-            public static void Click(Control control, bool shift)
-            {
-                byte shiftKey = XKeysymToKeycode(Display, (IntPtr)0xffe1);
-                if (shift)
-                    Key(control, 2, shiftKey, 0);
-                foreach (int type in new[] { 4, 5 })
-                {
-                    XButtonEvent e = new XButtonEvent { type = type, display = Display, window = control.Handle, time = (IntPtr)(s_time += 1000),
-                        x = control.Width / 2, y = control.Height / 2, button = 1, state = (uint)(shift ? 1 : 0) | (type == 5 ? 0x100u : 0), same_screen = 1, pad = new IntPtr[24] };
-                    XSendEvent(Display, control.Handle, false, (IntPtr)(type == 4 ? 4 : 8), ref e);
-                    XFlush(Display);
-                    AddInSession.Pump(30);
-                }
-                if (shift)
-                    Key(control, 3, shiftKey, 1);
-            }
-
-            private static void Key(Control control, int type, byte keycode, uint state)
-            {
-                XKeyEvent e = new XKeyEvent { type = type, display = Display, window = control.Handle, time = (IntPtr)(s_time += 10), keycode = keycode, state = state, same_screen = 1, pad = new IntPtr[24] };
-                XSendEvent(Display, control.Handle, false, (IntPtr)(type == 2 ? 1 : 2), ref e);
-                XFlush(Display);
-                AddInSession.Pump(30);
-            }
         }
         #endregion
     }
