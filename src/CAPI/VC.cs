@@ -731,6 +731,7 @@ namespace ProcessPac.CAPI
 			if (lgVcTask.VcTask != null)
 			{
 				lgVcTask.RemoveModule(ModuleName);
+				return !ContainsModule(RsTask, ModuleName, false);
 			}
 			return false;
 		}
