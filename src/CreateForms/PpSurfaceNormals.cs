@@ -117,14 +117,17 @@ namespace ProcessPac.CreateForms
         #region IComparable Members
 
         /// <summary>
-        /// Ordering is by Weight only; DistAnce is not used for ranking.
+        /// Ordering is by truncated angle (Angle * 10), then Index; DistAnce is not used for ranking.
         /// </summary>
         public int CompareTo(object obj)
         {
 			if (obj is PpSurfaceNormal)
 			{
                 PpSurfaceNormal otherPpSurfaceNormal = (PpSurfaceNormal)obj;
-                return (Weight.CompareTo(otherPpSurfaceNormal.Weight));
+                int angleCompare = ((int)(Angle * 10.0)).CompareTo((int)(otherPpSurfaceNormal.Angle * 10.0));
+                if (angleCompare != 0)
+                    return angleCompare;
+                return (Index.CompareTo(otherPpSurfaceNormal.Index));
 			}
 			throw new ArgumentException("object is not a PpSurfaceNormal");
         }
