@@ -465,7 +465,7 @@ namespace ProcessPac.CreateForms
 		public override void ApplyChanges()
 		{
 			base.ApplyChanges();
-			bool noActiveItem = UIManager.PathView.ActivePathItem == null;
+			bool noActiveItem = UIManager.PathView.ActivePathItem == null || this.m_ActiveProcess.SelectedIndex < 0;
 			if (!noActiveItem)
 			{
 				bool hasRobot = this.m_RobotMech != null;
@@ -997,7 +997,7 @@ namespace ProcessPac.CreateForms
 				this.m_RobotAxes[2].InnerMinLimit = this.m_RobotAxes[2].OuterMinLimit;
 			}
 			double[] jointValues = this.m_RobotMech.GetJointValues();
-			for (int i = 0; i < this.m_RobotAxes.Length; i++)
+			for (int i = 0; i < global::System.Math.Min(this.m_RobotAxes.Length, jointValues.Length); i++)
 			{
 				this.m_RobotAxes[i].Value = this.m_quantity.ActiveMeasuringUnit.ConvertFromSI(jointValues[i]);
 			}
