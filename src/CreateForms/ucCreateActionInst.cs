@@ -269,7 +269,7 @@ namespace ProcessPac.CreateForms
 
                 InstructionArgumentDatas = lgTask.GetPpActionInstructionArgumentDatas((PpActionInstructionTemplate)m_Instruction.SelectedItem);
 
-                if (InstructionArgumentDatas == null) return;
+                if (InstructionArgumentDatas == null) { _blockEventFlag = false; return; }
 
                 pvFillInstArgumentPanel(m_InstArgs);
                 // Init is true here because the panel was just cleared, so the "..." buttons have
@@ -417,7 +417,7 @@ namespace ProcessPac.CreateForms
                 pvFillInstArgumentPanel(m_InstArgs);
                 pvLayoutArgControls(true);
 
-                m_OK.Enabled = InstructionArgumentsComplete();
+                m_OK.Enabled = InstructionArgumentDatas != null && InstructionArgumentsComplete();
 
                 _blockEventFlag = false;
             }
