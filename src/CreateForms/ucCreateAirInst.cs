@@ -696,8 +696,8 @@ namespace ProcessPac.CreateForms
 
       // Item type 4 is the only case that inserts relative to the first instruction. When the
       // procedure has instructions, a copy of instruction 0 is added ahead of it so the new move
-      // can be placed "before" an existing instruction. That copy is removed again only if
-      // CreateAirMove returns true.
+      // can be placed "before" an existing instruction. That copy is removed again after
+      // CreateAirMove returns, whatever its result.
       if (aItem.ItemType == 4)
       {
         // An empty procedure gives no anchor instruction, so the new move is appended and the
@@ -742,6 +742,12 @@ namespace ProcessPac.CreateForms
         }
         UIManager.PathView.ActiveView.RefreshItemList(lastIndex, false);
       }
+      else if (removeFirstInstruction)
+      {
+        // remove dummy instruction
+        RsInstruction aInstruction = stn.ActiveTask.ActivePathProcedure.Instructions[0];
+        stn.ActiveTask.ActivePathProcedure.Instructions.Remove(aInstruction);
+      }
     }
 
     private async System.Threading.Tasks.Task<bool> CreateAirMove(RsTask Task, RsInstruction InstBefore, int LastIndex, RobotConfiguration ConfigSetting)
@@ -750,6 +756,10 @@ namespace ProcessPac.CreateForms
       LgTask ALgTask = new LgTask(Task);
 
       InstTemplates.Definition def = this.SelectedInstDefinition;
+      if (def == null)
+      {
+        return false;
+      }
 
       // create a Target First
       if (def.HasToPoint)
