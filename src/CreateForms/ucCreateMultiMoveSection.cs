@@ -784,6 +784,8 @@ namespace ProcessPac.CreateForms
 				}
 				else
 					instArgData.Value = string.Empty;
+				instArgData.Modified = true;
+				instArgData.Enabled = (instArgData.Value.Length > 0);
 
 				if (InstructionArgumentsComplete(InstArgDatasSyncMoveOn) &&
 					InstructionArgumentsComplete(InstArgDatasSyncMoveOff))
