@@ -662,8 +662,8 @@ namespace ProcessPac.CreateForms
 			try
 			{
 				// The handler unsubscribes at entry and subscribes again at the end, so no pick is
-				// handled again while this one runs. The early returns and exceptions leave it
-				// unsubscribed.
+				// handled again while this one runs. The finally block subscribes it again, also
+				// after an early return or exception.
 				GraphicPicker.GraphicPick -= new GraphicPickEventHandler(this.GraphicPicker_GraphicPick);
 				if (this.m_Ref_Z_Vector != null)
 				{
@@ -794,13 +794,19 @@ namespace ProcessPac.CreateForms
 							this.SelectNexPosInputControl();
 						}
 					}
-					GraphicPicker.GraphicPick += new GraphicPickEventHandler(this.GraphicPicker_GraphicPick);
-					this._GraphicPickModeActive = true;
 				}
 			}
 			catch (System.Exception exception)
 			{
 				Helper.OutputLogDebug(exception);
+			}
+			finally
+			{
+				if (this.m_Ref_Z_Vector != null)
+				{
+					GraphicPicker.GraphicPick += new GraphicPickEventHandler(this.GraphicPicker_GraphicPick);
+					this._GraphicPickModeActive = true;
+				}
 			}
 		}
 
