@@ -940,7 +940,7 @@ namespace ProcessPac.CreateForms
             // generation, so the default maximum length of 1000 mm is passed on as 1.0.
             double lengthTolerance = (double)_lenTolerance.Value / 1000.0;
             double maxLength = (double)_maxLength.Value / 1000.0;
-            double maxAngle = (double)_maxAngle.Value / 360.0 * 3.1415926;
+            double maxAngle = (double)_maxAngle.Value / 180.0 * 3.1415926;
 
             GenerateAllPoints(lengthTolerance, maxLength, maxAngle);
 
