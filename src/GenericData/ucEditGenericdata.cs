@@ -1025,6 +1025,15 @@ namespace ProcessPac.GenericData
 			}
 			return true;
 		}
+		double pvTextBoxNumValue( string TextString )
+		{
+			string trimmedText = TextString.Trim();
+			if( trimmedText.Length == 0 || trimmedText == "+" )
+				return 0.0d;
+			if( trimmedText == "-" )
+				return -1.0d;
+			return double.Parse( trimmedText, System.Globalization.CultureInfo.InvariantCulture );
+		}
 		bool pvIsPlussMinusOrEmpty( string TextString )
 		{
 			string trimmedText = TextString.Trim();
@@ -1186,7 +1195,7 @@ namespace ProcessPac.GenericData
 							return;
 						}
 					}
-				} else {
+				} else if( !comp.IsString ) {
 					// A numeric value is compared as an index. A negative stored value is treated
 					// as "0", so with a stored "-1" selecting index 0 counts as unchanged. For
 					// example, a stored "2" with index 2 selected means no star.
@@ -1224,14 +1233,14 @@ namespace ProcessPac.GenericData
 			var arg1 = m_pnDataComponentList.Controls.Find( comp.ComponentName, true );
 			if( arg1 != null ) {
 				if( !( (Label)arg1[0] ).Text.EndsWith( "*" ) ) {
-					if( Convert.ToDouble( editBox.Text == "" ? "0" : editBox.Text == "-" ? "-1" : editBox.Text ) - Convert.ToDouble( comp.ComponentValue ) != 0.0d ) {
+					if( pvTextBoxNumValue( editBox.Text ) - double.Parse( comp.ComponentValue, System.Globalization.CultureInfo.InvariantCulture ) != 0.0d ) {
 						( (Label)arg1[0] ).Text += "*";
 						( (Label)arg1[0] ).Font = new Font( ( (Label)arg1[0] ).Font.FontFamily, ( (Label)arg1[0] ).Font.Size, FontStyle.Bold );
 						dataModifiedNotUpdatedCount++;
 						return;
 					}
 				}
-				if( Convert.ToDouble( editBox.Text == "" ? "0" : editBox.Text == "-" ? "-1" : editBox.Text ) - Convert.ToDouble( comp.ComponentValue ) == 0.0d && ( (Label)arg1[0] ).Text.EndsWith( "*" ) ) {
+				if( pvTextBoxNumValue( editBox.Text ) - double.Parse( comp.ComponentValue, System.Globalization.CultureInfo.InvariantCulture ) == 0.0d && ( (Label)arg1[0] ).Text.EndsWith( "*" ) ) {
 					( (Label)arg1[0] ).Text = ( (Label)arg1[0] ).Text.Remove( ( (Label)arg1[0] ).Text.Length - 1, 1 );
 					( (Label)arg1[0] ).Font = new Font( ( (Label)arg1[0] ).Font.FontFamily, ( (Label)arg1[0] ).Font.Size, FontStyle.Regular );
 					dataModifiedNotUpdatedCount--;
