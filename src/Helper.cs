@@ -1127,10 +1127,12 @@ namespace ProcessPac
               string Str = Convert.ToString(Cell.Value);
               double Value = 0F;
 
-              // TryParse uses the current culture and its result is ignored, so unparsable text
-              // returns 0, not DefaultValue; DefaultValue is used and written to the cell only
-              // when an exception is thrown.
-              double.TryParse(Str, out Value);
+              // TryParse uses the current culture; unparsable text returns DefaultValue, and
+              // DefaultValue is written to the cell only when an exception is thrown.
+              if (!double.TryParse(Str, out Value))
+              {
+                  Value = DefaultValue;
+              }//if
 
               return Value;
           }//try
