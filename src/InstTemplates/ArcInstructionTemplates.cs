@@ -39,6 +39,8 @@ namespace ProcessPac.InstTemplates
         public ArcProcessParameters(ArcProcessParameters OriginalCopy)
             {
             Name = OriginalCopy.Name;
+            Version = OriginalCopy.Version;
+            Enabled = OriginalCopy.Enabled;
             // PowerSource fields fall back to an empty string when the source has none, not to the
             // "Unknown" default.
             PowerSource = new PowerSource();
