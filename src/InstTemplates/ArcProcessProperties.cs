@@ -103,9 +103,9 @@ namespace ProcessPac.InstTemplates
             XmlText tProcDescr = XmlDoc.CreateTextNode(Description);
 
             XmlElement eVersionAsDouble = XmlDoc.CreateElement("VersionAsDouble");
-            // ToString uses the current culture, so the decimal separator may differ from the one
+            // XmlConvert uses the invariant form, so the decimal separator matches the one
             // XmlSerializer writes.
-            XmlText tVersionAsDouble = XmlDoc.CreateTextNode(this.VersionAsDouble.ToString());
+            XmlText tVersionAsDouble = XmlDoc.CreateTextNode(XmlConvert.ToString(this.VersionAsDouble));
 
             XmlElement eEditUserName = XmlDoc.CreateElement("EditUserName");
             XmlText tEditUserName = XmlDoc.CreateTextNode(this.EditUserName);
