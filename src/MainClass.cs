@@ -1248,6 +1248,7 @@ namespace ProcessPac
 		{
 			// Closing is deferred by 1000 ms through a Windows Forms timer, so it runs later on
 			// the UI thread rather than inside the disconnect notification.
+			if (closeAWPP == null) { return; }
 			closeAWPP.Interval = 1000;
 			closeAWPP.Enabled = true;
 			closeAWPP.Start();

@@ -86,6 +86,20 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
+        public void LosingTheVirtualControllerBeforeOnActivateMadeTheCloseTimerThrowsNothing()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                typeof(MainClass).GetField("closeAWPP", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+
+                // CanActivate hooked the disconnect; OnActivate, refused, made no close timer.
+                MainClass.myVc.RsVirtControllers.List[0].VirtController.Logoff();
+
+                Assert.Contains(MainClass.RibbonTab, UIEnvironment.RibbonTabs);
+            }
+        }
+
+        [Fact]
         public void ClosingTheHostWindowSavesTheWindowLayout()
         {
             string layout = Path.Combine(AppConfiguration.LocalAppDataDirectory, "ArcLayout.xml");
