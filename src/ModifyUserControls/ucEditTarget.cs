@@ -328,7 +328,7 @@ namespace ProcessPac.ModifyUserControls
                         }
                         else
                         {
-                            _SearchData = new SearchData(_ToolGeoProperties, _Item.LgTarget.GetSearchClearDistance(_ToolGeoProperties.GasCupClearanceWireSearch), true, _ToolGeoProperties.MaxWireClearance);
+                            _SearchData = new SearchData(_ToolGeoProperties, _Item.LgTarget.GetSearchClearDistance(_ToolGeoProperties.GasCupClearanceWireSearch), true, _ToolGeoProperties.MaxGasCupClearance);
                         }
                     }
                 }
