@@ -560,9 +560,12 @@ namespace ProcessPac.ModifyUserControls
             {
                 Helper.OutputLogDebug("Modify Target", "Not face");
 
-                // This path is taken for process sections too. It then writes into the Air data
-                // arrays at index Process (1), and sets an axis selected by that index.
-                _AirVectPosInputData[_RefModifyTypeSelIndex[_TargetType]] = m_RefOrientVector.GetActivePosInputData();
+                // This path is taken for process sections too. They keep their own input data and
+                // rotate around X, as in the face path.
+                if (_TargetType == (int)eTargetType.Process)
+                    _ProcessVectPosInputData = m_RefOrientVector.GetActivePosInputData();
+                else
+                    _AirVectPosInputData[_RefModifyTypeSelIndex[_TargetType]] = m_RefOrientVector.GetActivePosInputData();
 
                 ABB.Robotics.Math.Vector3 vTmp;
                 vTmp = e.PickedPosition.Subtract(Data.RefMatrix.Translation);
@@ -572,7 +575,9 @@ namespace ProcessPac.ModifyUserControls
                 if (vTmp.Length() > 0)
                 {
                     vTmp.Normalize();
-                    switch (_RefModifyTypeSelIndex[_TargetType])
+                    if (_TargetType == (int)eTargetType.Process)
+                        Data.RefMatrix_RotateAround_X_To_Vector(vTmp, false);
+                    else switch (_RefModifyTypeSelIndex[_TargetType])
                     {
                         case 0:
                             Data.RefMatrix_SetX(vTmp, false);
