@@ -225,7 +225,7 @@ namespace ProcessPac.ObjectLogic
                                 // The robtarget is looked up from the program module's scope, so a
                                 // local declaration with the same name in another module is not
                                 // picked.
-                                RsDataDeclaration rsDataDeclaration = Station.ActiveStation.ActiveTask.FindDataDeclarationFromModuleScope(argumentData.Value, ProgramModuleName);
+                                RsDataDeclaration rsDataDeclaration = lgTask.Task.FindDataDeclarationFromModuleScope(argumentData.Value, ProgramModuleName);
                                 if (rsDataDeclaration != null)
                                 {
                                     // When several targets share the robtarget, only the first one
