@@ -63,12 +63,19 @@ namespace ProcessPac.ObjectLogic
         }
 
         /// <summary>
-        /// Uses the default comparer, so it throws when the list holds two or more entries, because
-        /// PpVcImageFileDirectory does not implement IComparable.
+        /// Sorts the entries by name, ignoring case.
         /// </summary>
         public void Sort()
         {
-            _List.Sort();
+            _List.Sort(new NameComparer());
+        }
+
+        private class NameComparer : IComparer
+        {
+            public int Compare(object a, object b)
+            {
+                return string.Compare(((PpVcImageFileDirectory)a).Name, ((PpVcImageFileDirectory)b).Name, StringComparison.OrdinalIgnoreCase);
+            }
         }
     }
 
