@@ -74,9 +74,11 @@ namespace ProcessPac.ObjectLogic
                 else if (DataDescription.SyncToProcDataModule == true)
                 {
                     SyncToModuleSetting = (int)eSyncToModuleSetting.ProcDataModule;
-                    // Unlike UpdateRsData, there is no fallback to the default ProcData name if
+                    // As in UpdateRsData, falls back to the default ProcData name if
                     // the task returns an empty name.
                     DatModuleName = _LgTask.VcProcDataModuleName;
+                    if (DatModuleName == string.Empty)
+                        DatModuleName = ppSupport.AppSettings.Global.VcSettings.DefaultProcDataModuleName;
                 }
                 else
                 {
