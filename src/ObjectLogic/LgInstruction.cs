@@ -90,14 +90,15 @@ namespace ProcessPac.ObjectLogic
             {
                 RsInstructionArgument Arg = null;
 
-                // If no name matches, Arg is left at the last argument and that one gets modified;
-                // with no arguments it stays null and nothing changes.
+                // If no name matches, or there are no arguments, Arg ends up null and nothing changes.
                 for (int i = 0; i < Instruction.InstructionArguments.Count; i++)
                 {
                     Arg = Instruction.InstructionArguments[i];
                     if (Arg.Name == InstArgData.ParameterName)
                         break;
                 }
+                if (Arg != null && Arg.Name != InstArgData.ParameterName)
+                    Arg = null;
 
                 if (Arg != null)
                 {
