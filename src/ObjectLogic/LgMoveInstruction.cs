@@ -961,17 +961,12 @@ namespace ProcessPac.ObjectLogic
                                     RsTarget[] rsTarget = null;
 
                                     RsTask rsTask = (RsTask)_moveInstruction.Parent.Parent; //Path = MoveInstruction.Parent, PathProc = MoveInstruction.Parent.Parent
-                                    // The target resolved here always comes from the ToPoint
-                                    // argument of the instruction, not from the value of the
+                                    // The target resolved here comes from the value of the
                                     // robtarget argument being looped over.
-                                    RsInstructionArgument instArg = _moveInstruction.GetToPointArgument();
-                                    if (instArg != null)
+                                    RsDataDeclaration rsDataDecl = rsTask.FindDataDeclarationFromModuleScope(ppInstArgData.Value, (_moveInstruction.Parent as RsPathProcedure).ModuleName);
+                                    if (rsDataDecl != null)
                                     {
-                                        RsDataDeclaration rsDataDecl = rsTask.FindDataDeclarationFromModuleScope(instArg.Value, (_moveInstruction.Parent as RsPathProcedure).ModuleName);
-                                        if (rsDataDecl != null)
-                                        {
-                                            rsTarget = rsTask.FindTargetsByRobTarget(rsDataDecl as RsRobTarget);
-                                        }
+                                        rsTarget = rsTask.FindTargetsByRobTarget(rsDataDecl as RsRobTarget);
                                     }
 
                                     if (rsTarget != null && rsTarget.Length > 0)
@@ -1462,8 +1457,7 @@ namespace ProcessPac.ObjectLogic
 
         /// <summary>
         /// The result is a plain "Move", "MoveAbs" or "MoveExt" instruction with the "Default"
-        /// template. The speed and zone values are written to this instruction, not to the returned
-        /// one.
+        /// template. The speed and zone values are written to the returned instruction.
         /// </summary>
         public RsMoveInstruction GetAsSimpleInst()
         {
@@ -1486,8 +1480,9 @@ namespace ProcessPac.ObjectLogic
 
             
             // Set some special arguments...
-            SetArgumentValueByArgName("Speed", "v1000");
-            SetArgumentValueByArgName("Zone", "fine");
+            LgMoveInstruction simpleInst = new LgMoveInstruction(rsMoveInst);
+            simpleInst.SetArgumentValueByArgName("Speed", "v1000");
+            simpleInst.SetArgumentValueByArgName("Zone", "fine");
 
             return rsMoveInst;
         }
