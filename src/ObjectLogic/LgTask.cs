@@ -2432,6 +2432,10 @@ namespace ProcessPac.ObjectLogic
             }
 
             RsInstructionTemplate Template = GetRsInstructionTemplate(Task.ProcessDefinitions[DefinitionName], TemplateName, MotionType);
+            if (Template == null)
+            {
+                return null;
+            }
             RsMoveInstructionDescription InstDec = GetRsMoveInstructionDescription(Template.Name);
             if (InstDec != null)
             {
