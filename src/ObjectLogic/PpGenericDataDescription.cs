@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using ABB.Robotics.RobotStudio.Stations;
 using ABB.Robotics.Math;
@@ -161,14 +162,14 @@ namespace ProcessPac.ObjectLogic
             double z = System.Math.Round(V3.z, 4);
             // The first bracket of the outer pair stays open here and is closed only after the
             // external axes are added.
-            this.Expression = "[[" + x.ToString() + "," + y.ToString() + "," + z.ToString() + "]";
+            this.Expression = "[[" + x.ToString(CultureInfo.InvariantCulture) + "," + y.ToString(CultureInfo.InvariantCulture) + "," + z.ToString(CultureInfo.InvariantCulture) + "]";
 
             // Quaternion parts are rounded to 6 decimals.
             double q1 = System.Math.Round(LgTarget.Target.RobTarget.Frame.Matrix.Quaternion.q1, 6);
             double q2 = System.Math.Round(LgTarget.Target.RobTarget.Frame.Matrix.Quaternion.q2, 6);
             double q3 = System.Math.Round(LgTarget.Target.RobTarget.Frame.Matrix.Quaternion.q3, 6);
             double q4 = System.Math.Round(LgTarget.Target.RobTarget.Frame.Matrix.Quaternion.q4, 6);
-            this.Expression = this.Expression + ",[" + q1.ToString() + "," + q2.ToString() + "," + q3.ToString() + "," + q4.ToString() + "]";
+            this.Expression = this.Expression + ",[" + q1.ToString(CultureInfo.InvariantCulture) + "," + q2.ToString(CultureInfo.InvariantCulture) + "," + q3.ToString(CultureInfo.InvariantCulture) + "," + q4.ToString(CultureInfo.InvariantCulture) + "]";
 
             // Robot configuration parameters 
             int Cf1 = LgTarget.Target.RobTarget.ConfigurationData.Cf1;
@@ -259,8 +260,8 @@ namespace ProcessPac.ObjectLogic
 
         /// <summary>
         /// Only a value exactly equal to 9E+09 is written as the literal "9E+09". Every other value
-        /// is rounded to 3 decimals, so 12.34567 becomes "12.346". double.ToString uses the current
-        /// culture, which may give a decimal comma.
+        /// is rounded to 3 decimals, so 12.34567 becomes "12.346". The invariant culture is used,
+        /// so the decimal separator is always a point.
         /// </summary>
         private string pvExtAxToString(double ExtAxtValue)
         {
@@ -271,7 +272,7 @@ namespace ProcessPac.ObjectLogic
             else
             {
                 double D1 = System.Math.Round(ExtAxtValue, 3);
-                return D1.ToString();
+                return D1.ToString(CultureInfo.InvariantCulture);
             }
         }
 
