@@ -309,10 +309,12 @@ namespace ProcessPac.Operations
                 // are solved with the external axes at that item.
                 if( _ActiveExtAxMechUnits.Count > 0 )
                     await pItem.JumpTo( true );
-                // When the solve fails only a debug line is written, and the out value is returned
-                // as it stands.
+                // When the solve fails a debug line is written and null is returned.
                 if( ! _Task.Mechanism.CalculateInverseKinematics( pItem.LgTarget.Target, pItem.Tool, true, out RobAxValues ) )
+                {
                     Helper.OutputLogDebug( "CalculateInverseKinematics failed" );
+                    return null;
+                }
             }
             else if( pItem.ItemType == 2 )
                 RobAxValues = pItem.JointTarget.GetRobotAxes( true ).GetAxisValues();
