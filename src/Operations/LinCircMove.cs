@@ -96,7 +96,7 @@ namespace ProcessPac.Operations
         /// Setting this also resizes the interpolation matrix, so index range and AtCircPoint
         /// midpoint follow the new count.
         /// </summary>
-        public int IpmCount { get => _IpmCount; set { _IpmCount = value; _Ipm.Count = _IpmCount; } }
+        public int IpmCount { get => _IpmCount; set { _IpmCount = value; _Ipm.Count = _IpmCount; _ExtAxes.Count = _IpmCount; } }
 
         public int AtIndex { get => _Index;  }
 
