@@ -148,6 +148,7 @@ namespace ProcessPac.OtherForms
                 return;
             }
             UserMessage message = new UserMessage(this.m_Vector.LabelText, UserMessage.eType.InvalidVector);
+            base.DialogResult = DialogResult.None;
         }
 
         private void m_Invert_Click(object sender, EventArgs e)
