@@ -181,8 +181,9 @@ namespace ProcessPac
 		private void GraphicPicker_GraphicPick(object sender, GraphicPickEventArgs e)
 		{
 			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
-			// The start and end branches do not return. The same pick is then also checked for a
+			// The start and end branches do not return. A pick that sets a marker is not used for a
 			// face below.
+			bool markerPicked = _selectStart || _selectEnd;
 			if (_selectStart)
 			{
 				_BlockControls = true;
@@ -204,7 +205,7 @@ namespace ProcessPac
 				this.numericEndPosition.Value = (decimal)position;
 			}
 			Face face = e.PickedObject as Face;
-			if (face != null)
+			if (face != null && !markerPicked)
 			{
 				if (_SelectFace == true)
 				{
@@ -534,9 +535,9 @@ namespace ProcessPac
 				this._segments.GenerateMatrices();
 				this.GenerateDataFile(_segments.GetMatrices(), _segments.GetMatrixTypeInPath(), this.saveFileDialog1.FileName);
 			}
-			catch
+			catch (Exception ex)
 			{
-				
+				MessageBox.Show(ex.Message, this.saveFileDialog1.Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 
