@@ -2167,12 +2167,13 @@ namespace ProcessPac
             List<bool> arrangedEdgeDirectionList;
             SortEdges(Wire, out arrangedEdgeList, out arrangedEdgeDirectionList);
 
-            _segments.Clear();
+            Clear();
             int i1 = 1;
             foreach (Edge e in arrangedEdgeList)
             {
                 ps = new PathSegment(this, face, e);
                 _segments.Add(ps);
+                _Edges.Add(e);
                 ids.Add("Edge_" + i1.ToString());
 
                 i1++;
