@@ -110,9 +110,10 @@ namespace ProcessPac.PathImportExport
         public void Import(string FileName)
         {
             System.IO.TextReader Reader = null;
+            PathTypeXmlReader Reader1 = null;
             try
             {
-                PathTypeXmlReader Reader1 = new PathTypeXmlReader(FileName);
+                Reader1 = new PathTypeXmlReader(FileName);
                 System.Xml.Serialization.XmlSerializer ser = new System.Xml.Serialization.XmlSerializer(typeof(PpXmlRapidDescription));
                 System.Xml.XmlReader xmlReader = Reader1;
                 // Deserialization goes through the translating reader, so files with numeric and
@@ -127,6 +128,11 @@ namespace ProcessPac.PathImportExport
 
                 if (Reader != null)
                     Reader.Close();
+            }
+            finally
+            {
+                if (Reader1 != null)
+                    Reader1.Close();
             }
         }
         /// <summary>
