@@ -116,6 +116,8 @@ namespace ProcessPac.PathViews
 		public TreeNode GetTemplateNode(int ControllerIndex, int TaskIndex, TreeViewNodeData.eNodeType NodeType)
 		{
 			TreeNode Templates= GetTemplatesNode(ControllerIndex, TaskIndex);
+			if (Templates == null)
+				return null;
 			return GetNodeByNodeType(Templates, NodeType);
 		}
 
@@ -201,8 +203,8 @@ namespace ProcessPac.PathViews
 		}
 
 		/// <summary>
-		/// Every child of ParentNode must carry a NodeBase Tag. ParentNode must not be null, but
-		/// GetTemplateNode passes it along even when GetTemplatesNode found nothing.
+		/// Every child of ParentNode must carry a NodeBase Tag. ParentNode must not be null, so
+		/// GetTemplateNode returns null itself when GetTemplatesNode found nothing.
 		/// </summary>
 		private TreeNode GetNodeByNodeType(TreeNode ParentNode, TreeViewNodeData.eNodeType NodeType)
 		{
