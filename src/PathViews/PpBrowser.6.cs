@@ -45,10 +45,12 @@ namespace ProcessPac.PathViews {
             bool syncRefOnly = controller.UpdateSyncRefOnly;
 
             // The tab control stays disabled while the sync runs, so a second sync cannot start
-            // from the panel. Every path below reaches the re-enable at the end, but an exception
-            // thrown by a sync call would leave the tab control disabled and the undo step open.
+            // from the panel. Every path below, including an exception thrown by a sync call,
+            // reaches the re-enable at the end, which also closes the undo step.
             tabContrl.Enabled = false;
             Helper.StartProgressBar();
+            try
+            {
 
             ObjectLogic.LgTask ppTask = new ObjectLogic.LgTask(task);
             // From here the inline-data setting comes only from the task's four flags, not from
@@ -250,9 +252,17 @@ namespace ProcessPac.PathViews {
                 }
             }
 
+            }
+            catch (Exception ex)
+            {
+                Helper.OutputLog(LogMessageSeverity.Error, task.Name + " " + Properties.Resources.Menu_Synchronize_To_VC, ex.Message);
+            }
+            finally
+            {
             UndoStepEnd(undoStepName, false);
             Helper.StopProgressBar();
             tabContrl.Enabled = true;
+            }
         }
 
         /// <summary>
