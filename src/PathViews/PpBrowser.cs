@@ -420,6 +420,8 @@ namespace ProcessPac.PathViews
                     // This assumes one tab per virtual controller, in list order, with the tree
                     // view as the tab's first control. A controller with no tasks gets no tree
                     // view, so Controls[0] would not exist for it.
+                    if (this.tabContrl.TabPages[cIndex].Controls.Count == 0)
+                        continue;
                     TreeView tv = (TreeView)this.tabContrl.TabPages[cIndex].Controls[0];
                     for (int rIndex = 0; rIndex < tv.Nodes.Count; ++rIndex)
                     {
