@@ -484,9 +484,9 @@ public partial class PpBrowser : UserControl
 				}
 			}
 			TreeNode treeNode4 = null;
-			// If the proposed name is no longer free, for example because a called procedure just
-			// took it, the user is told and a fresh name is picked. The dialog's PathName is used
-			// only in the message.
+			// If the name chosen in the dialog is no longer free, for example because a called
+			// procedure just took it, the user is told and a fresh name is picked.
+			pathName = ucImportPath.PathName;
 			if (!lgTask.IsValidPathName("", pathName))
 			{
 				string[] userStrings3 = new string[3]

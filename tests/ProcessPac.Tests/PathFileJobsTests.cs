@@ -76,9 +76,10 @@ namespace ProcessPac.Tests
                 // Open, Create path, Sync, Export path...
                 AddInSession.WhenFileDialogOpens(file, () => AddInSession.WhenWindowOpens(form => AddInSession.Find<Button>(form, "m_OK").PerformClick()));
                 s.ChooseFromNodeMenu("Part_1_Pth_1", Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return);
-                // ... Import path..., onto another work object.
+                // ... Import path..., under a name of the user's, onto another work object.
                 AddInSession.WhenFileDialogOpens(file, () => AddInSession.WhenWindowOpens(form =>
                 {
+                    AddInSession.Find<TextBox>(form, "m_NewPathPartName").Text = "Part_1_Weld";
                     AddInSession.Find<ComboBox>(form, "m_ImportReference").SelectedItem = "wobjTable";
                     AddInSession.Find<Button>(form, "m_OK").PerformClick();
                 }));
@@ -86,6 +87,7 @@ namespace ProcessPac.Tests
 
                 TreeNode part = s.Node("Part_1");
                 Assert.Equal(2, part.Nodes.Count);
+                Assert.Equal("Part_1_Weld", part.Nodes[1].Text);
                 RsPathProcedure path = s.Task.PathProcedures.Cast<RsPathProcedure>().Single(p => p.Name == part.Nodes[1].Text);
                 RsMoveInstruction move = Assert.IsType<RsMoveInstruction>(path.Instructions.Cast<RsInstruction>().Single());
                 pvAssertOnTable(s, move);
