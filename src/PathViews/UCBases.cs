@@ -478,8 +478,8 @@ namespace ProcessPac.PathViews
             string undoName = UndoName;
             try
             {
-                // This uses the same undo pattern as m_OK_Click, but the control stays open. The
-                // base handler is called afterwards whether or not the step failed.
+                // This uses the same undo pattern as m_OK_Click, but the control stays open.
+                // ApplyPressed is raised afterwards whether or not the step failed.
                 UIManager.PathView.UndoStepStart(undoName);
                 ApplyChanges();
                 UIManager.PathView.UndoStepEnd(undoName);
@@ -491,8 +491,8 @@ namespace ProcessPac.PathViews
                 Helper.OutputLog(Text + ": ", ex);
             }
 
-            // The base handler calls ApplyChanges and then raises ApplyPressed.
-            base.m_Apply_Click(sender, e);
+            // ApplyPressed is raised once the changes have been handled above.
+            SendApplyPressed();
         }
     }
 
