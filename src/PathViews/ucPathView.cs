@@ -2042,7 +2042,7 @@ namespace ProcessPac.PathViews
                         else
                         {
                             string txtComma = (i == Path.Instructions.Count - 1) ? "]];" : "],";
-                            if (!circFound)
+                            if (!circFound && i != Path.Instructions.Count - 1)
                                 PtMarker = 5;
                             else if (i == Path.Instructions.Count - 1)
                             {
@@ -3559,7 +3559,7 @@ namespace ProcessPac.PathViews
                                     ProcessPac.Operations.JumpTo jt = new ProcessPac.Operations.JumpTo(ItemLists);
 
                                     if (await jt.MoveObject(pi1.Index))
-                                        UpdateReachCheck(pi1);
+                                        await UpdateReachCheck(pi1);
                                     else
                                     {
                                         string text = ItemLists.ActiveView.TaskName + ": " + pi1.ItemNameWithID + " : " + Properties.Resources.MSG_FailedToMoveObjectRobot;
@@ -3569,7 +3569,7 @@ namespace ProcessPac.PathViews
                                     }
                                 }
                                 else
-                                    UpdateReachCheck(pi1);
+                                    await UpdateReachCheck(pi1);
                             }
                         }
                         else
@@ -3614,10 +3614,10 @@ namespace ProcessPac.PathViews
         }
 
         /// <summary>
-        /// async void: DoOperationCheckReach does not wait for this, so the status of one item may
-        /// still be settling while the loop moves on.
+        /// DoOperationCheckReach awaits this, so the status of one item is settled before the loop
+        /// moves on.
         /// </summary>
-        async void UpdateReachCheck(PathItem Item)
+        async Task UpdateReachCheck(PathItem Item)
         {
 			if (await Item.CanReach())
             {
@@ -4095,10 +4095,12 @@ namespace ProcessPac.PathViews
                     }
                     _SimulationResultLog.PlayInterval = (int)Simulator.Resolution;
                 }
-                // StartLog is called for every task, including tasks without a robot, so the log
-                // must already exist by then.
-                _SimulationResultLog.StartLog(lgTask.Task);
             }
+            // StartLog is called for every task, including tasks without a robot, once the log
+            // exists.
+            if (_SimulationResultLog != null)
+                for (int i = 0; i < controllerInfo.TaskInfoList.Count; i++)
+                    _SimulationResultLog.StartLog(new LgTask(controllerInfo.TaskInfoList[i].RsData).Task);
 		}
 
         /// <summary>

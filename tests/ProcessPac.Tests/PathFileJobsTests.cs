@@ -114,12 +114,12 @@ namespace ProcessPac.Tests
                 string file = Path.Combine(new LgController(s.Controller).GetBaseDirectory(), "HOME", "CwCadShapes", "Cad_Square.mod");
                 string[] lines = File.ReadAllLines(file);
                 Assert.Contains("MODULE Cad_Square", lines);
-                // The points in mm in the work object (wobjPlate at 0.6, 0, 0.2), the last closing the array.
+                // The points in mm in the work object (wobjPlate at 0.6, 0, 0.2), the last marked 9 and closing the array.
                 int shape = System.Array.IndexOf(lines, "CONST pthpos Shape{3}:=[");
                 Assert.True(shape > 0);
                 Assert.Equal("[[100.000,100.000,0],5],", lines[shape + 1]);
                 Assert.Equal("[[200.000,100.000,0],5],", lines[shape + 2]);
-                Assert.Equal("[[200.000,-100.000,0],5]];", lines[shape + 3]);
+                Assert.Equal("[[200.000,-100.000,0],9]];", lines[shape + 3]);
                 Assert.Contains("ENDMODULE", lines);
             }
         }
