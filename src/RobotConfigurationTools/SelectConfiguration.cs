@@ -124,7 +124,7 @@ namespace ProcessPac.RobotConfigurationTools
         {
             _Task = LgTask.GetRsTask(item.PathProcedure);
             _Mech = _Task.Mechanism;
-            LgMech lgMech = new LgMech(_Mech);
+            lgMech = new LgMech(_Mech);
             _MechData = lgMech.MechData;
             RobotConfiguration robotConfiguration = GetConfigSetting(lgMech.Mechanism, configData, _MechData);
            
