@@ -318,7 +318,9 @@ namespace ProcessPac.RobotConfigurationTools
 
               EnableClickControls();
 
+              var jumpUndoData = UndoEventData;
               await GetAllSolutions(true);
+              UndoEventData = jumpUndoData;
             }
             else
             {
