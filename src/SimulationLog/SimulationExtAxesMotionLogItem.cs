@@ -25,8 +25,8 @@ namespace ProcessPac.SimulationLog
         public int NumberOfAxes;
 
         /// <summary>
-        /// Input values are radians and are converted to degrees. Only the first three are filled
-        /// here, so axes four to six stay zero even when jv is longer, while NumberOfAxes still
+        /// Input values are radians and are converted to degrees. Up to six axes are filled
+        /// here, while NumberOfAxes still
         /// records the full length. A null jv throws inside the try, and the exception is
         /// swallowed, so the item is left with default fields.
         /// </summary>
@@ -50,6 +50,12 @@ namespace ProcessPac.SimulationLog
                 if (jv.Length <= 2)
                     return;
                 this.ExtAxis_3 = jv[2] * 180.0 / Math.PI;
+                if (jv.Length > 3)
+                    this.ExtAxis_4 = jv[3] * 180.0 / Math.PI;
+                if (jv.Length > 4)
+                    this.ExtAxis_5 = jv[4] * 180.0 / Math.PI;
+                if (jv.Length > 5)
+                    this.ExtAxis_6 = jv[5] * 180.0 / Math.PI;
             }
             catch
             {
