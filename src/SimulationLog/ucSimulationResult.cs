@@ -43,6 +43,7 @@ namespace ProcessPac.SimulationLog
         int _LastMotionItemIndex = 0;
         bool _PlayReversed = false;
         bool _IsPlaying = false;
+        bool _IsJumping = false;
         RsIrc5Controller _Irc5Controller;
         ABB.Robotics.Controllers.Controller _Controller;
         List<RsTask> _taskEventAdded = new List<RsTask>();
@@ -242,6 +243,7 @@ namespace ProcessPac.SimulationLog
             // counts as a single undo step.
             UndoEventData = new PathViewEventData(0, undoHistory);
             SendUndoHandler();
+            _IsJumping = true;
             try
             {
                 _SimulationTasks.JumpTo(TaskName, TimeStamp);
@@ -252,6 +254,7 @@ namespace ProcessPac.SimulationLog
                 Application.DoEvents();
             }
             catch { } // eat ex for not exit station.
+            _IsJumping = false;
             UndoEventData = new PathViewEventData(1, undoHistory);
             SendUndoHandler();
 
@@ -342,7 +345,7 @@ namespace ProcessPac.SimulationLog
                 m_PlayTimer.Stop();
                 _IsPlaying = false;
             }
-            else
+            else if (_IsPlaying)
             {
                 m_PlayTimer.Start();
                 _IsPlaying = true;
@@ -360,7 +363,15 @@ namespace ProcessPac.SimulationLog
         {
             m_PlayTimer.Stop();
 
-            _SimulationTasks.JumpToIndex(m_PlayProcessTrack.Value);
+            _IsJumping = true;
+            try
+            {
+                _SimulationTasks.JumpToIndex(m_PlayProcessTrack.Value);
+            }
+            finally
+            {
+                _IsJumping = false;
+            }
 
             // Reaching either end of the slider updates the buttons so that play cannot continue
             // past that end.
@@ -955,9 +966,9 @@ namespace ProcessPac.SimulationLog
 
         private void Mechanism_JointValuesChanged(object sender, EventArgs e)
         {
-            // During playback, JumpTo moves the mechanism and raises this event, so without this
+            // During playback and jumps, JumpTo moves the mechanism and raises this event, so without this
             // guard the replayed joint values would be recorded again.
-            if (_IsPlaying)
+            if (_IsPlaying || _IsJumping)
             {
                 return;
             }
