@@ -117,6 +117,9 @@ namespace ProcessPac.TreeViewForms
             {
                 if (_refLgContr.GetNumValue(string.Empty, string.Empty, "nPmVcExecMode", out dPmVcExecMode))
                 {
+                    m_ShowUserMsg.Checked = false;
+                    m_AutoReplyUserMsg.Checked = false;
+                    m_BypassUserMsg.Checked = false;
                     if (dPmVcExecMode == 1)
                     {
                         m_ShowUserMsg.Checked = true;
