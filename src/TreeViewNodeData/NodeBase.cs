@@ -130,6 +130,7 @@ namespace ProcessPac.TreeViewNodeData
 			set 
 			{
 				_NodeType = value;
+				AllowLabelEdit = SetAllowLabelEdit(_NodeType);
 				UpdateData(!AllowLabelEdit);
 			}
 		}
