@@ -69,10 +69,6 @@ namespace ProcessPac.TreeViewUserControls
             {
                 Update_ProcessParameters(status, isDepart);
             }
-            else
-            {
-                Update_ProcessParameters(status, isDepart);
-            }
         }
 
         /// <summary>
