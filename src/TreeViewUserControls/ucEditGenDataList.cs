@@ -342,7 +342,7 @@ namespace ProcessPac.TreeViewUserControls
     {
       var selNodes = pvFindSelectedNodes();
       // This name check looks only at the primary selected node.
-      if (SelectedGenDataNode.Text == "wd1" || SelectedGenDataNode.Text == "sm1")
+      if (SelectedGenDataNode != null && (SelectedGenDataNode.Text == "wd1" || SelectedGenDataNode.Text == "sm1"))
       {
         System.Windows.Forms.MessageBox.Show(SelectedGenDataNode.Text + " is a default Weld Data.Cannot be deleted.", "Data Manager");
         return;
@@ -418,6 +418,7 @@ namespace ProcessPac.TreeViewUserControls
               GenDataToDelete.Remove(genDataDesc);
               return true;
             }
+            UndoStepEnd(actionName);
             GenDataToDelete.Remove(genDataDesc);
             return false;
           }
@@ -434,11 +435,15 @@ namespace ProcessPac.TreeViewUserControls
               GenDataToDelete.Remove(genDataDesc);
               return true;
             }
+            UndoStepEnd(actionName);
             GenDataToDelete.Remove(genDataDesc);
             return false;
           }
         }
       }
+      UndoStepEnd(actionName);
+      while (GenDataToDelete.Count > 0)
+        GenDataToDelete.Remove(GenDataToDelete[0]);
       return false;
     }
 
