@@ -359,8 +359,9 @@ namespace ProcessPac.TreeViewUserControls
       string moduleNameVal = "m" + m_tbPartName.Text.Trim();
       if (_lgTask.Task.IsValidRapidNameInTaskScope(moduleNameVal))
         m_cmbModuleName.Items.Add(moduleNameVal);
-      // SelectedIndex 0 throws when the item above was skipped and the combo is still empty.
-      m_cmbModuleName.SelectedIndex = 0;
+      // The combo is still empty when the item above was skipped, so nothing is selected then.
+      if (m_cmbModuleName.Items.Count > 0)
+        m_cmbModuleName.SelectedIndex = 0;
       m_cmbModuleName.Tag = string.Empty;
       m_cmbModuleName.Enter += new EventHandler(m_ModuleName_Enter);
 
@@ -921,8 +922,8 @@ namespace ProcessPac.TreeViewUserControls
           }
         }
 
-        // _invalidPathNamesCount is never reset in this handler, so a count left over from an
-        // earlier check keeps OK disabled until a path box is edited again.
+        // _invalidPathNamesCount keeps the clashes of the tasks checked before; unchecking a task
+        // takes its clashes off again.
         if (_invalidPathNamesCount == 0)
         {
           pvSendEnableApply();
@@ -937,7 +938,17 @@ namespace ProcessPac.TreeViewUserControls
       else
       {
         if (cb.CanSelect == true)
+        {
           ErrorProviderControl.Clear();
+          RsTask Task = ((RsIrc5Controller)((ProjectObject)_lgTask.Task).Parent).Tasks[(int)cb.Tag];
+          foreach (Object onj in m_PathList.Controls)
+          {
+            if (!Task.IsValidRapidNameInTaskScope(Helper.RemoveDoubleQuotes(((TextBox)onj).Text)))
+              _invalidPathNamesCount -= 1;
+          }
+          if (_invalidPathNamesCount == 0)
+            pvSendEnableOk(true);
+        }
       }
     }
 
@@ -1125,6 +1136,7 @@ namespace ProcessPac.TreeViewUserControls
       if (_blockEventFlag)
         return;
 
+      _AutoFillModuleName = false;
       string ModuleNameVal = Helper.RemoveDoubleQuotes(m_cmbModuleName.Text);
 
       if (ModuleNameVal.Length == 0)
@@ -1176,6 +1188,7 @@ namespace ProcessPac.TreeViewUserControls
       // The invalid count restarts from zero on every edit, then the loop below recounts every
       // path box against every checked task, so the result reflects the whole list rather than
       // just the edited box.
+      bool filledByHandler = _blockEventFlag;
       _invalidPathNamesCount = 0;
       TextBox tb = sender as TextBox;
       if (tb != null)
@@ -1247,10 +1260,9 @@ namespace ProcessPac.TreeViewUserControls
           pvSendEnableOk(false);
         }
       }
-      // _blockEventFlag is false again by this point on every path through the block above, so
-      // this never clears _AutoFillFirstPathName while the box is being edited; only
-      // m_AddPath_Click clears it.
-      if (_blockEventFlag)
+      // The flag value taken on entry tells a user edit apart from a change made by another
+      // handler, and only a user edit clears _AutoFillFirstPathName.
+      if (!filledByHandler)
         _AutoFillFirstPathName = false;
 
       pvSendEnableApply();

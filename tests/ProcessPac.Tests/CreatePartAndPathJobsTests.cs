@@ -57,6 +57,24 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
+        public void CreatePartWithSettingsOpensWhenTheProposedModuleNameIsTaken()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.Task.DataDeclarations.Add(new RsWorkObject { Name = "mPart_1", ModuleName = "CalibData" });
+                AddInSession.WhenDialogOpens(form =>
+                {
+                    Find<TextBox>(form, "m_tbPartName").Text = "Bracket";
+                    Find<Button>(form, "m_OK").PerformClick();
+                });
+                Assert.True(s.Click("CreatePartWithSettings"));
+
+                Assert.Equal("Bracket", Node(s, eNodeType.PartCycles).Nodes.Cast<TreeNode>().Single().Text);
+                Assert.Equal("mBracket", Proc(s, "Bracket_Pth_1").ModuleName);
+            }
+        }
+
+        [Fact]
         public void CreatePartWithSettingsInAnotherTaskGivesThatTasksPartTheFlagsGivenInTheDialog()
         {
             using (AddInSession s = new AddInSession())
