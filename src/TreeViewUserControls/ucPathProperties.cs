@@ -613,9 +613,10 @@ namespace ProcessPac.TreeViewUserControls
 			menuData.BlockOtherTasks = m_BlockOtherTasks.Checked;
 			// The mask allows at most six digits, so the value fits in an int. An empty box leaves
 			// PlcCode at the MenuData default.
-			if (m_PlcCode.Text.Length > 0)
+			string plcText = m_PlcCode.Text.Replace(" ", "");
+			if (plcText.Length > 0)
 			{
-				menuData.PlcCode = Convert.ToInt32(m_PlcCode.Text);
+				menuData.PlcCode = Convert.ToInt32(plcText);
 			}
 			return menuData.ToString();
 		}
