@@ -122,9 +122,8 @@ namespace ProcessPac.TreeViewUserControls
             try
             {
                 // Setting this flag stops the change handlers from treating the control updates
-                // during import as user edits. It is cleared only when the dialog returns OK. A
-                // cancelled dialog or an exception leaves it set, and events stay blocked until
-                // something else clears it.
+                // during import as user edits. It is cleared when the import ends, whether the
+                // dialog returns OK, is cancelled or an exception occurs.
                 _blockEventFlag = true;
 
                 ShellOpenFileDialog dlgFileOpen = new ShellOpenFileDialog();
@@ -143,6 +142,10 @@ namespace ProcessPac.TreeViewUserControls
             catch (Exception ex)
             {
                 Logger.AddMessage(new LogMessage(PROCESS_TEMPLATE_CASE + ex.Message, Resources.VIRTUALARC_MSG, LogMessageSeverity.Error));
+            }
+            finally
+            {
+                _blockEventFlag = false;
             }
         }
 
@@ -259,10 +262,12 @@ namespace ProcessPac.TreeViewUserControls
           
                 if (UpdatedProcessParameters != null)
                 {
-                    // Only the robot configuration is taken from the working copy. Other fields
-                    // edited in the grids are saved only if they were written into
-                    // _processProperties.ProcessParameters elsewhere.
+                    // The robot configuration, process, object configuration and simulation data
+                    // are taken from the working copy.
                     _processProperties.ProcessParameters.RobotConfiguration = UpdatedProcessParameters.RobotConfiguration;                    
+                    _processProperties.ProcessParameters.Process = UpdatedProcessParameters.Process;
+                    _processProperties.ProcessParameters.ObjectConfiguration = UpdatedProcessParameters.ObjectConfiguration;
+                    _processProperties.ProcessParameters.SimulationData = UpdatedProcessParameters.SimulationData;
                 }
 
                 // This is the same object as the template's parameters, not a copy. Setting Name
@@ -597,9 +602,9 @@ namespace ProcessPac.TreeViewUserControls
                         // stored parameters otherwise. The object created on the line above is
                         // replaced at once.
                         rsTemplateRobotConfiguration = UpdatedProcessParameters != null ? UpdatedProcessParameters.RobotConfiguration : _processProperties.ProcessParameters.RobotConfiguration;
-                        // This converted extension is thrown away. Only the offset (index 1) is
-                        // pushed into the torch control here.
-                        Quantity.Length.ActiveMeasuringUnit.ConvertFromSI(rsTemplateRobotConfiguration.ElectrodePosition.Extension);
+                        // The extension (index 0) and the offset (index 1) are pushed into the
+                        // torch control here.
+                        numericUpDown_Torch[0].Value = Quantity.Length.ActiveMeasuringUnit.ConvertFromSI(rsTemplateRobotConfiguration.ElectrodePosition.Extension);
                         numericUpDown_Torch[1].Value = Quantity.Length.ActiveMeasuringUnit.ConvertFromSI(rsTemplateRobotConfiguration.ElectrodePosition.Offset);
 
                         if (UpdatedProcessParameters != null)
