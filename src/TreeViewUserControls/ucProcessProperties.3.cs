@@ -494,6 +494,7 @@ namespace ProcessPac.TreeViewUserControls
             this.numericUpDown_DepartOffset[0].Value = Quantity.Length.ActiveMeasuringUnit.ConvertFromSI(depart.Offset.x);
             this.numericUpDown_DepartOffset[1].Value = Quantity.Length.ActiveMeasuringUnit.ConvertFromSI(depart.Offset.y);
             this.numericUpDown_DepartOffset[2].Value = Quantity.Length.ActiveMeasuringUnit.ConvertFromSI(depart.Offset.z);
+            this.chkBoxAddDepart.Checked = depart.Enabled;
         }
 
         private void GetValueSetApproachNotSelected()
