@@ -120,6 +120,7 @@ namespace ProcessPac.TreeViewUserControls
                 Helper.OutputLogDebug("ucProcessPropertiesApply Changes", ex.Message);
                 string stepName = ApplicationTemplate != null ? ApplicationTemplate.Name : string.Empty;
                 UIManager.Browser.UndoStepEnd(stepName, false);
+                throw;
             }
         }
 
@@ -127,7 +128,7 @@ namespace ProcessPac.TreeViewUserControls
         /// Copies every panel value into the process properties, writes weld_speed, voltage,
         /// wirefeed and current into the welddata used by ProcStart, rebuilds the generic data
         /// list, writes the template file, then stores the result on the station. Any exception is
-        /// only logged, so a failure part way leaves earlier steps applied.
+        /// logged and passed on to the caller; a failure part way leaves earlier steps applied.
         /// </summary>
         private void ApplyProcessChanges()
         {
@@ -281,6 +282,7 @@ namespace ProcessPac.TreeViewUserControls
             catch (Exception ex)
             {
                 Helper.OutputLogDebug("ucProcessPropertiesApplyProcess Changes", ex.Message);
+                throw;
             }
         }
 
@@ -640,13 +642,14 @@ namespace ProcessPac.TreeViewUserControls
             return simulationdata;
         }
         /// <summary>
-        /// Uses the externally updated configuration if there is one, otherwise a fresh object.
+        /// Uses the externally updated configuration if there is one, otherwise the stored one,
+        /// or a fresh object when none is stored.
         /// Index 0 of the tool option combo enables the TCP position; any other index enables the
         /// electrode position.
         /// </summary>
         private ArcRobotConfiguration GetRobotConfigValues()
         {
-            ArcRobotConfiguration configuration = new ArcRobotConfiguration();
+            ArcRobotConfiguration configuration = _processProperties.ProcessParameters != null && _processProperties.ProcessParameters.RobotConfiguration != null ? _processProperties.ProcessParameters.RobotConfiguration : new ArcRobotConfiguration();
 
             if (UpdatedProcessParameters != null && UpdatedProcessParameters.RobotConfiguration != null)
             {
