@@ -898,8 +898,9 @@ namespace ProcessPac.TreeViewUserControls
             {
                 if (((DataGridView) sender).CurrentCell.ColumnIndex == 2)
                 {
-                    // This adds a handler on every click in column 2 without removing earlier
-                    // ones, so handlers accumulate.
+                    // Removing before adding keeps one click handler on the grid no matter
+                    // how often column 2 is clicked.
+                    dgrdvGeneralInstructions.Click -= modifyGenDataButton_Click;
                     dgrdvGeneralInstructions.Click += modifyGenDataButton_Click;
                 }
             }
