@@ -387,10 +387,10 @@ namespace ProcessPac.TreeViewUserControls
             PpRobotProcess process = _refLgTask.GetPpRsTaskInfo.RobotProcess;
             m_ApplicationProcess.Text = process.ToString();
             // Only process robots show the blocking group. The panel height ends at the bottom of
-            // that group, or at the path colour swatch when there is no process.
+            // the inline group below it, or at the path colour swatch when there is no process.
             if (process.Type == PpRobotProcess.ProcessType.Process)
             {
-                m_grInlineSetting.Location = new Point(3, 320);
+                m_grInlineSetting.Location = new Point(3, m_grAwBlocking.Top + m_grAwBlocking.Height + 6);
                 m_ckbAirAsInline.Checked = IsAirJointAsInline;
                 m_ckbAppDepAsInline.Checked = IsAppDepAsInline;
                 m_ckbProcessAsInline.Checked = IsProcessAsInline;
@@ -418,7 +418,7 @@ namespace ProcessPac.TreeViewUserControls
                 }
                 m_grAwBlocking.Visible = true;
                 //UI layout changed
-                Height = m_grAwBlocking.Top + m_grAwBlocking.Height + 4;
+                Height = m_grInlineSetting.Top + m_grInlineSetting.Height + 4;
             }
             else
             {
