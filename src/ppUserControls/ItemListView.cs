@@ -1291,7 +1291,7 @@ namespace ProcessPac.ppUserControls
         {
             TreeNode Parent = SelectedNode.Parent;
             this.Clear(false, false);
-            if (SelectedNode.Parent == null)
+            if (SelectedNode.Parent == null && Parent != null)
             {
                 foreach (TreeNode node in Parent.Nodes) // Rootnode
                 {
