@@ -432,9 +432,10 @@ namespace ProcessPac.PathViews
 
 		private void SetActiveProcTree(int TabIndex)
 		{
-			// An out-of-range index, including -1 when no tab is selected, leaves no active tree.
+			// An out-of-range index, including -1 when no tab is selected, or the tab of a
+			// controller with no tasks, which holds no tree view, leaves no active tree.
 			// ShowOptionsForms then does nothing.
-			if (TabIndex >= 0 && TabIndex < tabContrl.TabPages.Count)
+			if (TabIndex >= 0 && TabIndex < tabContrl.TabPages.Count && tabContrl.TabPages[TabIndex].Controls.Count > 0)
 			{
 				m_ActiveProcTree= (TreeView)(tabContrl.TabPages[TabIndex].Controls[0]);
 				m_ActiveProcTree.SelectedNode= m_ActiveProcTree.TopNode;
