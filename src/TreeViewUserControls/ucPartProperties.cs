@@ -807,11 +807,13 @@ namespace ProcessPac.TreeViewUserControls
       }
       Data.UpdateValidStation(m_ValidOnStations.Text);
 
-      // Convert.ToInt32 throws on text that is not a number. The mask on m_PlcCode allows up to
-      // six digits, which stays within the Int32 range.
-      if (m_PlcCode.Text.Length > 0)
+      // Convert.ToInt32 throws on text that is not a number, so the spaces of positions left
+      // empty in the mask are dropped. The mask on m_PlcCode allows up to six digits, which stays
+      // within the Int32 range.
+      string plcText = m_PlcCode.Text.Replace(" ", "");
+      if (plcText.Length > 0)
       {
-        Data.PlcCode = Convert.ToInt32(m_PlcCode.Text);
+        Data.PlcCode = Convert.ToInt32(plcText);
       }
       else
       {
