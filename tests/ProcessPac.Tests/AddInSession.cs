@@ -228,7 +228,7 @@ namespace ProcessPac.Tests
             return control;
         }
 
-        #region G3
+        #region Browser menus and file dialogs
         /// <summary>
         /// Right-clicks a browser node: selects it and pops up the browser's context menu, which the
         /// add-in fills for the node's type (m_Menu_Popup). The menu's modal loop can't run in a
@@ -272,7 +272,7 @@ namespace ProcessPac.Tests
         }
         #endregion
 
-        #region G4
+        #region Mouse and keys on the X display
         // The user's mouse and keys, sent to the X display the tests run on (Xvfb): a click reaches a
         // control's own handlers, and a context menu is walked with the arrow keys as a user does.
         [System.Runtime.InteropServices.DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);

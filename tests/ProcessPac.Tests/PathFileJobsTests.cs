@@ -277,7 +277,7 @@ namespace ProcessPac.Tests
         /// <summary>A file name in a new folder of its own under the temp folder.</summary>
         static string pvTempFile(string name)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "g4_" + System.Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "ProcessPac_" + System.Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return Path.Combine(dir, name);
         }

@@ -446,7 +446,7 @@ namespace ProcessPac.Tests
         /// <summary>A file name in a new folder of its own under the temp folder.</summary>
         static string pvTempFile(string name)
         {
-            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "g4_" + System.Guid.NewGuid().ToString("N"));
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ProcessPac_" + System.Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(dir);
             return System.IO.Path.Combine(dir, name);
         }
