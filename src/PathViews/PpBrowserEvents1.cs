@@ -24,7 +24,7 @@ public partial class PpBrowser : UserControl
 {
 	private void mnuImport_Part_Click(object sender, EventArgs e)
 	{
-		string oudeProjectNaam = "";
+		string undoStepName = "";
 		try
 		{
 			m_Menu.MenuItems.Clear();
@@ -33,8 +33,8 @@ public partial class PpBrowser : UserControl
 			LgController lgController = new LgController(((ABB.Robotics.RobotStudio.Stations.Station)Project.ActiveProject).Irc5Controllers[nodeBase.ControllerIndex]);
 			LgTask lgTask = new LgTask(lgController.RsController.Tasks[nodeBase.TaskIndex]);
 			ShellOpenFileDialog shellOpenFileDialog = new ShellOpenFileDialog();
-			string text = Path.Combine(lgController.GetBaseDirectory(), "HOME");
-			pvAddDirectoriesForSelectFilePath(shellOpenFileDialog, Resources.PTH_MENU_IMPORT_PART, _lastUsedImportDirectory, text, "Path file (*.xml)|*.xml");
+			string homeDirectory = Path.Combine(lgController.GetBaseDirectory(), "HOME");
+			pvAddDirectoriesForSelectFilePath(shellOpenFileDialog, Resources.PTH_MENU_IMPORT_PART, _lastUsedImportDirectory, homeDirectory, "Path file (*.xml)|*.xml");
 			if (shellOpenFileDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
@@ -70,12 +70,12 @@ public partial class PpBrowser : UserControl
 			}
 			else
 			{
-				string[] userStrings2 = new string[2]
+				string[] userStrings = new string[2]
 				{
 					Resources.MSG_NotAbleToImport,
 					Resources.MSG_SelectedFileNotAValidFile
 				};
-				_ = new UserMessage(lgTask.Task.Name + " " + Resources.PTH_MENU_IMPORT_PART, userStrings2);
+				_ = new UserMessage(lgTask.Task.Name + " " + Resources.PTH_MENU_IMPORT_PART, userStrings);
 				return;
 			}
 			ucImportPath includeControl = new ucImportPath(Resources.PTH_MENU_IMPORT_PART);
@@ -105,22 +105,22 @@ public partial class PpBrowser : UserControl
 			{
 				stringList.Add(" ");
 				stringList.Add(Resources.MSG_PressCancelToAbortImport);
-				string text2 = string.Empty;
+				string message = string.Empty;
 				for (int i = 0; i < stringList.Count; i++)
 				{
-					text2 = text2 + stringList[i].ToString() + "\r\n";
+					message = message + stringList[i].ToString() + "\r\n";
 				}
-				if (MessageBox.Show(text2, UIHelper.TextApplicationName + " " + lgTask.Task.Name, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.Cancel)
+				if (MessageBox.Show(message, UIHelper.TextApplicationName + " " + lgTask.Task.Name, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.Cancel)
 				{
 					return;
 				}
 			}
 			int iNumberOfInstructionsAdded = 0;
-			oudeProjectNaam = lgTask.Task.Name + " " + Resources.PTH_MENU_IMPORT_PART + ": " + includeControl.PartName;
-			// Every change from here on is grouped under one undo step named by oudeProjectNaam.
+			undoStepName = lgTask.Task.Name + " " + Resources.PTH_MENU_IMPORT_PART + ": " + includeControl.PartName;
+			// Every change from here on is grouped under one undo step named by undoStepName.
 			// Once that name is set, the catch block closes the step as well, so a failure part
 			// way still ends the step that was opened.
-			UndoStepStart(oudeProjectNaam);
+			UndoStepStart(undoStepName);
 			if (includeControl.IncludePartData && xmlRapidDescription.PartDescription.PartDataDescription != null)
 			{
 				// Renames the part data in the RAPID name list to the name chosen in the dialog,
@@ -139,16 +139,16 @@ public partial class PpBrowser : UserControl
 				{
 					// Menudata and partdata are never created as new program data, whatever the
 					// dialog says. Only the other data types follow CreateNewProgramData.
-					bool flag = includeControl.CreateNewProgramData;
+					bool createNewProgramData = includeControl.CreateNewProgramData;
 					if (xmlRapidDescription.GenericDataDescriptions.List[j].DataType.ToLower() == "menudata")
 					{
-						flag = false;
+						createNewProgramData = false;
 					}
 					if (xmlRapidDescription.GenericDataDescriptions.List[j].DataType.ToLower() == "partdata")
 					{
-						flag = false;
+						createNewProgramData = false;
 					}
-					createGenericData.CreateNew(xmlRapidDescription.GenericDataDescriptions.List[j], ShowUserMessage: false, ppPathFile.RapidNames, flag);
+					createGenericData.CreateNew(xmlRapidDescription.GenericDataDescriptions.List[j], ShowUserMessage: false, ppPathFile.RapidNames, createNewProgramData);
 				}
 			}
 			// Called procedures are created before the part itself, so the part's paths can call
@@ -156,30 +156,30 @@ public partial class PpBrowser : UserControl
 			// task are created; a name that already exists is skipped and left as it is.
 			if (xmlRapidDescription.CalledProcedureDescriptionsB != null)
 			{
-				foreach (PpProcedureDescription item in xmlRapidDescription.CalledProcedureDescriptionsB)
+				foreach (PpProcedureDescription calledProcedure in xmlRapidDescription.CalledProcedureDescriptionsB)
 				{
-					if (item.IsCompletePath && lgTask.IsValidPathName("", item.ProcName))
+					if (calledProcedure.IsCompletePath && lgTask.IsValidPathName("", calledProcedure.ProcName))
 					{
 						// A called procedure goes under the Service Cycles node unless its path
 						// type is SetupCycle. If the target node is not found, the procedure is
 						// skipped without any message.
-						TreeNode treeNode2 = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.ServiceCycles);
-						if (item.PathType == eNodeType.SetupCycle)
+						TreeNode cyclesNode = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.ServiceCycles);
+						if (calledProcedure.PathType == eNodeType.SetupCycle)
 						{
-							treeNode2 = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.SetupCycles);
+							cyclesNode = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.SetupCycles);
 						}
-						if (treeNode2 != null)
+						if (cyclesNode != null)
 						{
 							// Called setup and service paths get a reference built from two
 							// default vectors, and an empty tool and work object name, rather than
 							// the values chosen in the dialog.
 							Matrix4 reference = new Matrix4(default(ABB.Robotics.Math.Vector3), default(ABB.Robotics.Math.Vector3));
-							pvCreateSetupOrServicePathFromMenuData(treeNode2, item.ProcName, item.ModuleName, item.MenuDataDescription, item.HasMenuDataDescription, item.PathType);
-							RsPathProcedure rsPathProcedure = lgTask.FindPathProcedure(item.ProcName);
-							if (xmlRapidDescription.ProcedureDescriptions[0].InstructionList.Count > 0 && rsPathProcedure != null)
+							pvCreateSetupOrServicePathFromMenuData(cyclesNode, calledProcedure.ProcName, calledProcedure.ModuleName, calledProcedure.MenuDataDescription, calledProcedure.HasMenuDataDescription, calledProcedure.PathType);
+							RsPathProcedure calledPath = lgTask.FindPathProcedure(calledProcedure.ProcName);
+							if (xmlRapidDescription.ProcedureDescriptions[0].InstructionList.Count > 0 && calledPath != null)
 							{
-								LgPath lgPath = new LgPath(rsPathProcedure);
-								lgPath.AddInstructionsFromPathFile(item, "", "", reference, ppPathFile.RapidNames, null, ref iNumberOfInstructionsAdded, includeControl.CreateNewProgramData, includeControl.RestoreConfigSetting);
+								LgPath lgCalledPath = new LgPath(calledPath);
+								lgCalledPath.AddInstructionsFromPathFile(calledProcedure, "", "", reference, ppPathFile.RapidNames, null, ref iNumberOfInstructionsAdded, includeControl.CreateNewProgramData, includeControl.RestoreConfigSetting);
 							}
 						}
 					}
@@ -187,73 +187,73 @@ public partial class PpBrowser : UserControl
 			}
 			if (xmlRapidDescription.CalledProcedureDescriptionsA != null)
 			{
-				foreach (PpProcedureDescription item2 in xmlRapidDescription.CalledProcedureDescriptionsA)
+				foreach (PpProcedureDescription calledProcedure in xmlRapidDescription.CalledProcedureDescriptionsA)
 				{
-					if (item2.IsCompletePath && lgTask.IsValidPathName("", item2.ProcName))
+					if (calledProcedure.IsCompletePath && lgTask.IsValidPathName("", calledProcedure.ProcName))
 					{
-						TreeNode treeNode3 = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.ServiceCycles);
-						if (item2.PathType == eNodeType.SetupCycle)
+						TreeNode cyclesNode = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.ServiceCycles);
+						if (calledProcedure.PathType == eNodeType.SetupCycle)
 						{
-							treeNode3 = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.SetupCycles);
+							cyclesNode = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.SetupCycles);
 						}
-						if (treeNode3 != null)
+						if (cyclesNode != null)
 						{
-							Matrix4 reference2 = new Matrix4(default(ABB.Robotics.Math.Vector3), default(ABB.Robotics.Math.Vector3));
-							pvCreateSetupOrServicePathFromMenuData(treeNode3, item2.ProcName, item2.ModuleName, item2.MenuDataDescription, item2.HasMenuDataDescription, item2.PathType);
-							RsPathProcedure rsPathProcedure2 = lgTask.FindPathProcedure(item2.ProcName);
-							if (xmlRapidDescription.ProcedureDescriptions[0].InstructionList.Count > 0 && rsPathProcedure2 != null)
+							Matrix4 reference = new Matrix4(default(ABB.Robotics.Math.Vector3), default(ABB.Robotics.Math.Vector3));
+							pvCreateSetupOrServicePathFromMenuData(cyclesNode, calledProcedure.ProcName, calledProcedure.ModuleName, calledProcedure.MenuDataDescription, calledProcedure.HasMenuDataDescription, calledProcedure.PathType);
+							RsPathProcedure calledPath = lgTask.FindPathProcedure(calledProcedure.ProcName);
+							if (xmlRapidDescription.ProcedureDescriptions[0].InstructionList.Count > 0 && calledPath != null)
 							{
-								LgPath lgPath2 = new LgPath(rsPathProcedure2);
-								lgPath2.AddInstructionsFromPathFile(item2, "", "", reference2, ppPathFile.RapidNames, null, ref iNumberOfInstructionsAdded, includeControl.CreateNewProgramData, includeControl.RestoreConfigSetting);
+								LgPath lgCalledPath = new LgPath(calledPath);
+								lgCalledPath.AddInstructionsFromPathFile(calledProcedure, "", "", reference, ppPathFile.RapidNames, null, ref iNumberOfInstructionsAdded, includeControl.CreateNewProgramData, includeControl.RestoreConfigSetting);
 							}
 						}
 					}
 				}
 			}
-			TreeNode treeNode4 = pvCreatePart(treeNode, nameOfPartCycle, includeControl.PartName, xmlRapidDescription.PartDescription.PathBeforeName, includeControl.PathList, xmlRapidDescription.PartDescription.PathAfterName, includeControl.ModuleName, includeControl.PartDataDescription, includeControl.IncludePartData);
-			if (treeNode4 != null)
+			TreeNode partNode = pvCreatePart(treeNode, nameOfPartCycle, includeControl.PartName, xmlRapidDescription.PartDescription.PathBeforeName, includeControl.PathList, xmlRapidDescription.PartDescription.PathAfterName, includeControl.ModuleName, includeControl.PartDataDescription, includeControl.IncludePartData);
+			if (partNode != null)
 			{
 				// Instructions are added only to paths that are still empty, so a child path that
 				// already had instructions keeps them. Description k is paired with the k-th child
 				// node, so the order of nodes under the new part must match the order of
 				// ProcedureDescriptions.
-				for (int k = 0; k < treeNode4.Nodes.Count; k++)
+				for (int k = 0; k < partNode.Nodes.Count; k++)
 				{
-					RsPathProcedure rsPathProcedure3 = lgTask.FindPathProcedure(treeNode4.Nodes[k].Text);
+					RsPathProcedure childPath = lgTask.FindPathProcedure(partNode.Nodes[k].Text);
 					// The check on ProcedureDescriptions[0] gates every child path, so when the
 					// first description has no instructions no path of the part gets any, even if
 					// later descriptions do.
-					if (xmlRapidDescription.ProcedureDescriptions[0].InstructionList.Count > 0 && rsPathProcedure3 != null && rsPathProcedure3.Instructions.Count == 0)
+					if (xmlRapidDescription.ProcedureDescriptions[0].InstructionList.Count > 0 && childPath != null && childPath.Instructions.Count == 0)
 					{
-						LgPath lgPath3 = new LgPath(rsPathProcedure3);
-						lgPath3.AddInstructionsFromPathFile(xmlRapidDescription.ProcedureDescriptions[k], includeControl.ToolName, includeControl.WorkObjectName, includeControl.Reference, ppPathFile.RapidNames, null, ref iNumberOfInstructionsAdded, includeControl.CreateNewProgramData, includeControl.RestoreConfigSetting);
+						LgPath lgChildPath = new LgPath(childPath);
+						lgChildPath.AddInstructionsFromPathFile(xmlRapidDescription.ProcedureDescriptions[k], includeControl.ToolName, includeControl.WorkObjectName, includeControl.Reference, ppPathFile.RapidNames, null, ref iNumberOfInstructionsAdded, includeControl.CreateNewProgramData, includeControl.RestoreConfigSetting);
 					}
 				}
-				m_ActiveProcTree.SelectedNode = treeNode4;
+				m_ActiveProcTree.SelectedNode = partNode;
 			}
-			UndoStepEnd(oudeProjectNaam, false);
+			UndoStepEnd(undoStepName, false);
 		}
 		catch (Exception ex)
 		{
 			// The undo step is closed only when it was started. An error before that point, for
 			// example while reading the file, leaves no step to close.
-			if (oudeProjectNaam != "")
+			if (undoStepName != "")
 			{
-				UndoStepEnd(oudeProjectNaam, false);
+				UndoStepEnd(undoStepName, false);
 			}
-			string[] userStrings3 = new string[3]
+			string[] userStrings = new string[3]
 			{
 				Resources.MSG_NotAbleToImport,
 				Resources.MSG_SelectedFileNotAValidFile,
 				ex.Message
 			};
-			_ = new UserMessage(Resources.PTH_MENU_IMPORT_PART, userStrings3);
+			_ = new UserMessage(Resources.PTH_MENU_IMPORT_PART, userStrings);
 		}
 	}
 
 	private void mnuImport_Path_Click(object sender, EventArgs e)
 	{
-		string oudeProjectNaam = "";
+		string undoStepName = "";
 		try
 		{
 			m_Menu.MenuItems.Clear();
@@ -262,8 +262,8 @@ public partial class PpBrowser : UserControl
 			LgController lgController = new LgController(((ABB.Robotics.RobotStudio.Stations.Station)Project.ActiveProject).Irc5Controllers[nodeBase.ControllerIndex]);
 			LgTask lgTask = new LgTask(lgController.RsController.Tasks[nodeBase.TaskIndex]);
 			ShellOpenFileDialog shellOpenFileDialog = new ShellOpenFileDialog();
-			string text = Path.Combine(lgController.GetBaseDirectory(), "HOME");
-			pvAddDirectoriesForSelectFilePath(shellOpenFileDialog, Resources.PTH_MENU_IMPORT_PATH, _lastUsedImportDirectory, text, "Path file (*.xml)|*.xml");
+			string homeDirectory = Path.Combine(lgController.GetBaseDirectory(), "HOME");
+			pvAddDirectoriesForSelectFilePath(shellOpenFileDialog, Resources.PTH_MENU_IMPORT_PATH, _lastUsedImportDirectory, homeDirectory, "Path file (*.xml)|*.xml");
 			if (shellOpenFileDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
@@ -271,8 +271,8 @@ public partial class PpBrowser : UserControl
 			_lastUsedImportDirectory = Path.GetDirectoryName(shellOpenFileDialog.FileName);
 			PpPathFile ppPathFile = new PpPathFile();
 			ppPathFile.Import(shellOpenFileDialog.FileName);
-			eNodeType eNodeType = eNodeType.ServiceCycle;
-			bool flag = false;
+			eNodeType pathType = eNodeType.ServiceCycle;
+			bool partCycleIsEmpty = false;
 			// A path import accepts only file type 3 with file version 1 or higher, which is a
 			// different type from part import.
 			if (ppPathFile.FileType != 3 || ppPathFile.XmlRapidDescription.FileVersion < 1)
@@ -287,43 +287,43 @@ public partial class PpBrowser : UserControl
 			}
 			if (ppPathFile.XmlRapidDescription.MechanismType != (int)lgTask.Task.Mechanism.MechanismType)
 			{
-				string[] userStrings2 = new string[2]
+				string[] userStrings = new string[2]
 				{
 					Resources.MSG_NotAbleToImport,
 					Resources.MSG_SelectedFileNotAValidFile
 				};
 				// This message uses the part import title even though the operation is a path
 				// import.
-				_ = new UserMessage(lgTask.Task.Name + " " + Resources.PTH_MENU_IMPORT_PART, userStrings2);
+				_ = new UserMessage(lgTask.Task.Name + " " + Resources.PTH_MENU_IMPORT_PART, userStrings);
 				return;
 			}
 			// Sets the kind of path to create from the selected node. Part cycle and process path
 			// nodes, and any other node type, give a process path; the setup and service nodes, or
-			// their children, give their own kind. On an empty part cycle, flag is set and passed
-			// on to pvCreatePathProcedure.
+			// their children, give their own kind. On an empty part cycle, partCycleIsEmpty is set and
+			// passed on to pvCreatePathProcedure.
 			if (nodeBase.NodeType == eNodeType.PartCycle)
 			{
-				eNodeType = eNodeType.ProcessPath;
+				pathType = eNodeType.ProcessPath;
 				if (treeNode.Nodes.Count == 0)
 				{
-					flag = true;
+					partCycleIsEmpty = true;
 				}
 			}
 			else if (nodeBase.NodeType == eNodeType.ProcessPath)
 			{
-				eNodeType = eNodeType.ProcessPath;
+				pathType = eNodeType.ProcessPath;
 			}
 			else if (nodeBase.NodeType == eNodeType.SetupCycles || nodeBase.NodeType == eNodeType.SetupCycle)
 			{
-				eNodeType = eNodeType.SetupCycle;
+				pathType = eNodeType.SetupCycle;
 			}
 			else if (nodeBase.NodeType == eNodeType.ServiceCycles || nodeBase.NodeType == eNodeType.ServiceCycle)
 			{
-				eNodeType = eNodeType.ServiceCycle;
+				pathType = eNodeType.ServiceCycle;
 			}
 			else
 			{
-				eNodeType = eNodeType.ProcessPath;
+				pathType = eNodeType.ProcessPath;
 			}
 			PpXmlRapidDescription xmlRapidDescription = ppPathFile.XmlRapidDescription;
 			string errorString = "";
@@ -340,15 +340,15 @@ public partial class PpBrowser : UserControl
 				_ = treeNode.Parent.Parent;
 				// The group nodes are recognised by their literal display text, so renaming or
 				// translating those labels changes which branch is taken.
-				bool flag2 = treeNode.Text.Equals("Setup Procedures") || treeNode.Text.Equals("Service Procedures");
+				bool onGroupNode = treeNode.Text.Equals("Setup Procedures") || treeNode.Text.Equals("Service Procedures");
 				// Proposes a name for the new path. On the last sibling the name is based on that
 				// node's own text. On a group node the task picks a free name. On any other node
 				// the name is the node text followed by "_".
-				if (treeNode.Index == treeNode.Parent.Nodes.Count - 1 && !flag2)
+				if (treeNode.Index == treeNode.Parent.Nodes.Count - 1 && !onGroupNode)
 				{
 					pathName = lgTask.GetValidPathName(treeNode.Text);
 				}
-				else if (flag2)
+				else if (onGroupNode)
 				{
 					pathName = lgTask.GetValidPathName();
 				}
@@ -362,7 +362,7 @@ public partial class PpBrowser : UserControl
 			// its defaults.
 			xmlRapidDescription.PathDescription.ModuleName = moduleNameOfPath;
 			xmlRapidDescription.PathDescription.PathName = pathName;
-			ucImportPath.UpdateControl(lgTask, xmlRapidDescription, eNodeType, ppPathFile.RapidNames, out errorString);
+			ucImportPath.UpdateControl(lgTask, xmlRapidDescription, pathType, ppPathFile.RapidNames, out errorString);
 			if (new FrmBase(ucImportPath, false, false, false).ShowDialog(UIEnvironment.MainWindow) != DialogResult.OK)
 			{
 				return;
@@ -385,23 +385,23 @@ public partial class PpBrowser : UserControl
 			{
 				stringList.Add(" ");
 				stringList.Add(Resources.MSG_PressCancelToAbortImport);
-				string text2 = string.Empty;
+				string message = string.Empty;
 				for (int i = 0; i < stringList.Count; i++)
 				{
-					text2 = text2 + stringList[i].ToString() + "\r\n";
+					message = message + stringList[i].ToString() + "\r\n";
 				}
-				if (MessageBox.Show(text2, UIHelper.TextApplicationName + " " + lgTask.Task.Name, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.Cancel)
+				if (MessageBox.Show(message, UIHelper.TextApplicationName + " " + lgTask.Task.Name, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.Cancel)
 				{
 					return;
 				}
 			}
 			int iNumberOfInstructionsAdded = 0;
-			oudeProjectNaam = lgTask.Task.Name + " " + Resources.PTH_MENU_IMPORT_PATH + ": " + ucImportPath.PathName;
-			UndoStepStart(oudeProjectNaam);
+			undoStepName = lgTask.Task.Name + " " + Resources.PTH_MENU_IMPORT_PATH + ": " + ucImportPath.PathName;
+			UndoStepStart(undoStepName);
 			// Menu data is created only for setup and service paths, and only when the dialog
 			// includes it and the file has it. The rename is recorded so that later instructions
 			// use the chosen name.
-			if (eNodeType != eNodeType.ProcessPath && ucImportPath.IncludeMenuData && xmlRapidDescription.PathDescription.MenuDataDescription != null)
+			if (pathType != eNodeType.ProcessPath && ucImportPath.IncludeMenuData && xmlRapidDescription.PathDescription.MenuDataDescription != null)
 			{
 				_ = new LgGenericDataDeclaration(lgTask.Task, ucImportPath.MenuDataDescription, ucImportPath.ModuleName, false);
 				ppPathFile.RapidNames.UpdateRapidList(xmlRapidDescription.PathDescription.MenuDataDescription.DataName, ucImportPath.MenuDataDescription.DataName);
@@ -411,129 +411,129 @@ public partial class PpBrowser : UserControl
 				CreateGenericData createGenericData = new CreateGenericData(lgTask.Task);
 				for (int j = 0; j < xmlRapidDescription.GenericDataDescriptions.List.Count; j++)
 				{
-					bool flag3 = ucImportPath.CreateNewProgramData;
+					bool createNewProgramData = ucImportPath.CreateNewProgramData;
 					if (xmlRapidDescription.GenericDataDescriptions.List[j].DataType.ToLower() == "menudata")
 					{
-						flag3 = false;
+						createNewProgramData = false;
 					}
 					if (xmlRapidDescription.GenericDataDescriptions.List[j].DataType.ToLower() == "partdata")
 					{
-						flag3 = false;
+						createNewProgramData = false;
 					}
-					createGenericData.CreateNew(xmlRapidDescription.GenericDataDescriptions.List[j], ShowUserMessage: false, ppPathFile.RapidNames, flag3);
+					createGenericData.CreateNew(xmlRapidDescription.GenericDataDescriptions.List[j], ShowUserMessage: false, ppPathFile.RapidNames, createNewProgramData);
 				}
 			}
 			if (xmlRapidDescription.CalledProcedureDescriptionsB != null && xmlRapidDescription.CalledProcedureDescriptionsB.Count > 0)
 			{
-				foreach (PpProcedureDescription calledProcedureDescriptionsB in xmlRapidDescription.CalledProcedureDescriptionsB)
+				foreach (PpProcedureDescription calledProcedure in xmlRapidDescription.CalledProcedureDescriptionsB)
 				{
-					if (!calledProcedureDescriptionsB.IsCompletePath || !lgTask.IsValidPathName("", calledProcedureDescriptionsB.ProcName))
+					if (!calledProcedure.IsCompletePath || !lgTask.IsValidPathName("", calledProcedure.ProcName))
 					{
 						continue;
 					}
-					TreeNode treeNode2;
-					if (calledProcedureDescriptionsB.PathType == eNodeType.SetupCycle)
+					TreeNode cyclesNode;
+					if (calledProcedure.PathType == eNodeType.SetupCycle)
 					{
-						treeNode2 = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.SetupCycles);
+						cyclesNode = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.SetupCycles);
 					}
 					else
 					{
-						treeNode2 = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.ServiceCycles);
+						cyclesNode = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.ServiceCycles);
 					}
-					if (treeNode2 != null)
+					if (cyclesNode != null)
 					{
 						Matrix4 reference = new Matrix4(default(ABB.Robotics.Math.Vector3), default(ABB.Robotics.Math.Vector3));
-						pvCreateSetupOrServicePathFromMenuData(treeNode2, calledProcedureDescriptionsB.ProcName, calledProcedureDescriptionsB.ModuleName, calledProcedureDescriptionsB.MenuDataDescription, calledProcedureDescriptionsB.HasMenuDataDescription, calledProcedureDescriptionsB.PathType);
-						RsPathProcedure rsPathProcedure = lgTask.FindPathProcedure(calledProcedureDescriptionsB.ProcName);
-						if (xmlRapidDescription.ProcedureDescriptions[0].InstructionList.Count > 0 && rsPathProcedure != null)
+						pvCreateSetupOrServicePathFromMenuData(cyclesNode, calledProcedure.ProcName, calledProcedure.ModuleName, calledProcedure.MenuDataDescription, calledProcedure.HasMenuDataDescription, calledProcedure.PathType);
+						RsPathProcedure calledPath = lgTask.FindPathProcedure(calledProcedure.ProcName);
+						if (xmlRapidDescription.ProcedureDescriptions[0].InstructionList.Count > 0 && calledPath != null)
 						{
-							LgPath lgPath = new LgPath(rsPathProcedure);
-							lgPath.AddInstructionsFromPathFile(calledProcedureDescriptionsB, "", "", reference, ppPathFile.RapidNames, null, ref iNumberOfInstructionsAdded, ucImportPath.CreateNewProgramData, ucImportPath.RestoreConfigSetting);
+							LgPath lgCalledPath = new LgPath(calledPath);
+							lgCalledPath.AddInstructionsFromPathFile(calledProcedure, "", "", reference, ppPathFile.RapidNames, null, ref iNumberOfInstructionsAdded, ucImportPath.CreateNewProgramData, ucImportPath.RestoreConfigSetting);
 						}
 					}
 				}
 			}
 			if (xmlRapidDescription.CalledProcedureDescriptionsA != null && xmlRapidDescription.CalledProcedureDescriptionsA.Count > 0)
 			{
-				foreach (PpProcedureDescription calledProcedureDescriptionsA in xmlRapidDescription.CalledProcedureDescriptionsA)
+				foreach (PpProcedureDescription calledProcedure in xmlRapidDescription.CalledProcedureDescriptionsA)
 				{
-					if (!calledProcedureDescriptionsA.IsCompletePath || !lgTask.IsValidPathName("", calledProcedureDescriptionsA.ProcName))
+					if (!calledProcedure.IsCompletePath || !lgTask.IsValidPathName("", calledProcedure.ProcName))
 					{
 						continue;
 					}
-					TreeNode treeNode3;
-					if (calledProcedureDescriptionsA.PathType == eNodeType.SetupCycle)
+					TreeNode cyclesNode;
+					if (calledProcedure.PathType == eNodeType.SetupCycle)
 					{
-						treeNode3 = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.SetupCycles);
+						cyclesNode = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.SetupCycles);
 					}
 					else
 					{
-						treeNode3 = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.ServiceCycles);
+						cyclesNode = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.ServiceCycles);
 					}
-					if (treeNode3 != null)
+					if (cyclesNode != null)
 					{
-						Matrix4 reference2 = new Matrix4(default(ABB.Robotics.Math.Vector3), default(ABB.Robotics.Math.Vector3));
-						pvCreateSetupOrServicePathFromMenuData(treeNode3, calledProcedureDescriptionsA.ProcName, calledProcedureDescriptionsA.ModuleName, calledProcedureDescriptionsA.MenuDataDescription, calledProcedureDescriptionsA.HasMenuDataDescription, calledProcedureDescriptionsA.PathType);
-						RsPathProcedure rsPathProcedure2 = lgTask.FindPathProcedure(calledProcedureDescriptionsA.ProcName);
-						if (xmlRapidDescription.ProcedureDescriptions[0].InstructionList.Count > 0 && rsPathProcedure2 != null)
+						Matrix4 reference = new Matrix4(default(ABB.Robotics.Math.Vector3), default(ABB.Robotics.Math.Vector3));
+						pvCreateSetupOrServicePathFromMenuData(cyclesNode, calledProcedure.ProcName, calledProcedure.ModuleName, calledProcedure.MenuDataDescription, calledProcedure.HasMenuDataDescription, calledProcedure.PathType);
+						RsPathProcedure calledPath = lgTask.FindPathProcedure(calledProcedure.ProcName);
+						if (xmlRapidDescription.ProcedureDescriptions[0].InstructionList.Count > 0 && calledPath != null)
 						{
-							LgPath lgPath2 = new LgPath(rsPathProcedure2);
-							lgPath2.AddInstructionsFromPathFile(calledProcedureDescriptionsA, "", "", reference2, ppPathFile.RapidNames, null, ref iNumberOfInstructionsAdded, ucImportPath.CreateNewProgramData, ucImportPath.RestoreConfigSetting);
+							LgPath lgCalledPath = new LgPath(calledPath);
+							lgCalledPath.AddInstructionsFromPathFile(calledProcedure, "", "", reference, ppPathFile.RapidNames, null, ref iNumberOfInstructionsAdded, ucImportPath.CreateNewProgramData, ucImportPath.RestoreConfigSetting);
 						}
 					}
 				}
 			}
-			TreeNode treeNode4 = null;
+			TreeNode newPathNode = null;
 			// If the name chosen in the dialog is no longer free, for example because a called
 			// procedure just took it, the user is told and a fresh name is picked.
 			pathName = ucImportPath.PathName;
 			if (!lgTask.IsValidPathName("", pathName))
 			{
-				string[] userStrings3 = new string[3]
+				string[] userStrings = new string[3]
 				{
 					string.Format(Resources.MSG_Invalid_PathName_I, ucImportPath.PathName),
 					Resources.MSG_Invalid_PathName_III,
 					Resources.MSG_Invalid_PathName_IV
 				};
-				_ = new UserMessage(lgTask.Task.Name + " " + Resources.ResourceManager.GetString(ucImportPath.PathName), userStrings3, isWarning: false);
+				_ = new UserMessage(lgTask.Task.Name + " " + Resources.ResourceManager.GetString(ucImportPath.PathName), userStrings, isWarning: false);
 				pathName = lgTask.GetValidPathName();
 			}
-			if (eNodeType == eNodeType.ProcessPath)
+			if (pathType == eNodeType.ProcessPath)
 			{
-				treeNode4 = pvCreatePathProcedure(lgTask.Task, pathName, treeNode, nodeBase.NodeType, nodeBase.ControllerIndex, nodeBase.TaskIndex, nodeBase.PathViewListIndex, flag, ucImportPath.ModuleName);
+				newPathNode = pvCreatePathProcedure(lgTask.Task, pathName, treeNode, nodeBase.NodeType, nodeBase.ControllerIndex, nodeBase.TaskIndex, nodeBase.PathViewListIndex, partCycleIsEmpty, ucImportPath.ModuleName);
 				// For a process path, the part cycles stored under the new node's grandparent are
 				// saved again so the new path is part of them.
-				lgTask.SavePartCycles(treeNode4.Parent.Parent);
+				lgTask.SavePartCycles(newPathNode.Parent.Parent);
 			}
 			else
 			{
-				treeNode4 = pvCreateSetupOrServicePathFromMenuData(treeNode, pathName, ucImportPath.ModuleName, ucImportPath.MenuDataDescription, ucImportPath.IncludeMenuData, eNodeType);
+				newPathNode = pvCreateSetupOrServicePathFromMenuData(treeNode, pathName, ucImportPath.ModuleName, ucImportPath.MenuDataDescription, ucImportPath.IncludeMenuData, pathType);
 			}
-			RsPathProcedure rsPathProcedure3 = lgTask.FindPathProcedure(pathName);
+			RsPathProcedure newPath = lgTask.FindPathProcedure(pathName);
 			// Only ProcedureDescriptions[0] is applied to the new path, using the tool, work
 			// object and reference chosen in the dialog.
-			if (xmlRapidDescription.ProcedureDescriptions[0].InstructionList.Count > 0 && rsPathProcedure3 != null)
+			if (xmlRapidDescription.ProcedureDescriptions[0].InstructionList.Count > 0 && newPath != null)
 			{
-				LgPath lgPath3 = new LgPath(rsPathProcedure3);
-				lgPath3.AddInstructionsFromPathFile(xmlRapidDescription.ProcedureDescriptions[0], ucImportPath.ToolName, ucImportPath.WorkObjectName, ucImportPath.Reference, ppPathFile.RapidNames, null, ref iNumberOfInstructionsAdded, ucImportPath.CreateNewProgramData, ucImportPath.RestoreConfigSetting);
+				LgPath lgNewPath = new LgPath(newPath);
+				lgNewPath.AddInstructionsFromPathFile(xmlRapidDescription.ProcedureDescriptions[0], ucImportPath.ToolName, ucImportPath.WorkObjectName, ucImportPath.Reference, ppPathFile.RapidNames, null, ref iNumberOfInstructionsAdded, ucImportPath.CreateNewProgramData, ucImportPath.RestoreConfigSetting);
 			}
-			treeNode4.EnsureVisible();
-			m_ActiveProcTree.SelectedNode = treeNode4;
-			UndoStepEnd(oudeProjectNaam, false);
+			newPathNode.EnsureVisible();
+			m_ActiveProcTree.SelectedNode = newPathNode;
+			UndoStepEnd(undoStepName, false);
 		}
 		catch (Exception ex)
 		{
-			if (oudeProjectNaam != "")
+			if (undoStepName != "")
 			{
-				UndoStepEnd(oudeProjectNaam, false);
+				UndoStepEnd(undoStepName, false);
 			}
-			string[] userStrings4 = new string[3]
+			string[] userStrings = new string[3]
 			{
 				Resources.MSG_NotAbleToImport,
 				Resources.MSG_SelectedFileNotAValidFile,
 				ex.Message
 			};
-			_ = new UserMessage(Resources.PTH_MENU_IMPORT_PATH, userStrings4);
+			_ = new UserMessage(Resources.PTH_MENU_IMPORT_PATH, userStrings);
 		}
 	}
 
@@ -544,12 +544,12 @@ public partial class PpBrowser : UserControl
 	private DialogResult ShowPathToCreateMessageBox(string Header, ArrayList MessageList)
 	{
 		string caption = UIHelper.TextApplicationName + " " + Header;
-		string text = string.Empty;
+		string message = string.Empty;
 		for (int i = 0; i < MessageList.Count; i++)
 		{
-			text = text + MessageList[i].ToString() + "\r\n";
+			message = message + MessageList[i].ToString() + "\r\n";
 		}
-		return MessageBox.Show(text, caption, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation);
+		return MessageBox.Show(message, caption, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation);
 	}
 
 	private void mnuRemovePartNode_Click(object sender, EventArgs e)
@@ -564,9 +564,9 @@ public partial class PpBrowser : UserControl
 		if (new UserMessage(nodeBase.NodeText, UserMessage.eType.DeletePart).ShowDeleteMessageYesNo(MessageBoxDefaultButton.Button1) == DialogResult.Yes)
 		{
 			LgTask lgTask = new LgTask(nodeBase.RsData);
-			TreeNode treeNode2 = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.PartCycles);
-			string oudeProjectNaam = lgTask.Task.Name + " Delete Part: " + nodeBase.NodeText;
-			UndoStepStart(oudeProjectNaam);
+			TreeNode partCyclesNode = FindFirstTreeNodeWithType(nodeBase.ControllerIndex, nodeBase.TaskIndex, eNodeType.PartCycles);
+			string undoStepName = lgTask.Task.Name + " Delete Part: " + nodeBase.NodeText;
+			UndoStepStart(undoStepName);
 			// Removes the calls to the part before its paths. Then each child path has its calls
 			// removed and its procedure deleted if it is found; names that are not found are
 			// skipped.
@@ -576,17 +576,17 @@ public partial class PpBrowser : UserControl
 				for (int i = 0; i < treeNode.Nodes.Count; i++)
 				{
 					lgTask.RemoveProcCallInstructionPrivateKey(treeNode.Nodes[i].Text);
-					RsPathProcedure rsPathProcedure = lgTask.FindPathProcedure(treeNode.Nodes[i].Text);
-					if (rsPathProcedure != null)
+					RsPathProcedure childPath = lgTask.FindPathProcedure(treeNode.Nodes[i].Text);
+					if (childPath != null)
 					{
-						lgTask.Task.PathProcedures.Remove(rsPathProcedure);
+						lgTask.Task.PathProcedures.Remove(childPath);
 					}
 				}
 			}
-			RsPathProcedure rsPathProcedure2 = lgTask.FindPartProcedure(treeNode.Text, AutoCreate: false);
-			if (rsPathProcedure2 != null)
+			RsPathProcedure partProcedure = lgTask.FindPartProcedure(treeNode.Text, AutoCreate: false);
+			if (partProcedure != null)
 			{
-				LgPartProcedure lgPartProcedure = new LgPartProcedure(rsPathProcedure2);
+				LgPartProcedure lgPartProcedure = new LgPartProcedure(partProcedure);
 				// The part's partdata declaration is deleted only when the part procedure names
 				// one and a declaration of that type and name exists.
 				if (lgPartProcedure.PartDataName != string.Empty)
@@ -606,8 +606,8 @@ public partial class PpBrowser : UserControl
 			m_ActiveProcTree.Refresh();
 			// The part cycles are saved from the task's Part Cycles node after the tree is
 			// updated, so the saved list no longer includes the deleted part.
-			lgTask.SavePartCycles(treeNode2);
-			UndoStepEnd(oudeProjectNaam, false);
+			lgTask.SavePartCycles(partCyclesNode);
+			UndoStepEnd(undoStepName, false);
 		}
 	}
 }
