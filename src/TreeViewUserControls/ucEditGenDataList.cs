@@ -188,13 +188,13 @@ namespace ProcessPac.TreeViewUserControls
 
                   target.Target.RobTarget.IsInline = tnGenData.GenDataCopy.SyncAsInline;
                   target.SyncToModuleSetting = tnGenData.GenDataCopy.SyncToModuleSetting;
-                  if (target.SyncToModuleSetting == 3)
+                  if (target.SyncToModuleSetting == (int)LgGenericDataDeclaration.eSyncToModuleSetting.ProcDataModule)
                   {
                     moduleName = _refLgTask.VcProcDataModuleName;
                     if (moduleName == string.Empty)
                       moduleName = AppSettings.Global.VcSettings.DefaultProcDataModuleName;
                   }
-                  else if (target.SyncToModuleSetting == 4)
+                  else if (target.SyncToModuleSetting == (int)LgGenericDataDeclaration.eSyncToModuleSetting.CalibDataModule)
                   {
                     moduleName = _refLgTask.VcCalibDataModuleName;
                     if (moduleName == string.Empty)
@@ -223,13 +223,13 @@ namespace ProcessPac.TreeViewUserControls
 
                   lgJointTarget.JointTarget.IsInline = tnGenData.GenDataCopy.SyncAsInline;
                   lgJointTarget.SyncToModuleSetting = tnGenData.GenDataCopy.SyncToModuleSetting;
-                  if (lgJointTarget.SyncToModuleSetting == 3)
+                  if (lgJointTarget.SyncToModuleSetting == (int)LgGenericDataDeclaration.eSyncToModuleSetting.ProcDataModule)
                   {
                     moduleName = _refLgTask.VcProcDataModuleName;
                     if (moduleName == string.Empty)
                       moduleName = AppSettings.Global.VcSettings.DefaultProcDataModuleName;
                   }
-                  else if (lgJointTarget.SyncToModuleSetting == 4)
+                  else if (lgJointTarget.SyncToModuleSetting == (int)LgGenericDataDeclaration.eSyncToModuleSetting.CalibDataModule)
                   {
                     moduleName = _refLgTask.VcCalibDataModuleName;
                     if (moduleName == string.Empty)
