@@ -465,8 +465,8 @@ namespace ProcessPac.CreateForms
 		public override void ApplyChanges()
 		{
 			base.ApplyChanges();
-			bool noActiveItem = UIManager.PathView.ActivePathItem == null || this.m_ActiveProcess.SelectedIndex < 0;
-			if (!noActiveItem)
+			bool nothingToCreate = UIManager.PathView.ActivePathItem == null || this.m_ActiveProcess.SelectedIndex < 0;
+			if (!nothingToCreate)
 			{
 				bool hasRobot = this.m_RobotMech != null;
 				if (hasRobot)
