@@ -729,24 +729,19 @@ namespace ProcessPac.CreateForms
       // advances its own copy of LastIndex, and those increments do not reach the caller.
       RobotConfiguration ConfigSetting = UIManager.PathView.ActiveView.GetConfigSetting(lastIndex);
 
-      if (await this.CreateAirMove(stn.ActiveTask, aInstBefore, lastIndex, ConfigSetting))
-      {
-        // After the new move is inserted before the original first instruction, index 0 holds the
-        // new move or its approach, not the dummy. Check which instruction sits at index 0 before
-        // changing the insertion order.
-        if (removeFirstInstruction)
-        {
-          // remove dummy instruction
-          RsInstruction aInstruction = stn.ActiveTask.ActivePathProcedure.Instructions[0];
-          stn.ActiveTask.ActivePathProcedure.Instructions.Remove(aInstruction);
-        }
-        UIManager.PathView.ActiveView.RefreshItemList(lastIndex, false);
-      }
-      else if (removeFirstInstruction)
+      bool created = await this.CreateAirMove(stn.ActiveTask, aInstBefore, lastIndex, ConfigSetting);
+      // After the new move is inserted before the original first instruction, index 0 holds the
+      // new move or its approach, not the dummy. Check which instruction sits at index 0 before
+      // changing the insertion order.
+      if (removeFirstInstruction)
       {
         // remove dummy instruction
         RsInstruction aInstruction = stn.ActiveTask.ActivePathProcedure.Instructions[0];
         stn.ActiveTask.ActivePathProcedure.Instructions.Remove(aInstruction);
+      }
+      if (created)
+      {
+        UIManager.PathView.ActiveView.RefreshItemList(lastIndex, false);
       }
     }
 

@@ -93,12 +93,12 @@ namespace ProcessPac.ObjectLogic
                 // If no name matches, or there are no arguments, Arg ends up null and nothing changes.
                 for (int i = 0; i < Instruction.InstructionArguments.Count; i++)
                 {
-                    Arg = Instruction.InstructionArguments[i];
-                    if (Arg.Name == InstArgData.ParameterName)
+                    if (Instruction.InstructionArguments[i].Name == InstArgData.ParameterName)
+                    {
+                        Arg = Instruction.InstructionArguments[i];
                         break;
+                    }
                 }
-                if (Arg != null && Arg.Name != InstArgData.ParameterName)
-                    Arg = null;
 
                 if (Arg != null)
                 {

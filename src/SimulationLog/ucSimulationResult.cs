@@ -348,7 +348,6 @@ namespace ProcessPac.SimulationLog
             else if (_IsPlaying)
             {
                 m_PlayTimer.Start();
-                _IsPlaying = true;
                 // Pause becomes available only after the first step has actually run.
                 m_PlayPause.Enabled = true;
             }

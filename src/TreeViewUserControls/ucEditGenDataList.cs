@@ -442,8 +442,7 @@ namespace ProcessPac.TreeViewUserControls
         }
       }
       UndoStepEnd(actionName);
-      while (GenDataToDelete.Count > 0)
-        GenDataToDelete.Remove(GenDataToDelete[0]);
+      GenDataToDelete.Clear();
       return false;
     }
 
