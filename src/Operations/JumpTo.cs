@@ -409,7 +409,7 @@ namespace ProcessPac.Operations
                     ExternalAxisValues cExtAxesValues = Item.LgTarget.Target.RobTarget.GetExternalAxes(true);
                     // The external-axes result is overwritten by the robot jump below unless only
                     // the external axes are moved.
-                    JumpToResult = MoveAllExtAxesMechs(task, cExtAxesValues, MoveExtAxesOnly);
+                    JumpToResult = MoveAllExtAxesMechs(task, cExtAxesValues, updateController);
                     
                     if (!MoveExtAxesOnly)
                     {
@@ -467,7 +467,7 @@ namespace ProcessPac.Operations
                 else if ((Item.ItemType & PathItem.cTARGET) != 0)
                 {
                     ExternalAxisValues cExtAxesValues = Item.LgTarget.Target.RobTarget.GetExternalAxes(true);
-                    JumpToResult = MoveAllExtAxesMechs(task, cExtAxesValues, MoveExtAxesOnly);
+                    JumpToResult = MoveAllExtAxesMechs(task, cExtAxesValues, updateController);
 
                     if (!MoveExtAxesOnly)
                     {
@@ -530,7 +530,7 @@ namespace ProcessPac.Operations
                 else if ((Item.ItemType & PathItem.cJOINT_TARGET) != 0)
                 {
                     ExternalAxisValues cExtAxesValues = Item.JointTarget.GetExternalAxes(true);
-                    JumpToResult = MoveAllExtAxesMechs(task, cExtAxesValues, MoveExtAxesOnly);
+                    JumpToResult = MoveAllExtAxesMechs(task, cExtAxesValues, updateController);
 
                     if (!MoveExtAxesOnly)
                     {
