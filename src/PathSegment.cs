@@ -76,10 +76,9 @@ namespace ProcessPac
             Face = face;
             Edge = edge;
             _wire = edge.Parent.Parent as Wire;
-            ParameterRange pRange = new ParameterRange();
-            Edge.GetParameterRange(out pRange);
-            _start = pRange.Start;
-            _end = pRange.End;
+            Edge.GetParameterRange(out _pRange);
+            _start = _pRange.Start;
+            _end = _pRange.End;
         }
 
 
