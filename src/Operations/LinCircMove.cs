@@ -157,7 +157,7 @@ namespace ProcessPac.Operations
 				// Seeding with the current joint values lets the solver pick the solution nearest
 				// the present pose.
 				var mech1_res = await _Invkin.KinInverseAsync( TD, _Invkin.ParentMechanismRobot.GetJointValues(),mat);
-				// A null result returns true without moving the robot or updating _Index.
+				// A null result (no solution) returns false without moving the robot or updating _Index.
 				if (mech1_res != null)
 				{
 					ForwardKinematicsResult FKResult = ForwardKinematicsResult.None;
@@ -179,6 +179,8 @@ namespace ProcessPac.Operations
                     _Index = Index;
 
                 }
+				else
+					return false;
 
             }
             catch
