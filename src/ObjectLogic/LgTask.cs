@@ -1958,14 +1958,20 @@ namespace ProcessPac.ObjectLogic
                 // Remove all unused robtargets and jointtargets
                 if (RemoveData)
                 {
+                    // A target that a move of another path still uses is kept.
+                    foreach (RsPathProcedure OtherProc in Task.PathProcedures)
+                        foreach (RsMoveInstruction OtherMove in OtherProc.Instructions.OfType<RsMoveInstruction>())
+                        {
+                            LgMoveInstruction OtherInst = new LgMoveInstruction(OtherMove);
+                            foreach (string UsedName in new[] { OtherInst.JointPosName, OtherInst.CircPointName, OtherInst.ViaPointName, OtherInst.ToPointName })
+                                FoundRobTargets.Remove(UsedName);
+                        }
                     IDictionaryEnumerator enumerator = FoundRobTargets.GetEnumerator();
                     while (enumerator.MoveNext())
                     {
                         switch ((string)enumerator.Value)
                         {
                             case "RobTargetName":
-                                // Targets are removed even when other paths may still reference
-                                // them.
                                 RemoveTarget((string)enumerator.Key);
                                 break;
                             case "JointTargetName":
