@@ -364,10 +364,10 @@ namespace ProcessPac.PathViews
                                     this.PathView.ClosePath(tn);
 
                                 lstask.Task.PathProcedures.Remove(partprocedure);
-                                // Recreates the part procedure after removal; the returned
-                                // procedure is not kept, so partprocedure still refers to the
-                                // removed one.
-                                lstask.FindPartProcedure(PartName, ModuleName, true);
+                                // Recreates the part procedure after removal; the part data,
+                                // attributes and node below go to the new one.
+                                partprocedure = lstask.FindPartProcedure(PartName, ModuleName, true);
+                                sppp = new ProcessPac.ObjectLogic.LgPartProcedure(partprocedure);
                             }
 
                             tn.Remove();

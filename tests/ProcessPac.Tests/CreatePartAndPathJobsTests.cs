@@ -98,6 +98,41 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
+        public void CreatePartWithSettingsInAnotherTaskReplacesThatTasksPartOfTheSameNameWithTheChosenPathBefore()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                s.ShowMainWindow();
+                RsTask second = s.AddSecondRobotTask();
+                // T_ROB2's own Flange has another path name, so only the part name is taken there (which warns).
+                s.Tree.SelectedNode = s.Tree.Nodes[1];
+                AddInSession.WhenDialogOpens(form =>
+                {
+                    Find<TextBox>(form, "m_tbPartName").Text = "Flange";
+                    Find<Control>(form, "m_PathList").Controls.OfType<TextBox>().First().Text = "FlangeSeam";
+                    Find<Button>(form, "m_OK").PerformClick();
+                });
+                Assert.True(s.Click("CreatePartWithSettings"));
+
+                s.Tree.SelectedNode = s.Tree.Nodes[0];
+                Assert.True(s.Click("Ribbon_Create_ServicePath"));
+                string homePath = s.Tree.SelectedNode.Text;
+                s.Tree.SelectedNode = s.Tree.Nodes[0];
+                AddInSession.WhenDialogOpens(form =>
+                {
+                    Find<TextBox>(form, "m_tbPartName").Text = "Flange";
+                    Find<ComboBox>(form, "m_PathBefore").SelectedItem = homePath;
+                    Find<GroupBox>(form, "m_grTasks").Controls.OfType<CheckBox>().Single(c => c.Text == "T_ROB2").Checked = true;
+                    Find<Button>(form, "m_OK").PerformClick();
+                });
+                Assert.True(s.Click("CreatePartWithSettings"));
+
+                RsPathProcedure flange = second.PathProcedures.Cast<RsPathProcedure>().Single(p => p.Name == "Flange");
+                Assert.Equal(homePath, ObjAttributes.ReadString(flange, "ppKeyPathBeforeName", string.Empty));
+            }
+        }
+
+        [Fact]
         public void CreateProcessPathFromAPathAddsTheNextPathToItsPart()
         {
             using (AddInSession s = new AddInSession())
