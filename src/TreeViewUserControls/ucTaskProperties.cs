@@ -386,8 +386,8 @@ namespace ProcessPac.TreeViewUserControls
 
             PpRobotProcess process = _refLgTask.GetPpRsTaskInfo.RobotProcess;
             m_ApplicationProcess.Text = process.ToString();
-            // Only process robots show the blocking group. The panel height ends at the bottom of
-            // the inline group below it, or at the path colour swatch when there is no process.
+            // Only process robots show the blocking group. The inline group goes below it, or below
+            // the path colour swatch when there is no process, and the panel height ends at its bottom.
             if (process.Type == PpRobotProcess.ProcessType.Process)
             {
                 m_grInlineSetting.Location = new Point(3, m_grAwBlocking.Top + m_grAwBlocking.Height + 6);
@@ -424,8 +424,8 @@ namespace ProcessPac.TreeViewUserControls
             {
                 _ArcWeldBlocking = null;
                 m_grAwBlocking.Visible = false;
-                m_grInlineSetting.Location = new Point(3, 197);
-                Height = m_PathColor.Top + m_PathColor.Height + 4;
+                m_grInlineSetting.Location = new Point(3, m_PathColor.Top + m_PathColor.Height + 6);
+                Height = m_grInlineSetting.Top + m_grInlineSetting.Height + 4;
             }
 
             //UI for Move To Home

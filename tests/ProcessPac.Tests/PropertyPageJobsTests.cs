@@ -50,6 +50,32 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
+        public void TaskPropertiesOfATaskWithoutProcessShowTheInlineGroupBelowThePathColour()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                RsTask positioner = new RsTask("T_POS") { Mechanism = new Mechanism("POS_1", MechanismType.Mechanical) };
+                s.Controller.Tasks.Add(positioner);
+                s.Station.GraphicComponents.Add(positioner.Mechanism);
+                MainClass.myVc = new ProcessPac.CAPI.VC();
+                MainClass.myVc.InitScanner();
+                Assert.True(MainClass.myVc.UpdateControllerInfo());
+                ContextMenuClick(s, s.Tree.Nodes[0], "Refresh");
+
+                System.Drawing.Rectangle inline = default(System.Drawing.Rectangle), pathColour = default(System.Drawing.Rectangle);
+                AddInSession.WhenDialogOpens(form =>
+                {
+                    inline = Find<GroupBox>(form, "m_grInlineSetting").Bounds;
+                    pathColour = Find<Control>(form, "m_PathColor").Bounds;
+                    Find<Button>(form, "m_Cancel").PerformClick();
+                });
+                ContextMenuClick(s, s.Tree.Nodes[1], "Properties...");
+
+                Assert.False(inline.IntersectsWith(pathColour));
+            }
+        }
+
+        [Fact]
         public void PartPropertiesRenameThePartItsPathAndItsPartdataAndMoveThemToAnotherModule()
         {
             using (AddInSession s = new AddInSession())
