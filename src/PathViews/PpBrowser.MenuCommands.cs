@@ -549,10 +549,11 @@ namespace ProcessPac.PathViews
             {
               DialogResult dialResult = System.Windows.Forms.MessageBox.Show(Resources.MSG_UnsavedData +
                 this.ucPro.ControlHeaderText + Resources.MSG_DoYouWantToSaveData, pNode.NodeText, MessageBoxButtons.YesNo);
-              // Yes loads the selected template into the existing control and resets its changed
-              // flag. No keeps the current contents.
+              // Yes applies the edits, then loads the selected template into the existing control.
+              // No keeps the current contents.
               if (dialResult == DialogResult.Yes)
               {
+                this.ucPro.ApplyChanges();
                 SetUserControlProperties(pNode, lgTask, ucPro);
                 dw = this.ucPro.ParentObject as DocumentWindow;
                 if (dw != null)

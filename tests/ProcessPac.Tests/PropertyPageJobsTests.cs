@@ -223,6 +223,34 @@ namespace ProcessPac.Tests
         }
 
         [Fact]
+        public void ProcessTemplateEditorAppliesItsChangesWhenTheUserSavesThemBeforeOpeningAnotherTemplate()
+        {
+            using (AddInSession s = new AddInSession())
+            {
+                WithTheDefaultProcessTemplate(s, "OtherProcess");
+                TreeNode template = WithTheDefaultProcessTemplate(s);
+                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(s.Controller.SystemPath, "INTERNAL", "RS", "ProcessTemplates"));
+
+                ContextMenuClick(s, template, "Properties...");
+                ucProcessProperties page = UIEnvironment.Windows.Select(w => w.Control).OfType<ucProcessProperties>().Single();
+                UIEnvironment.MainWindow.Show();
+                try
+                {
+                    Find<TextBox>(page, "txtDescription").Text = "Fillet 5 mm";
+                    AddInSession.WhenDialogOpens(null, DialogResult.Yes);
+                    ContextMenuClick(s, ProcessTemplateNode(s, "OtherProcess"), "Properties...");
+                }
+                finally
+                {
+                    UIEnvironment.MainWindow.Hide();
+                }
+
+                Assert.Equal("OtherProcess", page.ApplicationTemplate.Name);
+                Assert.Equal("Fillet 5 mm", new Process(s.Task, "DefaultProcess").ArcProcessProperties.Description);
+            }
+        }
+
+        [Fact]
         public void VcOptionsSetRealControllerModeAndTheProductionManagerAutoReply()
         {
             using (AddInSession s = new AddInSession())
@@ -256,21 +284,27 @@ namespace ProcessPac.Tests
 
         /// <summary>The task has the add-in's default process template: its six process definitions
         /// (air, approach, start, via, end, depart), here with plain moves. The browser is refreshed
-        /// from the robot node's context menu and the template's node is returned.</summary>
-        private static TreeNode WithTheDefaultProcessTemplate(AddInSession s)
+        /// from the robot node's context menu and the template's node is returned. Another name gives a
+        /// second template made the same way.</summary>
+        private static TreeNode WithTheDefaultProcessTemplate(AddInSession s, string process = "DefaultProcess")
         {
             string[] templates = { "_Air", "_Approach", "_ProcStart", "_ProcVia", "_ProcEnd", "_Depart" };
             string moves = "<Argument name='Speed' value='v100'/><Argument name='Zone' value='z1'/><Argument name='Tool' value='tWeldGun'/>";
             string file = System.IO.Path.GetTempFileName();
             System.IO.File.WriteAllText(file, "<ProcessDefinitions>" + string.Concat(templates.Select((t, i) =>
-                "<ProcessDefinition name='DefaultProcess_" + i + "' linear='MoveL' joint='MoveJ' circular='MoveC'>" +
+                "<ProcessDefinition name='" + process + "_" + i + "' linear='MoveL' joint='MoveJ' circular='MoveC'>" +
                 "<ProcessTemplate name='" + t + "' activeMotionType='Linear'><InstructionTemplate motionType='Linear' name='MoveL'>" + moves +
                 "</InstructionTemplate><InstructionTemplate motionType='Circular' name='MoveC'>" + moves + "</InstructionTemplate></ProcessTemplate></ProcessDefinition>"))
                 + "</ProcessDefinitions>");
             s.Task.ImportProcessDefinitions(file);
             System.IO.File.Delete(file);
             ContextMenuClick(s, s.Tree.Nodes[0], "Refresh");
-            return Descendants(s.Tree.Nodes).Single(n => ((NodeBase)n.Tag).NodeType == eNodeType.ProcessTemplate);
+            return ProcessTemplateNode(s, process);
+        }
+
+        private static TreeNode ProcessTemplateNode(AddInSession s, string process)
+        {
+            return Descendants(s.Tree.Nodes).Single(n => ((NodeBase)n.Tag).NodeType == eNodeType.ProcessTemplate && n.Text == process);
         }
 
         private static ABB.Robotics.Controllers.Controller Vc()
